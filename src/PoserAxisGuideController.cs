@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PoserAxisGuideController : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+}
