@@ -124,7 +124,7 @@ public class PoserPacketManager
     //server uri
     private static string GetUri(PID pid)
     {
-        string baseurl = "http://203.0.113.10:6060";
+        string baseurl = PlayerPrefs.GetString("ServerAddress", "http://203.0.113.10:6060");
         string tempUrl = string.Empty;
 
         switch(pid)

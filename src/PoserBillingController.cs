@@ -59,12 +59,14 @@ public class PoserBillingManager : MonoBehaviour
     {
         Billing.DidFinishRequestForBillingProductsEvent += OnDidFinishProductsRequest;
         Billing.DidFinishProductPurchaseEvent += OnDidFinishTransaction;
+        Billing.DidFinishRestoringPurchasesEvent += OnDidFinishRestoringPurchases;
     }
 
     void OnDisable()
     {
         Billing.DidFinishRequestForBillingProductsEvent -= OnDidFinishProductsRequest;
         Billing.DidFinishProductPurchaseEvent -= OnDidFinishTransaction;
+        Billing.DidFinishRestoringPurchasesEvent -= OnDidFinishRestoringPurchases;
     }
 
     private void OnDidFinishProductsRequest(BillingProduct[] _products, string _error)

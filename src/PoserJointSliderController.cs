@@ -2579,7 +2579,7 @@ public class PoserJointSliderController : MonoBehaviour
          Vector3 _subJointDir)
     {
         StartingInitAll();
-        targetJointPrevScale = Vector3.one;
+        targetJointPrevScale = _joint.transform.localScale;
 
         spriteBackground.spriteName = "Img_PoserUI_TransformScroll_background01";
 

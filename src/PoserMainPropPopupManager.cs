@@ -109,8 +109,8 @@ public class PoserMainPropPopupManager : MonoBehaviour
 
 
 	/// <summary>
-	/// These ranges are used only by RefreshSlot and differ from the ones SelectTap uses when it
-	/// builds slots, so a refresh can change the lock pattern. Tab 3 is never locked here.
+	/// These ranges are used only by RefreshSlot and are the ones SelectTap uses when it builds
+	/// slots: tab 0 from index 2, tab 1 every slot, tabs 2 and 3 from index 1.
 	/// </summary>
 	private bool IsLock(int _tab, int _index)
 	{
@@ -119,15 +119,13 @@ public class PoserMainPropPopupManager : MonoBehaviour
 		}
 
 		if (_tab == 0) {
-			if (_index > 3 && _index < 18) {
+			if (_index > 1) {
 					return true;
 			}
 		} else if (_tab == 1) {
-			if (_index > 1 && _index < 5) {
-					return true;
-			}
-		} else if (_tab == 2) {
-			if (_index > 1) {
+			return true;
+		} else if (_tab == 2 || _tab == 3) {
+			if (_index > 0) {
 					return true;
 			}
 		}
@@ -135,8 +133,8 @@ public class PoserMainPropPopupManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Paid-only status for refreshes: tab 0 from index 18 and tab 1 from index 5. Other tabs are
-	/// never paid-only.
+	/// Paid-only status for refreshes: tab 0 from index 8 and tab 1 from index 3, as SelectTap
+	/// builds them. Other tabs are never paid-only.
 	/// </summary>
 	private bool IsProOnly(int _tab, int _index)
 	{
@@ -145,11 +143,11 @@ public class PoserMainPropPopupManager : MonoBehaviour
 		}
 
 		if (_tab == 0) {
-			if (_index >= 18) {
+			if (_index >= 8) {
 				return true;
 			}
 		} else if (_tab == 1) {
-			if (_index >= 5) {
+			if (_index >= 3) {
 				return true;
 			}
 		} else {
@@ -355,6 +353,9 @@ public class PoserMainPropPopupManager : MonoBehaviour
     //---Passive
     public void Init(int _selectedTap = 0, int _selectID = 0, int _selectModelType = 0)
     {
+        // The slots are emptied below, so SelectTap must rebuild them even for the same tab.
+        isRefresh = true;
+
         //remove Children
         for (int i = 0; i < myPropList.Count; ++i)
         {

@@ -482,8 +482,7 @@ public class poserHeadPropPopupManager : MonoBehaviour
 
 	public void onClickTap(int _tapIndex)
 	{
-		// Uses the equipped accessory type as the default selection for every tab, including hair
-		// and glasses.
-		SelectTap(_tapIndex, targetModel.EquipAcceType, targetModel.modelID);
+		// Each tab highlights what is equipped in it: hair, glasses or hair accessory.
+		SelectTap(_tapIndex, _tapIndex == 0 ? targetModel.EquipHairType : _tapIndex == 1 ? targetModel.EquipAcceType : targetModel.EquipHairAcceType, targetModel.modelID);
 	}
 }

@@ -215,11 +215,11 @@ public partial class poserMainManager : MonoBehaviour
         NewModelController.SetID(newModelID, _uniqueID, myModel.EquipedDressID);
         NewModelController.SetMaterial(myModel.materialIndex);
         NewModelController.ChangeVisibleMode(curModelVisibleMode);
-        NewModelController.CopyModelInfo(curSelectedModel,false,false, false);
+        NewModelController.CopyModelInfo(myModel,false,false, false);
         NewModelController.SetHairProp(_hair);
         NewModelController.SetGlassesProp(_glasses);
         NewModelController.SetHairAcceProp(_hairAcce);
-        NewModelController.ChangeMaterialGlasses(myModel.materialIndex_Hair);
+        NewModelController.ChangeMaterialGlasses(myModel.materialIndex_Glasses);
         NewModelController.ChangeMaterialHairAcce(myModel.EquipHairAcceMaterial);
         NewModelController.SetEyeDirection(0, myModel.leftEye.myEyePosition);
         NewModelController.SetEyeDirection(1, myModel.rightEye.myEyePosition);
@@ -251,13 +251,13 @@ public partial class poserMainManager : MonoBehaviour
 
     public bool ChangeDress(int _UniqueID, int _dressID)
     {
-        // The swap works on the current selection; the ID passed in is used only to read the model
-        // type and the props in use.
-        int myUnique = curSelectedModel.uniqueID;
-        int originalModelID = curSelectedModel.modelID;
-        Vector3 myPosition = curSelectedModel.transform.position;
-
+        // The swap works on the model of the ID passed in; the selection follows it when it was selected.
         poserModelController newData = GetModelController(_UniqueID);
+        bool bSetSelect = newData == curSelectedModel;
+        int myUnique = newData.uniqueID;
+        int originalModelID = newData.modelID;
+        Vector3 myPosition = newData.transform.position;
+
         prevHair = newData.EquipHairType;
         prevGlasses = newData.EquipAcceType;
         prevHairAcce = newData.EquipHairAcceType;
@@ -267,36 +267,36 @@ public partial class poserMainManager : MonoBehaviour
         // The dress ID is written to the old controller before SetID reads it from that same
         // controller for the new one.
         GameObject NewObj = LoadModelPrefab(newData.modelID,_dressID);
-        curSelectedModel.EquipedDressID = _dressID;
+        newData.EquipedDressID = _dressID;
         NewObj.transform.position = myPosition;
         NewObj.transform.localScale = Vector3.one;
-        NewObj.GetComponent<poserModelController>().SetID(newData.modelID, myUnique, curSelectedModel.EquipedDressID);
+        NewObj.GetComponent<poserModelController>().SetID(newData.modelID, myUnique, newData.EquipedDressID);
         // The pose, colours, eyes and shoes are copied from the old model while it still exists.
-        NewObj.GetComponent<poserModelController>().CopyModelInfo(curSelectedModel, true, true, true);
-        NewObj.GetComponent<poserModelController>().SetMaterial(curSelectedModel.materialIndex);
-        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(0, curSelectedModel.leftEye.GetMaterialIndex());
-        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(1, curSelectedModel.rightEye.GetMaterialIndex());
-        NewObj.GetComponent<poserModelController>().SetEyeDirection(0, curSelectedModel.leftEye.GetDirection());
-        NewObj.GetComponent<poserModelController>().SetEyeDirection(1, curSelectedModel.rightEye.GetDirection());
+        NewObj.GetComponent<poserModelController>().CopyModelInfo(newData, true, true, true);
+        NewObj.GetComponent<poserModelController>().SetMaterial(newData.materialIndex);
+        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(0, newData.leftEye.GetMaterialIndex());
+        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(1, newData.rightEye.GetMaterialIndex());
+        NewObj.GetComponent<poserModelController>().SetEyeDirection(0, newData.leftEye.GetDirection());
+        NewObj.GetComponent<poserModelController>().SetEyeDirection(1, newData.rightEye.GetDirection());
         NewObj.GetComponent<poserModelController>().ChangeVisibleMode(curModelVisibleMode);
-        NewObj.GetComponent<poserModelController>().SetChangeShoe(curSelectedModel.myShoeIndex);
-        NewObj.GetComponent<poserModelController>().SetChangeShoeMaterial(curSelectedModel.myShoeMaterialIndex);
+        NewObj.GetComponent<poserModelController>().SetChangeShoe(newData.myShoeIndex);
+        NewObj.GetComponent<poserModelController>().SetChangeShoeMaterial(newData.myShoeMaterialIndex);
 
-        NewObj.transform.localRotation = curSelectedModel.transform.localRotation;
+        NewObj.transform.localRotation = newData.transform.localRotation;
 
 
-        // The old model is destroyed and the cursor cleared before the new model is selected and
-        // receives the cursor.
-        myLoadedModelList.Remove(curSelectedModel);
-        curSelectedModel.RemoveMe();
-        DestroyObject(curSelectedModel.gameObject);
-        curSelectedModel = null;
-        cursorController.SetCursor(null);
-
+        // The old model is destroyed; the new model takes the selection and the cursor when the old
+        // model had them.
+        myLoadedModelList.Remove(newData);
+        newData.RemoveMe();
+        DestroyObject(newData.gameObject);
         myLoadedModelList.Add(NewObj.GetComponent<poserModelController>());
-        curSelectedModel = myLoadedModelList[myLoadedModelList.Count - 1];
-        curSelectedModel.gameObject.GetComponent<DigitalRubyShared.FingersPanRotateScaleScript>().isLockMover = false;
-        cursorController.SetCursor(curSelectedModel.gameObject); ;
+        if (bSetSelect)
+        {
+            curSelectedModel = myLoadedModelList[myLoadedModelList.Count - 1];
+            curSelectedModel.gameObject.GetComponent<DigitalRubyShared.FingersPanRotateScaleScript>().isLockMover = false;
+            cursorController.SetCursor(curSelectedModel.gameObject); ;
+        }
 
         return false;
     }

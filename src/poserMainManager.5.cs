@@ -26,7 +26,7 @@ public partial class poserMainManager : MonoBehaviour {
         // 카메라 설정.
         ObscuredPrefs.SetVector3(string.Format("{0}_CameraPos", _slotNumber), Camera.main.transform.position);
         ObscuredPrefs.SetVector3(string.Format("{0}_CameraRot", _slotNumber), Camera.main.transform.localEulerAngles);
-        ObscuredPrefs.SetVector3(string.Format("{0}_CameraTargetPos", _slotNumber), gestureCameraConroller.OrbitTarget.transform.localEulerAngles);
+        ObscuredPrefs.SetVector3(string.Format("{0}_CameraTargetPos", _slotNumber), gestureCameraConroller.OrbitTarget.transform.position);
 
         // 빛 설정.
         ObscuredPrefs.SetInt(string.Format("{0}_MaterialNum", _slotNumber), curModelVisibleMode);
@@ -200,6 +200,7 @@ public partial class poserMainManager : MonoBehaviour {
         ObscuredPrefs.SetInt("curLanguage_new", (int)myOptionData.curLanguage);
         ObscuredPrefs.SetInt("curAntiAlias", myOptionData.AAStep);
         ObscuredPrefs.SetInt("curUIMode_DPI", myOptionData.DPI_Mode);
+        ObscuredPrefs.SetFloat("curScreen_Rot", myOptionData.screen_rot);
 
         ObscuredPrefs.Save();
     }
@@ -482,7 +483,7 @@ public partial class poserMainManager : MonoBehaviour {
 
         if (curSelectedHandSide == 0)
         {
-            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myLeftHandController.curPropIndex == _handPropIndex && curSelectedModel.myLeftHandController.curCategory == _category)
             {
                 return;
             }
@@ -491,7 +492,7 @@ public partial class poserMainManager : MonoBehaviour {
         }
         else
         {
-            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex)
+            if (curSelectedModel.myRightHandController.curPropIndex == _handPropIndex && curSelectedModel.myRightHandController.curCategory == _category)
             {
                 return;
             }

@@ -369,7 +369,7 @@ public partial class poserMainManager : MonoBehaviour {
 										curSelectedModel.transform.position,
 										destPos,
 										curSelectedModel.transform.eulerAngles,
-										this.transform.eulerAngles);
+										curSelectedModel.transform.eulerAngles);
 
 				curSelectedModel.transform.position = destPos;
 				mainJointController.SetOldPosition();

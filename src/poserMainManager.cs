@@ -3,6 +3,449 @@ using UnityEngine;
 using UnityEngine.UI;
 
 public partial class poserMainManager : MonoBehaviour {
+    public static poserMainManager instance;
+
+    /// <summary>
+    /// Icon categories of the object list: figures are 0 and scene props 1.
+    /// </summary>
+    public enum TabEnum {
+        ModelTab = 0,
+        PropTab = 1
+    }
+
+    #region Scene References.
+    public PoserJointSliderController mainJointController;
+    public PoserUISelectorController myModels_UISelector;
+    public PoserCursorController cursorController;
+    public PoserGestureCameraController gestureCameraConroller;
+    public poserToastMessageController toastMessageController;
+    public poserPopupController popupManager;
+    public poserMainPopupController mainPopupManager;
+    public PoserObjectSelecterSubPopupManager modelSubMenuManager;
+    public poserLoadModelPopupController myPopupUI_ModelSelector;
+    public poserModelPresetLoadPopupManager modelPosePopupManager;
+    public PoserMainPropPopupManager myMainPropPopup;
+    public PoserHandPoseAndPropPopupManager handPoseAndPropPopupManager;
+    public poserHeadPropPopupManager headPropPopupManager;
+    public poserShoePropPopupManager shoePropPopupManager;
+    public PoserSaveLoadPopupManager mySaveLoadPopup;
+    public poserPopupStartPoseManager StartPoseManager;
+    public PoserColorPickPopup myColorPopup_skin;
+    public PoserColorPickPopup myColorPopup_prop;
+    public PoserShop myShop;
+    public PoserButtonController shopButton;
+    public PoserAnimationPresetPopup myAnimPopup;
+    public PoserFingerEditManager FingerEditManager;
+    public PoserPrivacyPolicyPopup privacyPolicyPopup;
+    public PoserStartMenu startMenu;
+    public PoserSelectAccount selectAccountPopup;
+    public PoserUserAccountManager userAccountManager;
+    public PoserRotationChecker rotaionChecker;
+    public PoserAdManager myAdManager;
+    public PoserUILabels myLabelsManager;
+    public poserModelEyeManager modelEyeManager;
+    public PoserPermissionsAPI permissionAPI;
+    public AlmostEngine.Screenshot.ScreenshotManager screenshotManager;
+    public PoserOptionSliderController sliderLayer2_FOV;
+    public PoserOptionSliderController sliderLayer2_FishEYE;
+    public UISprite materialIcon;
+
+    public GameObject groupLayer1;
+    public GameObject groupLayer2;
+    public GameObject groupLayer3;
+    public GameObject popupsBG;
+    public GameObject popupsBG2;
+    public GameObject floorObject;
+    public GameObject GroupLogo;
+    public GameObject UIlayer2Group;
+    public GameObject UILayer2Group_Under;
+    public GameObject underMainMenu;
+    public GameObject uiGroupWorkHistory;
+    public GameObject[] GroupTopButtons;
+    public GameObject lightDirection;
+    public GameObject lightBack;
+    #endregion
+
+    #region Data.
+    // Prefab names under "RashGaurdModelEye/" and "NudeModelEye/", indexed by model type.
+    public string[] prefabModelsName;
+    public Material[] bodyMaterials;
+    public Material[] eyeMaterials;
+    public Material[] propMaterials;
+    public Material material_Selected;
+    public GameObject[] DB_hairAcceTransform;
+    public GameObject[] StartPoseCategory;
+    public GameObject[] BodyPresetCategory;
+    public GameObject[] animPresetCategory;
+    public poserHandPresetGroupController[] ModelHandsPosePreset;
+    // One font per poserLanguage value; a missing entry falls back to fontDefault.
+    public Font fontDefault;
+    public Font[] languageFonts;
+
+    public poserOptionData myOptionData;
+    public poserCertificationInfo myOfflineCertification;
+    public List<xmlSystemStrings> dbStringAll;
+    public bool privacyPolicy;
+    public bool isPromotionDebug;
+    #endregion
+
+    #region Work State.
+    public List<poserModelController> myLoadedModelList;
+    public List<poserPropController> myLoadedPropList;
+    // The cursor is the index of the last applied entry; -1 means there is nothing to undo.
+    public List<poserWorkHistoryData> myWorkHitoryList;
+    public int curHistoryCursor = -1;
+
+    public poserModelController curSelectedModel;
+    public poserPropController curSelectedProp;
+    public poserPropController curSelectedHandProp;
+    // 0 left hand, 1 right hand, -1 no hand selected.
+    public int curSelectedHandSide = -1;
+    public int curModelVisibleMode;
+    public int UniqueSeed;
+    public int curUniqueSeed_Prop;
+    public int curSelectedSaveSlot;
+
+    ControlModeType curControlMode = ControlModeType.CameraMove;
+    int curTouchModelUniqID = -1;
+    int curTouchJointID = -1;
+    // 0 a joint, 1 a global prop, 2 a hand prop.
+    int curTouchType;
+    bool isTouchLock;
+    bool reserveReleaseTouchLock;
+    bool isTwoTouchGesture;
+    bool isTouchUpFlag;
+    bool bCheckModeUnselectJoint;
+    float dtSelectJoint;
+    Vector3 ptUnselectStartPos;
+    Vector3 lastTouchPosition;
+    Vector3 prevMoveModelPos;
+
+    bool isHideAllUI;
+    bool isFingerEditMode;
+    // Camera mode ("layer 2") keeps its own shadow, AA and fish-eye choices, apart from the saved options.
+    bool isFirstViewModeIntro;
+    bool isInstantOption_Shadow;
+    bool isInstantOption_AA;
+    bool isInstantOption_FishEYE;
+    float curFishEyeValue = 0.5f;
+
+    // Snapshots taken when a popup opens, compared when it closes.
+    int prevHair;
+    int prevGlasses;
+    int prevHairAcce;
+    int prevHandIndex;
+    int oldShoeIndex;
+    poserModelSaveData currentModelDataBuffer;
+    poserModelSaveData _prevAnimData;
+    bool bPrevBackupAnimation;
+
+    int currentVideoAdsType;
+    float remainFreeTime_PresetAndGlobalProps;
+    float remainFreeTime_ShoeProp;
+
+    float m_curFPS;
+    float m_oldFPS;
+    float m_maxFPS;
+    float m_minFPS;
+
+    // Save-slot thumbnail size.
+    int texW;
+    int texH;
+    int ScreenShotFlag;
+    #endregion
+
+    /// <summary>
+    /// Other components read the options and the strings in their own Start, so both are ready
+    /// when Awake ends. The labels may not be collected yet here, so Start refreshes them again.
+    /// </summary>
+    void Awake() {
+        instance = this;
+
+        myOptionData = new poserOptionData();
+        // Not a field initialiser: its constructor reads the stored prefs.
+        myOfflineCertification = new poserCertificationInfo();
+
+        myLoadedModelList = new List<poserModelController>();
+        myLoadedPropList = new List<poserPropController>();
+        myWorkHitoryList = new List<poserWorkHistoryData>();
+        curHistoryCursor = -1;
+
+        curSelectedHandSide = -1;
+        isFirstViewModeIntro = true;
+        m_maxFPS = 60f;
+        m_minFPS = 30f;
+        m_curFPS = m_maxFPS;
+        texW = 170;
+        texH = 170;
+
+        dbStringAll = MonoXmlParser.Read<xmlSystemStrings>("xmlData/SystemStrings");
+        privacyPolicy = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("PrivacyPolicy", false);
+
+        LoadFile_Setup();
+
+        // This run is counted: the stored count of earlier runs plus one, saved with the options.
+        myOptionData.cntRunApp = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("CountRuntime", 0) + 1;
+        SaveFile_Setup();
+    }
+
+    /// <summary>
+    /// The sign-in popup or the start menu opens once the privacy policy is agreed to; on a first
+    /// run SavePrivacyPolicy continues from there.
+    /// </summary>
+    void Start() {
+        RefreshAllText();
+
+        if (privacyPolicy) {
+            userAccountManager.Init();
+        }
+        else {
+            privacyPolicyPopup.OpenPopup();
+        }
+    }
+
+    public void SavePrivacyPolicy() {
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("PrivacyPolicy", privacyPolicy);
+        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+
+        // The popup opens only at start-up, before the account check, so agreeing continues it.
+        if (privacyPolicy) {
+            userAccountManager.Init();
+        }
+    }
+
+    public string GetVersionString() {
+        return Application.version;
+    }
+
+    public Font GetFont(poserLanguage _language) {
+        int index = (int)_language;
+        if (languageFonts != null && index < languageFonts.Length && languageFonts[index] != null) {
+            return languageFonts[index];
+        }
+        return fontDefault;
+    }
+
+    /// <summary>
+    /// Returns null when no loaded figure has this uniqueID.
+    /// </summary>
+    public poserModelController GetModelController(int _uniqueID) {
+        for (int i = 0; i < myLoadedModelList.Count; i++) {
+            if (myLoadedModelList[i].uniqueID == _uniqueID) {
+                return myLoadedModelList[i];
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Returns null when no loaded prop has this uniqueID.
+    /// </summary>
+    public poserPropController GetPropController(int _uniqueID) {
+        for (int i = 0; i < myLoadedPropList.Count; i++) {
+            if (myLoadedPropList[i].uniqueID == _uniqueID) {
+                return myLoadedPropList[i];
+            }
+        }
+        return null;
+    }
+
+    #region Work History.
+    /// <summary>
+    /// A new entry drops the entries after the cursor (the redo branch), then becomes the last one.
+    /// </summary>
+    public void AddWork(poserWorkHistoryData _data) {
+        int firstDropped = curHistoryCursor + 1;
+        if (firstDropped < myWorkHitoryList.Count) {
+            myWorkHitoryList.RemoveRange(firstDropped, myWorkHitoryList.Count - firstDropped);
+        }
+
+        myWorkHitoryList.Add(_data);
+        curHistoryCursor = myWorkHitoryList.Count - 1;
+    }
+
+    public void OnClickUndo() {
+        if (curHistoryCursor < 0) return;
+
+        SetWorkBuffer(myWorkHitoryList[curHistoryCursor], true);
+        curHistoryCursor--;
+    }
+
+    public void OnClickRedo() {
+        if (curHistoryCursor + 1 >= myWorkHitoryList.Count) return;
+
+        curHistoryCursor++;
+        SetWorkBuffer(myWorkHitoryList[curHistoryCursor], false);
+    }
+
+    /// <summary>
+    /// A figure's pose is reset after the confirmation (popup 1). A prop goes back to how it was
+    /// first placed: at the origin on the ground, unrotated, unscaled.
+    /// </summary>
+    public void ResetAllWork() {
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab) {
+            if (curSelectedModel != null) {
+                curSelectedModel.SelectAll(true);
+                popupManager.InitPopup(1, GetXmlString(4), GetXmlString(12), 0);
+            }
+            else {
+                toastMessageController.SetText(string.Empty, GetXmlString(2), 2f);
+            }
+        }
+        else if (curSelectedProp != null) {
+            Transform propTransform = curSelectedProp.transform;
+            Vector3 prevPos = propTransform.localPosition;
+            Vector3 prevScale = propTransform.localScale;
+            Quaternion prevRotate = propTransform.localRotation;
+
+            propTransform.localRotation = Quaternion.identity;
+            propTransform.localScale = Vector3.one;
+            propTransform.localPosition = Vector3.zero;
+            propTransform.localPosition = new Vector3(0f, -curSelectedProp.FindGround(), 0f);
+
+            AddWork_PropReset(curSelectedProp.uniqueID, curSelectedProp.propCategory, curSelectedProp.propID, prevPos, prevScale, prevRotate, propTransform.localPosition);
+        }
+    }
+    #endregion
+
+    #region Popup Openers.
+    /// <summary>
+    /// The hand's current pose is kept so that closing the popup records one entry for the visit.
+    /// </summary>
+    public void OnClickOpenHandPosePopup() {
+        if (curSelectedModel == null) {
+            toastMessageController.SetText(string.Empty, GetXmlString(5), 2f);
+            return;
+        }
+        if (curSelectedHandSide == -1) {
+            toastMessageController.SetText(string.Empty, GetXmlString(6), 2f);
+            return;
+        }
+
+        prevHandIndex = (curSelectedHandSide == 0) ? curSelectedModel.curLeftHandPose : curSelectedModel.curRightHandPose;
+
+        popupsBG.SetActive(true);
+        handPoseAndPropPopupManager.OpenPopup(curSelectedModel, curSelectedHandSide);
+    }
+
+    /// <summary>
+    /// The figure's data before any preset is the "before" state that AcceptModelPreset records.
+    /// </summary>
+    public void OnClickOpenBodyPresetPopup() {
+        if (curSelectedModel == null) {
+            toastMessageController.SetText(string.Empty, GetXmlString(2), 2f);
+            return;
+        }
+
+        curSelectedModel.FillModelData(out currentModelDataBuffer);
+
+        popupsBG.SetActive(true);
+        modelPosePopupManager.OpenPopup();
+    }
+
+    /// <summary>
+    /// The mirror of CloseAnimationLayer: only the selected figure stays in view while the clip
+    /// list is shown.
+    /// </summary>
+    public void OnClickOpenAnimationLayer() {
+        if (curSelectedModel == null) {
+            toastMessageController.SetText(string.Empty, GetXmlString(2), 2f);
+            return;
+        }
+
+        mainJointController.SetHideAll();
+        curSelectedModel.SelectAll(false);
+        bPrevBackupAnimation = false;
+
+        groupLayer1.SetActive(false);
+        groupLayer3.SetActive(true);
+
+        for (int i = 0; i < myLoadedModelList.Count; ++i) {
+            if (myLoadedModelList[i] != curSelectedModel) {
+                // Hiding a figure clears its isVisible; CloseAnimationLayer must see its own state.
+                bool visible = myLoadedModelList[i].isVisible;
+                myLoadedModelList[i].gameObject.SetActive(false);
+                myLoadedModelList[i].isVisible = visible;
+            }
+        }
+        for (int i = 0; i < myLoadedPropList.Count; ++i) {
+            myLoadedPropList[i].gameObject.SetActive(false);
+        }
+
+        PoserAnimationManager animationManager = groupLayer3.GetComponent<PoserAnimationManager>();
+        animationManager.ShowControlPanel(false);
+        animationManager.ShowClipPanel(true);
+    }
+    #endregion
+
+    #region Purchase.
+    public bool IsPurchaseUser() {
+        return myOptionData.bPurchased;
+    }
+
+    /// <summary>
+    /// A certified user's packs come from the certification, anyone else's from the options,
+    /// the same split NotDLC revokes by.
+    /// </summary>
+    public bool IsPurchaseDLC(int _dlcIndex) {
+        if (myOfflineCertification.isSuccessCertification) {
+            if (_dlcIndex == 1) return myOfflineCertification.hasDLC1;
+            if (_dlcIndex == 2) return myOfflineCertification.hasDLC2;
+        }
+        else {
+            if (_dlcIndex == 1) return myOptionData.isPurchaseDLC1;
+            if (_dlcIndex == 2) return myOptionData.isPurchaseDLC2;
+        }
+        return false;
+    }
+    #endregion
+
+    #region Camera Mode.
+    /// <summary>
+    /// Camera-mode sliders: id 0 is the field of view, id 1 the fish-eye strength.
+    /// </summary>
+    public void SetChangeSlider(int _id, float _value) {
+        if (_id == 0) {
+            Camera.main.fieldOfView = _value;
+        }
+        else if (_id == 1) {
+            curFishEyeValue = _value;
+        }
+    }
+
+    public void SetForcedToggleFishEYEMode(bool _bOn) {
+        isInstantOption_FishEYE = _bOn;
+    }
+
+    // The _SetLayer2 methods apply a camera-mode choice only; the saved options stay as they are.
+    public void _SetLayer2Shadow(bool _bOn) {
+        QualitySettings.shadows = _bOn ? ShadowQuality.All : ShadowQuality.Disable;
+    }
+
+    public void _SetLayer2AA(bool _bOn) {
+        if (_bOn) {
+            QualitySettings.antiAliasing = (myOptionData.AAStep > 0) ? myOptionData.AAStep : 2;
+        }
+        else {
+            QualitySettings.antiAliasing = 0;
+        }
+    }
+
+    public void OnClickToggleLayer2Shadow() {
+        isInstantOption_Shadow = !isInstantOption_Shadow;
+        _SetLayer2Shadow(isInstantOption_Shadow);
+    }
+
+    public void OnClickToggleLayer2AA() {
+        isInstantOption_AA = !isInstantOption_AA;
+        _SetLayer2AA(isInstantOption_AA);
+    }
+
+    public void OnClickToggleLayer2FishEYE() {
+        SetForcedToggleFishEYEMode(!isInstantOption_FishEYE);
+    }
+    #endregion
+
 	/// <summary>
 	/// Applies one history entry to the scene. With _isUndo true the "prev" fields are restored,
 	/// otherwise the "changed" fields are. Each workType reads only some fields of _data, so an

@@ -299,14 +299,14 @@ public class poserMainPopupController : MonoBehaviour
         {
             selectedIndex = 1;
         }
-        controlShadow.Init(this.gameObject, 1, poserMainManager.instance.GetXmlString(65), 2, selectedIndex, ONOFF);
+        controlShadow.Init(this.gameObject, 1, poserMainManager.instance.GetXmlString(65), 2, selectedIndex, ONOFF, false);
 
         selectedIndex = 0;
         if (poserMainManager.instance.myOptionData.bReverseDragMode)
         {
             selectedIndex = 1;
         }
-        controlReverseDrag.Init(this.gameObject, 2, poserMainManager.instance.GetXmlString(130), 2, selectedIndex, ONOFF);
+        controlReverseDrag.Init(this.gameObject, 2, poserMainManager.instance.GetXmlString(130), 2, selectedIndex, ONOFF, false);
 
         // Range bounds are hard-coded here, for example FOV 25 to 60; a stored value outside the
         // range is passed through unchanged.

@@ -176,7 +176,7 @@ public class poserShoePropPopupManager : MonoBehaviour
 				bool _isLock = IsLock(i);
 				bool _isProOnly = IsProOnly(i);
             	_newProp.GetComponent<PoserUIHandElementConroller>().InitPropElement(gameObject, 0, i, _isLock, _propAtlasName, _isProOnly);
-            	_newProp.GetComponent<PoserUIHandElementConroller>().myType = TutorialManager.PoserPropsType.shoe;
+            	_newProp.GetComponent<PoserUIHandElementConroller>().myType = 6;
             	myPropList.Add(_newProp.GetComponent<PoserUIHandElementConroller>());
 			}
 		}

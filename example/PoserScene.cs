@@ -1,0 +1,200 @@
+// The start's scene: builds what the app's scene holds, as the engine would load it, and delivers
+// user actions as a touch would. Program.cs and the tests open the app through this class.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+public partial class PoserScene
+{
+	public poserMainManager Manager { get; private set; }
+	public PoserServer.AccountServer Server { get; private set; }
+	public string DataFolder { get; private set; }
+
+	/// <summary>The popups and layers that open and close; their names are the manager's fields.</summary>
+	public readonly List<GameObject> Popups = new List<GameObject>();
+
+	/// <summary>
+	/// Opens the app: data folder, server stand-in, placeholder assets, the scene (Awake), then
+	/// frames (Start, Update). Ends any app opened before.
+	/// </summary>
+	public static PoserScene Open(string dataFolder, int frames = 30)
+	{
+		EngineHost.Reset();
+		VoxelBusters.NativePlugins.UI.PendingAlerts.Clear();
+		EngineHost.SetDataFolder(dataFolder);
+		PoserScene scene = new PoserScene();
+		scene.DataFolder = dataFolder;
+		scene.Server = new PoserServer.AccountServer();
+		scene.Server.Start();
+		PlayerPrefs.SetString("ServerAddress", scene.Server.BaseAddress);
+		EngineHost.BeginScene();
+		PoserAssets.Register();
+		scene.Build();
+		EngineHost.EndScene();
+		scene.Frames(frames);
+		return scene;
+	}
+
+	/// <summary>Stops the server stand-in and drops the scene.</summary>
+	public void Close()
+	{
+		Server.Stop();
+		EngineHost.Reset();
+	}
+
+	/// <summary>The loaded figures, in load order.</summary>
+	public List<poserModelController> Figures()
+	{
+		return new List<poserModelController>(Manager.myLoadedModelList);
+	}
+
+	/// <summary>The collider of a figure's part (figure 1 is the first loaded), by joint name.</summary>
+	public Collider Part(int figure, string part)
+	{
+		List<poserModelController> figures = Figures();
+		if (figure < 1 || figure > figures.Count) return null;
+		Collider found = null;
+		foreach (PoserHighlightController h in figures[figure - 1].GetComponentsInChildren<PoserHighlightController>())
+		{
+			if (h.name == PoserRig.PartPrefix + part) return h.GetComponent<Collider>();
+			if (found == null && h.name.Contains(part)) found = h.GetComponent<Collider>();
+		}
+		return found;
+	}
+
+	// ---- user actions, as a touch delivers them ----
+
+	/// <summary>Runs frames; a short real pause per frame lets the server's answers arrive.</summary>
+	public void Frames(int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			EngineHost.RunFrame();
+			System.Threading.Thread.Sleep(2);
+		}
+	}
+
+	/// <summary>
+	/// A button's click: "Type.Method [arg]" calls that handler of the first active scene
+	/// component of the type (the scene wires buttons to handlers); a path sends "OnClick" to
+	/// that object, as NGUI does. False when nothing (active, for a path) matched.
+	/// </summary>
+	public bool Click(string target, string arg = null)
+	{
+		int dot = target.IndexOf('.');
+		if (dot > 0 && target.IndexOf('/') < 0 && Find(target) == null)
+		{
+			Component c = FindComponent(target.Substring(0, dot));
+			string name = target.Substring(dot + 1);
+			int argc = arg == null ? 0 : 1;
+			MethodInfo m = c == null ? null : c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(
+				x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= argc && argc <= x.GetParameters().Length);
+			if (m == null) return false;
+			ParameterInfo[] ps = m.GetParameters();
+			object[] args = new object[ps.Length];
+			for (int i = 0; i < ps.Length; i++) args[i] = i < argc ? Convert(arg, ps[i].ParameterType) : ps[i].DefaultValue;
+			try { m.Invoke(c, args); }
+			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+		}
+		else
+		{
+			GameObject go = Find(target);
+			if (go == null || !go.activeInHierarchy) return false;
+			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		}
+		Frames(2);
+		return true;
+	}
+
+	/// <summary>A drag on a slider: pressed, moved to the value (0 to 1), held for frames, released.</summary>
+	public bool Slider(string path, float value, int frames = 1)
+	{
+		GameObject go = Find(path);
+		UISlider slider = go != null && go.activeInHierarchy ? go.GetComponent<UISlider>() : null;
+		if (slider == null) return false;
+		EngineHost.SetMouse(Vector3.zero, true);
+		slider.value = value;
+		Frames(Math.Max(1, frames));
+		EngineHost.SetMouse(Vector3.zero, false);
+		Frames(2);
+		return true;
+	}
+
+	/// <summary>A key press and release (the Back key is Escape).</summary>
+	public void Key(KeyCode key)
+	{
+		EngineHost.PressKey(key);
+		Frames(3);
+	}
+
+	/// <summary>A touch down and up on a collider (a figure's part or a prop); null is empty space.</summary>
+	public void Tap(Collider part)
+	{
+		Vector2 pos = new Vector2(Screen.width / 2, Screen.height / 2);
+		EngineHost.SetRaycastHit(part);
+		EngineHost.SetTouches(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began });
+		Frames(1);
+		EngineHost.SetTouches(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended });
+		Frames(1);
+		EngineHost.SetTouches();
+		EngineHost.SetRaycastHit(null);
+		Frames(1);
+	}
+
+	/// <summary>
+	/// A scene object by name, or by a path of names ("a/b"), each step searching the
+	/// descendants of the last; "name#2" takes the third match. Active objects first.
+	/// </summary>
+	public GameObject Find(string path)
+	{
+		List<GameObject> current = null;
+		foreach (string step in path.Split('/'))
+		{
+			string name = step;
+			int index = 0;
+			int hash = step.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(step.Substring(hash + 1), out index)) name = step.Substring(0, hash);
+			List<GameObject> matches = new List<GameObject>();
+			foreach (GameObject go in EngineHost.SceneObjects)
+				if ((go.name == name || go.name == name + "(Clone)") && (current == null || current.Exists(p => IsUnder(go.transform, p.transform))))
+					matches.Add(go);
+			matches = matches.FindAll(m => m.activeInHierarchy).Concat(matches.FindAll(m => !m.activeInHierarchy)).ToList();
+			if (index >= matches.Count) return null;
+			current = new List<GameObject> { matches[index] };
+		}
+		return current != null && current.Count > 0 ? current[0] : null;
+	}
+
+	/// <summary>The first active scene component whose type has this name (else the first inactive).</summary>
+	public Component FindComponent(string typeName)
+	{
+		Component found = null;
+		foreach (GameObject go in EngineHost.SceneObjects)
+			foreach (Component c in go.GetComponents<Component>())
+				if (c != null && c.GetType().Name == typeName)
+				{
+					if (go.activeInHierarchy) return c;
+					if (found == null) found = c;
+				}
+		return found;
+	}
+
+	static bool IsUnder(Transform t, Transform parent)
+	{
+		for (Transform p = t.parent; p != null; p = p.parent)
+			if (p == parent) return true;
+		return false;
+	}
+
+	static object Convert(string s, Type t)
+	{
+		if (t == typeof(int)) return int.Parse(s);
+		if (t == typeof(float)) return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
+		if (t == typeof(bool)) return s == "1" || s.ToLowerInvariant() == "true";
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		return s;
+	}
+}

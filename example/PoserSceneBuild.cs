@@ -1,0 +1,281 @@
+// The start's scene content: the objects of the app's scene and the inspector data the filler
+// cannot guess (figure names, materials, fonts, preset and animation packs, hand presets, eye
+// positions, the popups' fixed children).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TheNext;
+
+public partial class PoserScene
+{
+	public static readonly string[] LanguageNames = Enum.GetNames(typeof(poserLanguage));
+
+	void Build()
+	{
+		GameObject camera = Child("Main Camera", null, typeof(Camera));
+		camera.tag = "MainCamera";
+		camera.transform.position = new Vector3(0, 1, -5);
+		GameObject uiRoot = Child("UI Root", null, typeof(PoserRotationChecker));
+		Child("UICamera", uiRoot.transform, typeof(Camera), typeof(UICamera));
+		GameObject light = Child("Directional Light", null, typeof(Light));
+		GameObject back = Child("Back Light", null, typeof(Light));
+		GameObject floor = Child("Floor", null, typeof(PhysicalBoneCollider));
+
+		GameObject main = Child("poserMainManager", uiRoot.transform);
+		Manager = Add<poserMainManager>(main);
+		Manager.lightDirection = light;
+		Manager.lightBack = back;
+		Manager.floorObject = floor;
+		Manager.rotaionChecker = uiRoot.GetComponent<PoserRotationChecker>();
+		PoserUILabels labels = Child("myLabelsManager", main.transform, typeof(PoserUILabels)).GetComponent<PoserUILabels>();
+		labels.rootUI = uiRoot;
+		Manager.myLabelsManager = labels;
+		Inspector();
+		Fill(Manager);
+		Fill(Child("PoserBillingManager", null, typeof(PoserBillingManager)).GetComponent<PoserBillingManager>());
+		Popup();
+
+		// Popups, layers and sub pages start closed; the code opens them.
+		PoserStartMenu menu = Manager.startMenu;
+		poserMainPopupController mainPopup = Manager.mainPopupManager;
+		Popups.AddRange(new[] {
+			Manager.privacyPolicyPopup.gameObject, menu.gameObject, Manager.userAccountManager.popup.gameObject, Manager.selectAccountPopup.gameObject,
+			Manager.modelPosePopupManager.gameObject, Manager.myMainPropPopup.gameObject, Manager.myPopupUI_ModelSelector.gameObject,
+			Manager.handPoseAndPropPopupManager.gameObject, Manager.headPropPopupManager.gameObject, Manager.shoePropPopupManager.gameObject,
+			Manager.mySaveLoadPopup.gameObject, Manager.StartPoseManager.gameObject, Manager.popupManager.gameObject, Manager.myShop.gameObject,
+			Manager.myColorPopup_skin.gameObject, Manager.myColorPopup_prop.gameObject, mainPopup.gameObject, Manager.FingerEditManager.gameObject,
+			Manager.myAnimPopup.gameObject, Manager.modelSubMenuManager.gameObject, Manager.mainJointController.gameObject,
+			Manager.groupLayer2, Manager.groupLayer3, Manager.popupsBG, Manager.popupsBG2 });
+		Manager.userAccountManager.popup.gameObject.name = "signInPopup";
+		foreach (GameObject go in Popups) go.SetActive(false);
+		foreach (GameObject page in new[] { menu.subPopup, menu.depthHelp, menu.depthCommunity, menu.depthContact, menu.depthLanguage,
+		                                    menu.depthCredit, mainPopup.depthSetup, mainPopup.depthCompare, mainPopup.depthLanguage })
+			page.SetActive(false);
+
+		// The scene's button wiring that the code's gating rests on (a disabled button ignores clicks).
+		PoserPrivacyPolicyPopup policy = Manager.privacyPolicyPopup;
+		policy.privacyPolicyButton.onClick.Add(new EventDelegate(policy.OnClickAgree));
+		ClickWire.Wire(Child("checkAgreeButton", policy.transform, typeof(UIButton)), policy, "OnClickCheckAgree", null);
+
+		// The scene's slider wiring: each option slider reports its value changes.
+		foreach (GameObject go in EngineHost.SceneObjects)
+			foreach (PoserOptionSliderController s in go.GetComponents<PoserOptionSliderController>())
+				s.slider.onChange.Add(new EventDelegate(s.OnValueChange));
+	}
+
+	/// <summary>The manager's inspector data.</summary>
+	void Inspector()
+	{
+		Transform data = Child("SceneData", Manager.transform).transform;
+		Manager.prefabModelsName = PoserAssets.FigureNames;
+		Manager.bodyMaterials = Materials("Body", 12);
+		Manager.eyeMaterials = Materials("Eye", 15);
+		Manager.propMaterials = Materials("Prop", 16);
+		Manager.material_Selected = Materials("Selected", 1)[0];
+		Font[] fonts = new Font[LanguageNames.Length];
+		for (int i = 0; i < fonts.Length; i++) fonts[i] = new Font { name = "Font_" + LanguageNames[i] };
+		Manager.fontDefault = fonts[1];
+		Manager.languageFonts = fonts;
+		Manager.GroupTopButtons = new[] { Child("TopButton_00", data), Child("TopButton_01", data), Child("TopButton_02", data) };
+
+		GameObject[] hairAcce = new GameObject[8];
+		for (int i = 0; i < hairAcce.Length; i++)
+		{
+			hairAcce[i] = Child("HairAcceTransform_" + i.ToString("00"), data);
+			hairAcce[i].transform.localPosition = new Vector3(0, 0.1f, 0.02f * i);
+		}
+		Manager.DB_hairAcceTransform = hairAcce;
+
+		// Start poses: one group per figure body type (GetModelStartPoseIndex 0..7), three each.
+		GameObject[] start = new GameObject[8];
+		for (int i = 0; i < start.Length; i++)
+			start[i] = PresetGroup("StartPoseGroup_" + i.ToString("00"), data, i, 3, 0, 0, false);
+		Manager.StartPoseCategory = start;
+
+		// Body presets: packs 1..8 (7 and 8 are the DLC packs), one tab each.
+		int[] packTitle = { 288, 289, 290, 291, 292, 293, 209, 280 };
+		GameObject[] body = new GameObject[8];
+		for (int i = 0; i < body.Length; i++)
+			body[i] = PresetGroup("BodyPresetGroup_" + (i + 1).ToString("00"), data, i, i == 0 ? 14 : 4, i + 1, packTitle[i], i >= 6);
+		Manager.BodyPresetCategory = body;
+
+		// Animation packs, one tab each.
+		string[] packs = { "FemaleBasic", "B_Boying" };
+		GameObject[] anims = new GameObject[packs.Length];
+		for (int i = 0; i < packs.Length; i++)
+		{
+			anims[i] = Child("AnimPack_" + packs[i], data);
+			PoserAnimationGroupController g = Add<PoserAnimationGroupController>(anims[i]);
+			g.categoryName = packs[i];
+			g.categoryStringIndex = i == 0 ? 288 : 291;
+			g.iconName = "Img_PoserUI_Icon_AnimationPack01_" + packs[i] + "_{0}";
+			g.anim = new RuntimeAnimatorController { name = packs[i] };
+			for (int j = 0; j < 6; j++)
+				Add<PoserAnimController>(Child(packs[i] + "_" + j.ToString("00"), anims[i].transform)).animName = packs[i] + "_" + j.ToString("00");
+		}
+		Manager.animPresetCategory = anims;
+
+		// Hand presets: one holder per figure body group (9), each with its poses as hand rigs.
+		poserHandPresetGroupController[] hands = new poserHandPresetGroupController[9];
+		for (int i = 0; i < hands.Length; i++)
+		{
+			GameObject g = Child("HandPreset_" + i.ToString("00"), data);
+			hands[i] = Add<poserHandPresetGroupController>(g);
+			for (int j = 0; j < 24; j++)
+			{
+				poserFingerPresetController pose = Add<poserFingerPresetController>(Child("HandPose_" + j.ToString("00"), g.transform));
+				pose.Rot_Hip = PoserRig.Hand(pose.transform, j);
+			}
+		}
+		Manager.ModelHandsPosePreset = hands;
+
+		PoserRig.EyePositions(Manager, data);
+	}
+
+	/// <summary>The popups' fixed children and data.</summary>
+	void Popup()
+	{
+		poserLoadModelPopupController models = Manager.myPopupUI_ModelSelector;
+		List<PoserUIButtonController_ModelSelect> buttons = new List<PoserUIButtonController_ModelSelect>();
+		for (int i = 0; i < PoserAssets.FigureNames.Length; i++)
+		{
+			PoserUIButtonController_ModelSelect b = Button<PoserUIButtonController_ModelSelect>(models, "Model_" + i.ToString("00"), "onClickThis");
+			b.myIndex = i;
+			b.myParent = models;
+			Add<PoserFixedString>(b.labelModelName.gameObject).textIndex = Manager.GetModelNameIndex(i);
+			buttons.Add(b);
+		}
+		models.myChildren = buttons.ToArray();
+
+		poserPopupStartPoseManager startPose = Manager.StartPoseManager;
+		for (int i = 0; i < 4; i++)
+			Button<StartPoseElementController>(startPose, "StartPose_" + i.ToString("00"), "OnClickThis");
+
+		PoserSaveLoadPopupManager save = Manager.mySaveLoadPopup;
+		for (int i = 0; i < 6; i++)
+			Button<poserSaveSlotElementController>(save.rootGrid, "Slot_" + i.ToString("00"), "OnClickSelected");
+
+		PoserShop shop = Manager.myShop;
+		shop.items = new[] { Button<PoserShopItem>(shop, "DLC_01", null), Button<PoserShopItem>(shop, "DLC_02", null) };
+		shop.items[0].dlcIndex = 1;
+		shop.items[1].dlcIndex = 2;
+
+		PoserSelectAccount accounts = Manager.selectAccountPopup;
+		accounts.accountButtons = new[] {
+			Button<PoserStartMenuButton>(accounts, "LoginGameServices", null), Button<PoserStartMenuButton>(accounts, "LoginFacebook", null),
+			Button<PoserStartMenuButton>(accounts, "LoginGoogle", null) };
+		ClickWire.Wire(accounts.accountButtons[0].gameObject, accounts, "Login_Google", null);
+		ClickWire.Wire(accounts.accountButtons[1].gameObject, accounts, "Login_FB", null);
+		ClickWire.Wire(accounts.accountButtons[2].gameObject, accounts, "Login_GooglePlus", null);
+
+		foreach (PoserColorPickPopup colors in new[] { Manager.myColorPopup_skin, Manager.myColorPopup_prop })
+		{
+			for (int i = 0; i < 9; i++)
+				colors.tapList.Add(Button<PoserTapElementController>(colors, "ColorTab_" + i, "OnClickThis"));
+			colors.eyeColors = Colors(15);
+			colors.shoeColors = Colors(2);
+		}
+
+		PoserJointSliderController joints = Manager.mainJointController;
+		List<toggleEyeElementController> eyes = new List<toggleEyeElementController>();
+		for (int i = 0; i < 9; i++)
+			eyes.Add(Button<toggleEyeElementController>(joints, "EyeDir_" + i, "OnClickThis"));
+		joints.dirEyeControllers = eyes.ToArray();
+		Switch(joints.objSwitchButton, new[] { "Move", "Scale", "Rotate" }, new[] { 198, 172, 200 });
+		Switch(joints.objSwitchButtonLight, new[] { "MainLight", "BackLight" }, new[] { 16, 17 });
+		Switch(joints.objSwitchFoot, new[] { "Rotate", "Scale" }, new[] { 200, 199 });
+		Switch(joints.objSwitchButtonEyeOrHead, new[] { "Head", "Eye" }, new[] { 200, 259 });
+
+		PoserUISelectorController selector = Manager.myModels_UISelector;
+		GameObject icon = new GameObject("ObjectIcon");
+		ClickWire.Wire(Add<poserTabElementController>(icon), "OnClickThis");
+		new PoserScene().Fill(icon.GetComponent<poserTabElementController>(), false);
+		EngineHost.RegisterAsset("(scene) ObjectIcon", icon);
+		selector.prefabElement = icon;
+
+		PoserStartMenu menu = Manager.startMenu;
+		poserMainPopupController mainPopup = Manager.mainPopupManager;
+		for (int i = 0; i < LanguageNames.Length; i++)
+		{
+			PoserLanguageElement a = Button<PoserLanguageElement>(menu.depthLanguage.transform, "Language_" + LanguageNames[i], null);
+			ClickWire.Wire(a.gameObject, menu, "OnClickSetLanguage", i);
+			a.myIndex = i;
+			menu.myLanguageButtons.Add(a);
+			UILabel name = Child("Label", a.transform, typeof(UILabel)).GetComponent<UILabel>();
+			name.text = LanguageNames[i];
+			menu.str_lang.Add(name);
+			PoserLanguageElement b = Button<PoserLanguageElement>(mainPopup.depthLanguage.transform, "Language_" + LanguageNames[i], "OnClickThis");
+			b.myIndex = i;
+			b.myParent = mainPopup;
+			mainPopup.myLanguageButtons.Add(b);
+		}
+	}
+
+	/// <summary>A child object with a component, its references filled, its click wired to the handler.</summary>
+	T Button<T>(Component owner, string name, string handler) where T : Component
+	{
+		T c = Add<T>(Child(name, owner.transform));
+		Fill(c);
+		if (handler != null) ClickWire.Wire(c, handler);
+		return c;
+	}
+
+	/// <summary>A switch button's icons and captions, one per mode; a click switches to the next.</summary>
+	static void Switch(GameObject button, string[] icons, int[] captions)
+	{
+		PoserSwitchButton b = button.GetComponent<PoserSwitchButton>();
+		b.buttonNameList = Array.ConvertAll(icons, i => "Img_PoserUI_Icon_" + i);
+		b.buttonDescIndex = captions;
+		ClickWire.Wire(b, "OnClickThis");
+	}
+
+	static Material[] Materials(string name, int count)
+	{
+		Material[] m = new Material[count];
+		Color[] colors = Colors(count);
+		for (int i = 0; i < count; i++)
+		{
+			m[i] = new Material(Shader.Find("Standard")) { name = name + "_" + i.ToString("00") };
+			m[i].color = colors[i];
+		}
+		return m;
+	}
+
+	/// <summary>A row of distinct colours (swatches).</summary>
+	static Color[] Colors(int count)
+	{
+		Color[] c = new Color[count];
+		for (int i = 0; i < count; i++) c[i] = new Color((i * 5 % count) / (float)count, (i * 3 % count) / (float)count, i / (float)count, 1f);
+		return c;
+	}
+
+	/// <summary>
+	/// A preset group: a poserBodyPresetGorupController whose children are figure rigs in the
+	/// preset's pose (RenewalPoserPresetController takes its snapshot from them at Start).
+	/// </summary>
+	static GameObject PresetGroup(string name, Transform parent, int figure, int count, int category, int title, bool props)
+	{
+		GameObject g = Child(name, parent);
+		poserBodyPresetGorupController group = Add<poserBodyPresetGorupController>(g);
+		group.categoryName = name;
+		group.category = category;
+		group.categoryStringIndex = title;
+		group.iconName = "Img_PoserUI_Icon_Poseset_" + name + "_";
+		group.isAttachedProps = props;
+		for (int i = 0; i < count; i++)
+		{
+			GameObject rig = PoserRig.Figure(name + "_" + i.ToString("00"), Math.Min(figure, PoserAssets.FigureNames.Length - 1), true, false);
+			rig.transform.parent = g.transform;
+			PoserRig.Pose(rig, i + 1);
+			if (props)
+			{
+				// The packs' presets hold a weapon in the right hand (fantasy pack 7, modern pack 8).
+				PoserModelHandController hand = rig.GetComponent<poserModelController>().myRightHandController;
+				hand.curCategory = category - 6;
+				hand.curPropIndex = i + 1;
+			}
+			Add<RenewalPoserPresetController>(rig);
+		}
+		return g;
+	}
+}

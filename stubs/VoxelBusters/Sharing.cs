@@ -1,0 +1,62 @@
+// Stand-in for Voxel Busters' Sharing (the OS share sheet and the Twitter composer): records what
+// was shared and completes, on the main thread, with the result the host set.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace VoxelBusters.NativePlugins
+{
+	public delegate void SharingCompletion(eShareResult _result);
+
+	public enum eShareResult
+	{
+		CLOSED,
+		SHARED
+	}
+
+	public interface IShareView
+	{
+		string Text { get; set; }
+		byte[] ImageData { get; }
+		void AttachImage(Texture2D _texture);
+	}
+
+	public abstract class ShareComposer : IShareView
+	{
+		public string Text { get; set; }
+		public byte[] ImageData { get; private set; }
+
+		// The image is encoded at once, so the caller may destroy the texture afterwards.
+		public void AttachImage(Texture2D _texture)
+		{
+			ImageData = _texture == null ? null : _texture.EncodeToPNG();
+		}
+	}
+
+	public class ShareSheet : ShareComposer
+	{
+	}
+
+	public class TwitterShareComposer : ShareComposer
+	{
+	}
+
+	public class Sharing
+	{
+		// Host: every view shown, in order.
+		public static List<IShareView> SharedViews { get; } = new List<IShareView>();
+
+		// Host: how the user leaves the next share views (default: closed).
+		public static eShareResult NextResult { get; set; } = eShareResult.CLOSED;
+
+		public void ShowView(IShareView _view, SharingCompletion _onCompletion)
+		{
+			SharedViews.Add(_view);
+			eShareResult result = NextResult;
+			EngineHost.Post(() =>
+			{
+				if (_onCompletion != null)
+					_onCompletion(result);
+			});
+		}
+	}
+}
