@@ -120,6 +120,7 @@ public static class PoserRig
 		{
 			GameObject glasses = new GameObject("Glasses_" + i.ToString("00"));
 			PoserScene.Add<poserHeadAcceController>(glasses).myRenderer = PoserScene.Add<MeshRenderer>(glasses);
+			glasses.GetComponent<MeshRenderer>().materials = new[] { new Material(Shader.Find("Standard")) };
 			EngineHost.RegisterAsset("Props/prefab_Props_Glasses_" + i.ToString("00"), glasses);
 		}
 		for (int i = 1; i <= 11; i++)
@@ -145,7 +146,7 @@ public static class PoserRig
 	{
 		Transform rot = PoserScene.Child("Rot_" + bone, parent).transform;
 		rot.localPosition = position;
-		PoserScene.Child(bone, rot);
+		PoserScene.Child(bone, rot).transform.localPosition = Vector3.zero;
 		return rot;
 	}
 

@@ -159,6 +159,16 @@ public partial class PoserScene
 		shop.items = new[] { Button<PoserShopItem>(shop, "DLC_01", null), Button<PoserShopItem>(shop, "DLC_02", null) };
 		shop.items[0].dlcIndex = 1;
 		shop.items[1].dlcIndex = 2;
+		foreach (PoserShopItem item in shop.items)
+			ClickWire.Wire(item.purchaseButton.gameObject, item, "PurchaseDLC", null);
+		// The main menu's shop button (menu index 2), shown to Pro users only.
+		Manager.shopButton.buttonIndex = 2;
+		ClickWire.Wire(Manager.shopButton, "OnClickThis");
+		// The store plug-in's settings asset: the app's products by name and store id.
+		VoxelBusters.NativePlugins.NPSettings.Billing.Products = new[] {
+			new VoxelBusters.NativePlugins.BillingProduct(PRODUCTS_NAME.ez_pro, PRODUCTS_ID.ez_pro, "$4.99"),
+			new VoxelBusters.NativePlugins.BillingProduct(PRODUCTS_NAME.ez_fantasy, PRODUCTS_ID.ez_fantasy, "$1.99"),
+			new VoxelBusters.NativePlugins.BillingProduct(PRODUCTS_NAME.ez_weapons, PRODUCTS_ID.ez_weapons, "$1.99") };
 
 		PoserSelectAccount accounts = Manager.selectAccountPopup;
 		accounts.accountButtons = new[] {
@@ -167,6 +177,9 @@ public partial class PoserScene
 		ClickWire.Wire(accounts.accountButtons[0].gameObject, accounts, "Login_Google", null);
 		ClickWire.Wire(accounts.accountButtons[1].gameObject, accounts, "Login_FB", null);
 		ClickWire.Wire(accounts.accountButtons[2].gameObject, accounts, "Login_GooglePlus", null);
+		// The "connecting" popup's cancel button (shown after 3 s) gives up the sign-in.
+		ClickWire.Wire(Manager.userAccountManager.popup.cancelButton, Manager.userAccountManager, "Abortconnect", null);
+		Manager.userAccountManager.popup.cancelButton.SetActive(false);
 
 		foreach (PoserColorPickPopup colors in new[] { Manager.myColorPopup_skin, Manager.myColorPopup_prop })
 		{
@@ -209,6 +222,10 @@ public partial class PoserScene
 			b.myParent = mainPopup;
 			mainPopup.myLanguageButtons.Add(b);
 		}
+		// The options panel's toggle buttons and the screen-rotation button (shown to Pro users).
+		foreach (PoserOptionToggleController t in new[] { mainPopup.controlResolution, mainPopup.controlShadow, mainPopup.controlReverseDrag, mainPopup.controlUIMode })
+			ClickWire.Wire(t, "OnClickThis");
+		ClickWire.Wire(Manager.rotaionChecker.screen_rotButton, Manager, "OnClickScreenRotate", null);
 	}
 
 	/// <summary>A child object with a component, its references filled, its click wired to the handler.</summary>

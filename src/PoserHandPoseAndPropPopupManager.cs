@@ -381,6 +381,7 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
 
     public void RefreshList()
     {
+        Init();
     }
 
     public void RefreshThisCategory()

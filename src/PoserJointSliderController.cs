@@ -321,10 +321,11 @@ public class PoserJointSliderController : MonoBehaviour
 
     public void SetOldPosition()
     {
-        if (isModelMover)
+        if (isModelMover && targetModel != null)
         {
             prevPositionValue = targetModel.transform.position;
             prevRotationValue = targetModel.transform.eulerAngles;
+            prevScaleValue = targetModel.transform.localScale;
         }
     }
 
@@ -2823,6 +2824,7 @@ public class PoserJointSliderController : MonoBehaviour
     public void RefreshPrevValue(Quaternion _mainValue, Quaternion _subValue)
     {
         targetJointPrevValue = _mainValue;
+        targetJointPrevScale = targetJoint.transform.localScale;
 
         if (targetSubJoint != null)
             targetSubJointPrevValue = _subValue;
@@ -3020,6 +3022,9 @@ public class PoserJointSliderController : MonoBehaviour
                     poserMainManager.instance.AddWork_RotateJoint(curSelectedModelID, targetJointPrevValue, targetSubJointPrevValue, targetJoint, targetSubJoint);
 
                 }
+
+                // The rest pose is the baseline of the next drag.
+                RefreshPrevValue(Quaternion.identity, Quaternion.identity);
 
                 // Resetting a hand joint also sets that hand's pose to 0.
                 if (poserMainManager.instance.curSelectedHandSide != -1)

@@ -366,7 +366,7 @@ public class PoserUserAccountManager : MonoBehaviour
         GoogleSignIn.Configuration = configuration;
         GoogleSignIn.Configuration.UseGameSignIn = false;
 
-        GoogleSignIn.DefaultInstance.SignIn().ContinueWith(OnAuthenticationFinished);
+        GoogleSignIn.DefaultInstance.SignIn().ContinueWith(OnAuthenticationFinished, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
     }
 
     void LoginOut_GooglePlus()

@@ -790,7 +790,7 @@ public partial class poserMainManager : MonoBehaviour{
 
     public void OpenStartMenu()
     {
-        startMenu.UpdateLoginSprite(true);
+        startMenu.UpdateLoginSprite(myOfflineCertification.isSuccessCertification);
         startMenu.Open();
     }
 

@@ -226,6 +226,7 @@ public partial class poserMainManager : MonoBehaviour {
 			myOptionData.isPurchaseDLC2 = true;
 		}
 
+		handPoseAndPropPopupManager.RefreshList();
         myShop.Refresh();
 	}
 	

@@ -488,6 +488,12 @@ public partial class poserMainManager : MonoBehaviour {
                 targetModel.transform.localRotation = _data.changedRotationMain;
                 targetModel.transform.localScale = _data.changedVectorScale;
             }
+
+            // As for rotateJoint below: a selected joint's baselines follow the replay.
+            if (mainJointController.CheckSelectedJoint(_data.uniqueID, targetModel, null)) {
+                GameObject sub = mainJointController.targetSubJoint;
+                mainJointController.RefreshPrevValue(targetModel.transform.localRotation, sub != null ? sub.transform.localRotation : Quaternion.identity);
+            }
         }
         else if (_data.workType == poserMainManager.HistoryType.rotateJoint) {     //포즈 관련 - 컨텐츠 뒤로가기
             // Sub joint is optional; when none is found only the main joint is restored, and the
@@ -537,6 +543,7 @@ public partial class poserMainManager : MonoBehaviour {
             else {
                 myModel.transform.localScale = _data.changedVectorScale;
             }
+            mainJointController.SetOldPosition();
         }
         else if (_data.workType == poserMainManager.HistoryType.moveModel) {       //개별모델을 이동한 경우
             poserModelController myModel = GetModelController(_data.uniqueID);
@@ -552,6 +559,7 @@ public partial class poserMainManager : MonoBehaviour {
                 myModel.transform.position = _data.changedVectorPos;
                 myModel.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
             }
+            mainJointController.SetOldPosition();
         }
         else if (_data.workType == poserMainManager.HistoryType.moveGlobalProp) {      //전역 소품들을 이동한 경우
             poserPropController myProp = GetPropController(_data.uniqueID);
@@ -727,8 +735,8 @@ public partial class poserMainManager : MonoBehaviour {
             }
         }
         else if (_data.workType == poserMainManager.HistoryType.copyModel) {        //모델을 복사한다 - 컨텐츠 뒤로가기
-            // Undoing a copy destroys the copy. Redo reloads it under the same uniqueID and then
-            // applies the pose saved when the copy was made.
+            // Undoing a copy destroys the copy. Redo rebuilds it under the same uniqueID from the
+            // data saved when the copy was made (type, dress, colours and pose).
             if (_isUndo) {
                 poserModelController myModel = GetModelController(_data.uniqueID);
                 if (myModel != null)
@@ -742,11 +750,7 @@ public partial class poserMainManager : MonoBehaviour {
                 }
             }
             else {
-                LoadModel_Undo(_data.uniqueID, _data.prevModelData._modelType);
-                // Assumes LoadModel_Undo has just added a model with this ID; there is no null
-                // check before CopyModelInfo.
-                poserModelController curModelController = GetModelController(_data.uniqueID);
-                curModelController.CopyModelInfo(_data.prevModelData, true);
+                DeleteModel_Undo(_data.uniqueID, _data.prevModelData);
             }
         }
         else if (_data.workType == poserMainManager.HistoryType.loadNewModel) {

@@ -180,6 +180,8 @@ public class poserShoePropPopupManager : MonoBehaviour
             	myPropList.Add(_newProp.GetComponent<PoserUIHandElementConroller>());
 			}
 		}
+		// Reused slots take the current purchase and free-time state.
+		RefreshSlot();
 
 		scrollMain.ResetPosition();
 

@@ -354,8 +354,9 @@ public class PoserStartMenu : MonoBehaviour {
         else
             labelMyTier.gameObject.GetComponent<PoserFixedString>().SetText(72);
 
-        loginSprite.spriteName = "Img_PoserUI_Icon_StartingIcon_Certificate01";
-		loginLabel.text = string.Format("{0}\n(ID: {1})",poserMainManager.instance.GetXmlString(299),poserMainManager.instance.myOfflineCertification.GetUserIDString());
+        if (isConnected)
+            loginSprite.spriteName = "Img_PoserUI_Icon_StartingIcon_Certificate01";
+		loginLabel.text = !isConnected ? string.Empty : string.Format("{0}\n(ID: {1})",poserMainManager.instance.GetXmlString(299),poserMainManager.instance.myOfflineCertification.GetUserIDString());
 		tokenLabel.text = string.Format("ID: {0}", poserMainManager.instance.myOfflineCertification.GetUserIDString());
 
 		ResetAccountPopup();

@@ -18,6 +18,10 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        // Scripts waiting for Start (queued when enabled), and those with each loop message.
+        static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
+        static readonly Dictionary<string, List<MonoBehaviour>> loopers = new Dictionary<string, List<MonoBehaviour>>
+            { ["FixedUpdate"] = new List<MonoBehaviour>(), ["Update"] = new List<MonoBehaviour>(), ["LateUpdate"] = new List<MonoBehaviour>() };
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
@@ -31,8 +35,15 @@ namespace UnityEngine
 
         internal static void Clear()
         {
+            // As at the app's end: OnDisable and OnDestroy, then every object is gone.
+            foreach (GameObject g in objects.ToList())
+                foreach (Component c in g.components.ToList())
+                {
+                    if (c.enableSent) { c.enableSent = false; Call(c, "OnDisable"); }
+                    if (c.awoken) Call(c, "OnDestroy");
+                }
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); assets.Clear();
+            objects.Clear(); behaviours.Clear(); startQueue.Clear(); foreach (var l in loopers.Values) l.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); assets.Clear();
             while (posts.TryDequeue(out _)) { }
             building = false; time = fixedTime = 0;
         }
@@ -95,6 +106,9 @@ namespace UnityEngine
             c.go = g;
             g.components.Add(c);
             if (c is Behaviour b) behaviours.Add(b);
+            if (c is MonoBehaviour mb)
+                foreach (var l in loopers)
+                    if (FindMethod(c.GetType(), l.Key, 0) != null) l.Value.Add(mb);
         }
         static void Activate(Component c)
         {
@@ -103,6 +117,7 @@ namespace UnityEngine
             {
                 c.enableSent = true;
                 Call(c, "OnEnable");
+                if (c is MonoBehaviour mb && !mb.started) startQueue.Add(mb);
             }
         }
         static void Deactivate(Component c)
@@ -113,7 +128,11 @@ namespace UnityEngine
         internal static void EnabledChanged(Behaviour b)
         {
             if (b.go == null || !Live(b.go) || !b.awoken || b.destroyed || !b.go.activeInHierarchy) return;
-            if (b.enabledFlag && !b.enableSent) { b.enableSent = true; Call(b, "OnEnable"); }
+            if (b.enabledFlag && !b.enableSent)
+            {
+                b.enableSent = true; Call(b, "OnEnable");
+                if (b is MonoBehaviour mb && !mb.started) startQueue.Add(mb);
+            }
             else if (!b.enabledFlag && b.enableSent) { b.enableSent = false; Call(b, "OnDisable"); }
         }
         internal static void ChangeActivity(GameObject root, Action change)
@@ -300,12 +319,12 @@ namespace UnityEngine
         };
 
         // ---- player loop ----
-        static IEnumerable<MonoBehaviour> Running(bool needStarted) =>
-            behaviours.ToList().OfType<MonoBehaviour>()
-                .Where(m => !m.destroyed && m.awoken && m.started == needStarted && Live(m.go) && m.isActiveAndEnabled);
         static void CallAll(string name)
         {
-            foreach (MonoBehaviour m in Running(true)) if (!m.destroyed && m.isActiveAndEnabled) Call(m, name);
+            List<MonoBehaviour> list = loopers[name];
+            list.RemoveAll(m => m.destroyed);
+            foreach (MonoBehaviour m in list.ToList())
+                if (!m.destroyed && m.started && Live(m.go) && m.isActiveAndEnabled) Call(m, name);
         }
         internal static void RunFrame(float deltaTime)
         {
@@ -318,13 +337,14 @@ namespace UnityEngine
             {
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
             }
-            for (int pass = 0; pass < 10; pass++)
+            for (int pass = 0; pass < 10 && startQueue.Count > 0; pass++)
             {
-                List<MonoBehaviour> pending = Running(false).ToList();
-                if (pending.Count == 0) break;
+                // A script disabled again before its Start is queued anew when it is enabled.
+                List<MonoBehaviour> pending = startQueue.ToList();
+                startQueue.RemoveRange(0, pending.Count);
                 foreach (MonoBehaviour m in pending)
                 {
-                    if (m.started || m.destroyed || !m.isActiveAndEnabled) continue;
+                    if (m.started || m.destroyed || !m.awoken || !Live(m.go) || !m.isActiveAndEnabled) continue;
                     m.started = true;
                     if (Call(m, "Start") is IEnumerator e) StartCoroutine(m, e, "Start");
                 }

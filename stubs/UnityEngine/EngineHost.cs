@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -29,6 +30,8 @@ namespace UnityEngine
             Time.Reset();
             PlayerPrefs.Unload();
             Resources.cache.Clear();
+            // Unity's main thread has a context whose Post runs the callback there at the next frame.
+            SynchronizationContext.SetSynchronizationContext(new MainThreadContext());
         }
 
         /// <summary>Sets Application.persistentDataPath (created if missing); PlayerPrefs lives there.</summary>
@@ -74,5 +77,10 @@ namespace UnityEngine
 
         /// <summary>What the next Physics.Raycast calls hit (null: nothing).</summary>
         public static void SetRaycastHit(Collider collider) => Physics.hitCollider = collider;
+
+        sealed class MainThreadContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => EngineHost.Post(() => d(state));
+        }
     }
 }

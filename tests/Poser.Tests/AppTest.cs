@@ -25,6 +25,9 @@ public abstract class AppTest : IDisposable
 		VoxelBusters.NativePlugins.Billing.SetNextPurchaseResult(null);
 		Google.GoogleSignIn.SetUser(null);
 		Facebook.Unity.FB.SetUser(null, null);
+		PartaGames.Android.PermissionGranterUnity.ClearGrants();
+		PartaGames.Android.PermissionGranterUnity.GrantsWhenAsked = true;
+		PoserUserAccountManager.userKey = string.Empty;   // a new process: the app's static key is empty
 		App = PoserScene.Open(Folder);
 		return App;
 	}
@@ -38,6 +41,42 @@ public abstract class AppTest : IDisposable
 		App.Click("PoserLoginPopup.ClosePopup");
 		App.Click("PoserStartMenu.CloseMenu");
 		return App;
+	}
+
+	/// <summary>
+	/// Makes the current user Pro as a user buys it: the buy-Pro button (signing in with a Google
+	/// account first when not signed in), a store purchase the test sets as paid, frames until the
+	/// server has checked it, then the success alert's button.
+	/// </summary>
+	protected void BecomePro()
+	{
+		Google.GoogleSignIn.SetUser("buyer@example.com");
+		VoxelBusters.NativePlugins.Billing.SetNextPurchaseResult("GPA.0000-0000-0000");
+		App.Click("poserMainManager.onClickPurchasePro");
+		if (!M.myOfflineCertification.isSuccessCertification)
+		{
+			VoxelBusters.NativePlugins.UI.PressAlertButton();
+			App.Click("LoginGoogle");
+		}
+		for (int i = 0; i < 1000 && VoxelBusters.NativePlugins.UI.PendingAlert == null; i++) App.Frames(1);
+		VoxelBusters.NativePlugins.UI.PressAlertButton();
+		App.Frames(2);
+		Assert.True(M.IsPurchaseUser());
+	}
+
+	/// <summary>
+	/// Buys pack 1 or 2 as a Pro user does: the shop, the pack's buy button, a store purchase the
+	/// test sets as paid, frames until the server has checked it, then the success alert's button.
+	/// </summary>
+	protected void BuyDLC(int pack)
+	{
+		VoxelBusters.NativePlugins.Billing.SetNextPurchaseResult("GPA.0000-0000-000" + pack);
+		App.Click("shopButton");
+		App.Click("DLC_0" + pack + "/purchaseButton");
+		for (int i = 0; i < 1000 && VoxelBusters.NativePlugins.UI.PendingAlert == null; i++) App.Frames(1);
+		VoxelBusters.NativePlugins.UI.PressAlertButton();
+		App.Frames(2);
+		Assert.True(M.IsPurchaseDLC(pack));
 	}
 
 	public void Dispose()
