@@ -169,7 +169,7 @@ public class EditTests : AppTest
 		App.Click("ObjectIcon"); App.Click("objSwitchButton"); App.Click("objSwitchButton");
 		App.Slider("sliderYAxis", 0.8f, 3); done();    // turned
 		App.Click("objSwitchButton"); App.Slider("sliderYAxis", 0.9f, 3); done();   // lifted
-		App.Click("poserMainManager.OnClickFindGround"); done();
+		App.Click("poserMainManager.OnClickFindGround"); done();   // redo keeps the figure's turn
 		App.Click("poserMainManager.OnClickModelMenu_ChangeColor", "1"); done();
 		App.Click("PoserUISelectorController.OnClickModelUnderWear"); done();
 		App.Click("poserMainManager.OnClickModelMenu_ChangeModel"); App.Click("Model_02"); done();
@@ -181,14 +181,14 @@ public class EditTests : AppTest
 
 		for (int k = states.Count - 2; k >= 0; k--)
 		{
-			while (M.curHistoryCursor + 1 > entries[k]) App.Click("poserMainManager.OnClickUndo");
+			for (int n = entries[k + 1]; n > entries[k]; n--) App.Click("poserMainManager.OnClickUndo");
 			AssertSame(states[k], State());
 		}
 		App.Click("poserMainManager.OnClickUndo");
 		AssertSame(states[0], State());
 		for (int k = 1; k < states.Count; k++)
 		{
-			while (M.curHistoryCursor + 1 < entries[k]) App.Click("poserMainManager.OnClickRedo");
+			for (int n = entries[k - 1]; n < entries[k]; n++) App.Click("poserMainManager.OnClickRedo");
 			AssertSame(states[k], State());
 		}
 		App.Click("poserMainManager.OnClickRedo");
