@@ -215,7 +215,7 @@ public partial class poserMainManager : MonoBehaviour
         NewModelController.SetID(newModelID, _uniqueID, myModel.EquipedDressID);
         NewModelController.SetMaterial(myModel.materialIndex);
         NewModelController.ChangeVisibleMode(curModelVisibleMode);
-        NewModelController.CopyModelInfo(myModel,false,false, true);
+        NewModelController.CopyModelInfo(myModel,false,false, false);
         NewModelController.SetHairProp(_hair);
         NewModelController.SetGlassesProp(_glasses);
         NewModelController.SetHairAcceProp(_hairAcce);

@@ -226,6 +226,7 @@ public partial class poserMainManager : MonoBehaviour {
 			myOptionData.isPurchaseDLC2 = true;
 		}
 
+		modelPosePopupManager.RefreshList();
 		handPoseAndPropPopupManager.RefreshList();
         myShop.Refresh();
 	}

@@ -837,16 +837,15 @@ public class poserModelController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Copies from a live figure that is about to be replaced. Colours and the hair-physics toggle
-	/// always come along; _isCopyHeadProps adds hair, glasses and hair accessory (a dress swap
-	/// keeps them, a type change does not), _isCopyHandProps the hand props, and _isCopyPose the
-	/// joints, fingers, hand poses and joint scales.
+	/// Copies from a live figure that is about to be replaced. The pose (joints, fingers, hand
+	/// poses, joint scales) and the hair-physics toggle always come along, as every caller keeps
+	/// the pose; _isCopyHeadProps adds hair, glasses and hair accessory (a dress swap keeps them, a
+	/// type change does not), _isCopyHandProps the hand props (the dress swap), and
+	/// _isCopyHeadPropColors the colours of hair, glasses and hair accessory (the undo of a type
+	/// change sets them itself).
 	/// </summary>
-	public void CopyModelInfo(poserModelController _src, bool _isCopyHeadProps, bool _isCopyHandProps, bool _isCopyPose)
+	public void CopyModelInfo(poserModelController _src, bool _isCopyHeadProps, bool _isCopyHandProps, bool _isCopyHeadPropColors)
 	{
-		ChangeMaterialHair(_src.materialIndex_Hair);
-		ChangeMaterialGlasses(_src.materialIndex_Glasses);
-		ChangeMaterialHairAcce(_src.EquipHairAcceMaterial);
 		SetHairPhysics(_src.GetHairPhysicsToggle());
 
 		if (_isCopyHeadProps)
@@ -854,6 +853,13 @@ public class poserModelController : MonoBehaviour
 			SetHairProp(_src.EquipHairType);
 			SetGlassesProp(_src.EquipAcceType);
 			SetHairAcceProp(_src.EquipHairAcceType);
+		}
+
+		if (_isCopyHeadPropColors)
+		{
+			ChangeMaterialHair(_src.materialIndex_Hair);
+			ChangeMaterialGlasses(_src.materialIndex_Glasses);
+			ChangeMaterialHairAcce(_src.EquipHairAcceMaterial);
 		}
 
 		if (_isCopyHandProps)
@@ -866,17 +872,14 @@ public class poserModelController : MonoBehaviour
 			}
 		}
 
-		if (_isCopyPose)
-		{
-			CopyJointList(myJointsList, _src.myJointsList);
-			CopyJointList(mySubJointList, _src.mySubJointList);
-			CopyJointList(myFingerList, _src.myFingerList);
+		CopyJointList(myJointsList, _src.myJointsList);
+		CopyJointList(mySubJointList, _src.mySubJointList);
+		CopyJointList(myFingerList, _src.myFingerList);
 
-			curLeftHandPose = _src.curLeftHandPose;
-			curRightHandPose = _src.curRightHandPose;
-			bEdited_LeftHand = _src.bEdited_LeftHand;
-			bEdited_RightHand = _src.bEdited_RightHand;
-		}
+		curLeftHandPose = _src.curLeftHandPose;
+		curRightHandPose = _src.curRightHandPose;
+		bEdited_LeftHand = _src.bEdited_LeftHand;
+		bEdited_RightHand = _src.bEdited_RightHand;
 
 		RefreshHighlightMesh();
 	}

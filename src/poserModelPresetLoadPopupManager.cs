@@ -382,7 +382,10 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour {
 	}
 
 	public void RefreshList(){
-
+		// A bought or revoked pack changes the pack list; a list not built yet is built on the first open.
+		if (myPoseList.Count > 0) {
+			Init (1);
+		}
 	}
 
 	public void RefreshThisCategory(){

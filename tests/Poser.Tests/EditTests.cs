@@ -95,11 +95,10 @@ public class EditTests : AppTest
 		OpenEditor();
 		AddFigure("Model_00", "StartPose_01");
 		BecomePro();
-		App.Click("shopButton");
-		Billing.SetNextPurchaseResult("GPA.2222-3333-4444");
-		App.Click("DLC_01/purchaseButton");
-		for (int i = 0; i < 1000 && UI.PendingAlert == null; i++) App.Frames(1);
-		UI.PressAlertButton();
+		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
+		Assert.Equal(6, M.modelPosePopupManager.myCategoryList.Count);
+		App.Click("poserModelPresetLoadPopupManager.onClickClose");
+		BuyDLC(1);                                       // after the pack list was built
 		App.Click("PoserShop.Close");
 
 		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
