@@ -20,9 +20,7 @@ public class ClickWire : MonoBehaviour
 	{
 		UIButton button = GetComponent<UIButton>();
 		if (button != null && !button.isEnabled) return;
-		if (target == null) return;
-		if (hasArgument) target.SendMessage(method, argument, SendMessageOptions.DontRequireReceiver);
-		else target.SendMessage(method, null, SendMessageOptions.DontRequireReceiver);
+		if (target != null) target.SendMessage(method, hasArgument ? argument : null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>Wires a click on the target's own object to its handler.</summary>
@@ -80,7 +78,7 @@ public static class PoserAssets
 	}
 
 	/// <summary>A UI prefab: the component with its references filled, a button wired to the handler.</summary>
-	public static GameObject UIPrefab(string path, Type component, string handler)
+	static void UIPrefab(string path, Type component, string handler)
 	{
 		GameObject go = new GameObject(path);
 		Component c = PoserScene.Add(go, component);
@@ -88,7 +86,6 @@ public static class PoserAssets
 		new PoserScene().Fill(c, false);
 		ClickWire.Wire(c, handler);
 		EngineHost.RegisterAsset(path, go);
-		return go;
 	}
 
 	static void Props(string prefix, int count, bool hand)

@@ -85,7 +85,7 @@ public partial class PoserScene
 					continue;
 				}
 				if (t == typeof(string)) { if (v == null) f.SetValue(c, ""); continue; }
-				if (v == null && t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
+				if (v == null && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
 				{
 					f.SetValue(c, Activator.CreateInstance(t));
 					continue;
@@ -135,7 +135,7 @@ public partial class PoserScene
 	{
 		for (Type t = type; t != null && t.Assembly == App; t = t.BaseType)
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+				if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
 					yield return f;
 	}
 

@@ -11,7 +11,6 @@ public partial class PoserScene
 {
 	public poserMainManager Manager { get; private set; }
 	public PoserServer.AccountServer Server { get; private set; }
-	public string DataFolder { get; private set; }
 
 	/// <summary>The popups and layers that open and close; their names are the manager's fields.</summary>
 	public readonly List<GameObject> Popups = new List<GameObject>();
@@ -20,13 +19,12 @@ public partial class PoserScene
 	/// Opens the app: data folder, server stand-in, placeholder assets, the scene (Awake), then
 	/// frames (Start, Update). Ends any app opened before.
 	/// </summary>
-	public static PoserScene Open(string dataFolder, int frames = 30)
+	public static PoserScene Open(string dataFolder)
 	{
 		EngineHost.Reset();
 		VoxelBusters.NativePlugins.UI.PendingAlerts.Clear();
 		EngineHost.SetDataFolder(dataFolder);
 		PoserScene scene = new PoserScene();
-		scene.DataFolder = dataFolder;
 		scene.Server = new PoserServer.AccountServer();
 		scene.Server.Start();
 		PlayerPrefs.SetString("ServerAddress", scene.Server.BaseAddress);
@@ -34,7 +32,7 @@ public partial class PoserScene
 		PoserAssets.Register();
 		scene.Build();
 		EngineHost.EndScene();
-		scene.Frames(frames);
+		scene.Frames(30);
 		return scene;
 	}
 
@@ -135,9 +133,9 @@ public partial class PoserScene
 	{
 		Vector2 pos = new Vector2(Screen.width / 2, Screen.height / 2);
 		EngineHost.SetRaycastHit(part);
-		EngineHost.SetTouches(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Began });
+		EngineHost.SetTouches(new Touch { position = pos, phase = TouchPhase.Began });
 		Frames(1);
-		EngineHost.SetTouches(new Touch { fingerId = 0, position = pos, phase = TouchPhase.Ended });
+		EngineHost.SetTouches(new Touch { position = pos, phase = TouchPhase.Ended });
 		Frames(1);
 		EngineHost.SetTouches();
 		EngineHost.SetRaycastHit(null);
@@ -182,7 +180,8 @@ public partial class PoserScene
 		return found;
 	}
 
-	static bool IsUnder(Transform t, Transform parent)
+	/// <summary>True when parent is above t in the hierarchy.</summary>
+	public static bool IsUnder(Transform t, Transform parent)
 	{
 		for (Transform p = t.parent; p != null; p = p.parent)
 			if (p == parent) return true;

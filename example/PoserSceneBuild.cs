@@ -54,7 +54,7 @@ public partial class PoserScene
 
 		// The scene's button wiring that the code's gating rests on (a disabled button ignores clicks).
 		PoserPrivacyPolicyPopup policy = Manager.privacyPolicyPopup;
-		policy.privacyPolicyButton.onClick.Add(new EventDelegate(policy.OnClickAgree));
+		ClickWire.Wire(policy.privacyPolicyButton.gameObject, policy, "OnClickAgree", null);
 		ClickWire.Wire(Child("checkAgreeButton", policy.transform, typeof(UIButton)), policy, "OnClickCheckAgree", null);
 
 		// The scene's slider wiring: each option slider reports its value changes.

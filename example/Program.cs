@@ -107,7 +107,7 @@ public static class Program
 					if (labels.TryGetValue(l, out old) && old == l.text) continue;
 					labels[l] = l.text;
 					if (string.IsNullOrEmpty(l.text) && old == null) continue;
-					bool isToast = toast != null && IsUnder(l.transform, toast.transform);
+					bool isToast = toast != null && PoserScene.IsUnder(l.transform, toast.transform);
 					Console.WriteLine((isToast ? "  toast " : "  label ") + Path(l.transform) + ": " + Quote(l.text));
 				}
 			}
@@ -215,13 +215,6 @@ public static class Program
 			t = t ?? "";
 			t = t.Replace("\n", "\\n");
 			return "\"" + (t.Length > 120 ? t.Substring(0, 117) + "..." : t) + "\"";
-		}
-
-		static bool IsUnder(Transform t, Transform parent)
-		{
-			for (Transform p = t; p != null; p = p.parent)
-				if (p == parent) return true;
-			return false;
 		}
 
 		/// <summary>The object's names from below the manager (or its root) down.</summary>

@@ -99,7 +99,7 @@ public class PoserFingerEditManager : MonoBehaviour {
         string key = string.Format("{0}{1}{2}", curHandSide == 0 ? "LeftHand" : "RightHand", fingerNames[curFinger], curSegment + 1);
         for (int i = 0; i < targetModel.myFingerList.Count; i++)
         {
-            GameObject joint = targetModel.myFingerList[i].transform.gameObject;
+            GameObject joint = targetModel.myFingerList[i];
             if (joint.name.Contains(key))
             {
                 poserMainManager.instance.mainJointController.SetData(targetModel.uniqueID, key, joint, null, null, 0f, null, Vector3.up);

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -6,37 +5,13 @@ using UnityEngine;
 /// order (0 = init).
 /// </summary>
 public class poserHandPresetGroupController : MonoBehaviour {
-	public List<poserFingerPresetController> myHandPoseList = new List<poserFingerPresetController>();
-
-	// Use this for initialization
-	void Start () {
-		InitList();
-	}
-
-	/// <summary>
-	/// Fills the list from the children when it is empty. The getters call it too, since they may
-	/// be asked before Start has run.
-	/// </summary>
-	private void InitList()
-	{
-		if (myHandPoseList.Count == 0)
-		{
-			for (int i = 0; i < this.transform.childCount; i++)
-			{
-				myHandPoseList.Add(transform.GetChild(i).GetComponent<poserFingerPresetController>());
-			}
-		}
-	}
-
 	public int GetCount()
 	{
-		InitList();
-		return myHandPoseList.Count;
+		return transform.childCount;
 	}
 
 	public poserFingerPresetController GetHandPose(int _index)
 	{
-		InitList();
-		return myHandPoseList[_index];
+		return transform.GetChild(_index).GetComponent<poserFingerPresetController>();
 	}
 }

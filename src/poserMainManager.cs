@@ -355,7 +355,6 @@ public partial class poserMainManager : MonoBehaviour {
 
         mainJointController.SetHideAll();
         curSelectedModel.SelectAll(false);
-        bPrevBackupAnimation = false;
 
         groupLayer1.SetActive(false);
         groupLayer3.SetActive(true);

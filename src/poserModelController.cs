@@ -838,15 +838,16 @@ public class poserModelController : MonoBehaviour
 
 	/// <summary>
 	/// Copies from a live figure that is about to be replaced. The pose (joints, fingers, hand
-	/// poses, joint scales) and the hair-physics toggle always come along, as every caller keeps
-	/// the pose; _isCopyHeadProps adds hair, glasses and hair accessory (a dress swap keeps them, a
-	/// type change does not), _isCopyHandProps the hand props (the dress swap), and
-	/// _isCopyHeadPropColors the colours of hair, glasses and hair accessory (the undo of a type
-	/// change sets them itself).
+	/// poses, joint scales), the hair colour and the hair-physics toggle always come along, as every
+	/// caller keeps them; _isCopyHeadProps adds hair, glasses and hair accessory (a dress swap keeps
+	/// them, a type change does not), _isCopyHandProps the hand props (the dress swap), and
+	/// _isCopyHeadPropColors the colours of glasses and hair accessory (the undo of a type change
+	/// sets those two itself).
 	/// </summary>
 	public void CopyModelInfo(poserModelController _src, bool _isCopyHeadProps, bool _isCopyHandProps, bool _isCopyHeadPropColors)
 	{
 		SetHairPhysics(_src.GetHairPhysicsToggle());
+		ChangeMaterialHair(_src.materialIndex_Hair);
 
 		if (_isCopyHeadProps)
 		{
@@ -857,7 +858,6 @@ public class poserModelController : MonoBehaviour
 
 		if (_isCopyHeadPropColors)
 		{
-			ChangeMaterialHair(_src.materialIndex_Hair);
 			ChangeMaterialGlasses(_src.materialIndex_Glasses);
 			ChangeMaterialHairAcce(_src.EquipHairAcceMaterial);
 		}
@@ -1073,7 +1073,6 @@ public class poserModelController : MonoBehaviour
 			reposition = poserMainManager.instance.GetModelHairAcceTransformInfo(modelID);
 		}
 		myHeadController.AttachHairAcce(newAcce, reposition, EquipHairAcceMaterial);
-		myHeadController.materialIndex_HairAcce = EquipHairAcceMaterial;
 	}
 
 	public void SetHairPhysics(bool _bOn)

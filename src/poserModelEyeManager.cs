@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -7,27 +6,8 @@ using UnityEngine;
 /// centre. poserModelEyeController.SetDirection copies a template's local pose.
 /// </summary>
 public class poserModelEyeManager : MonoBehaviour {
-	public List<GameObject> myModelEyeList = new List<GameObject>();
-
-	// Use this for initialization
-	void Start () {
-		InitList();
-	}
-
-	private void InitList()
-	{
-		if (myModelEyeList.Count == 0)
-		{
-			for (int i = 0; i < this.transform.childCount; i++)
-			{
-				myModelEyeList.Add(transform.GetChild(i).gameObject);
-			}
-		}
-	}
-
 	public GameObject GetEyeTransform(int _modelID, int _side, int _pos)
 	{
-		InitList();
-		return myModelEyeList[_modelID].transform.GetChild(_side).GetChild(_pos).gameObject;
+		return transform.GetChild(_modelID).GetChild(_side).GetChild(_pos).gameObject;
 	}
 }

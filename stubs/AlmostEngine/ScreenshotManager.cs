@@ -1,4 +1,4 @@
-// Stand-in for AlmostEngine's Ultimate Screenshot Creator (ScreenshotManager and its config enums).
+// Stand-in for AlmostEngine's screenshot asset (ScreenshotManager and its config enums).
 // The renderer is not rebuilt: Capture waits for the end of the frame, writes a PNG of a blank
 // screen into Application.persistentDataPath and then calls onCaptureEndDelegate.
 using System;

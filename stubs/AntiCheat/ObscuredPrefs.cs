@@ -34,16 +34,12 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		}
 
 		public static void SetByteArray(string key, byte[] value) { PlayerPrefs.SetString(key, Convert.ToBase64String(value ?? new byte[0])); }
-		// A missing key gives null, or defaultLength bytes of defaultValue when a length is asked for.
-		public static byte[] GetByteArray(string key, byte defaultValue = 0, int defaultLength = 0)
+		// A missing key gives null.
+		public static byte[] GetByteArray(string key, byte defaultValue = 0)
 		{
-			if (PlayerPrefs.HasKey(key))
-				return Convert.FromBase64String(PlayerPrefs.GetString(key, string.Empty));
-			if (defaultLength <= 0)
+			if (!PlayerPrefs.HasKey(key))
 				return null;
-			byte[] filled = new byte[defaultLength];
-			Array.Fill(filled, defaultValue);
-			return filled;
+			return Convert.FromBase64String(PlayerPrefs.GetString(key, string.Empty));
 		}
 
 		public static void Save()

@@ -1,13 +1,10 @@
-// Stand-in for NGUI: a clickable button. Sprite and colours of its states only hold values.
-// A click arrives as NGUI delivers it: the "OnClick" message sent to the button's object; an
-// enabled button then runs its onClick list (the scene's wiring to the app's handler).
-using System.Collections.Generic;
+// Stand-in for NGUI: a clickable button. Sprite and colours of its states only hold values. A click
+// arrives as NGUI delivers it, the "OnClick" message sent to the button's object; the scene's
+// wiring (the start's ClickWire) ignores it while the button is disabled.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
 {
-	public List<EventDelegate> onClick = new List<EventDelegate>();
-
 	/// <summary>A disabled button ignores clicks.</summary>
 	public bool isEnabled = true;
 
@@ -15,9 +12,4 @@ public class UIButton : MonoBehaviour
 	public Color defaultColor = Color.white;
 	public Color hover = Color.white;
 	public Color pressed = Color.white;
-
-	public void OnClick()
-	{
-		if (isEnabled && enabled) EventDelegate.Execute(onClick);
-	}
 }

@@ -1,26 +1,16 @@
-// Stand-in for the Unity engine: Animator and its controller, clips and humanoid types.
+// Stand-in for the Unity engine: Animator and its controller, and the humanoid types.
 // No curves are evaluated: the Animator keeps its state and time, which advance each frame.
 using System.Linq;
 
 namespace UnityEngine
 {
-    public class AnimationClip : Object
-    {
-        public float length { get; set; } = 1f;
-    }
-
-    public class RuntimeAnimatorController : Object
-    {
-        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-    }
+    public class RuntimeAnimatorController : Object { }
 
     public class Avatar : Object { }
 
     public struct AnimatorStateInfo
     {
-        internal string name;
         public float normalizedTime { get; internal set; }
-        public bool IsName(string stateName) => name == stateName;
     }
 
     public class Animator : Behaviour
@@ -28,24 +18,21 @@ namespace UnityEngine
         string state;
         float time;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public Avatar avatar { get; set; }
+        public Avatar avatar { get; }
         public float speed { get; set; } = 1f;
 
-        float Length => runtimeAnimatorController?.animationClips.FirstOrDefault(c => c != null && c.name == state)?.length ?? 1f;
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
+        public void Play(string stateName, int layer, float normalizedTime)
         {
-            if (!float.IsNegativeInfinity(normalizedTime)) time = normalizedTime;
-            else if (stateName != state) time = 0f;
             state = stateName;
+            time = normalizedTime;
         }
-        // Advances the current state by deltaTime (the engine calls this each frame while enabled).
-        public void Update(float deltaTime)
+        // Advances the current state by deltaTime, a state lasting one second (the engine calls this
+        // each frame while enabled).
+        internal void Update(float deltaTime)
         {
-            if (state != null) time += deltaTime * speed / Mathf.Max(Length, 1e-4f);
+            if (state != null) time += deltaTime * speed;
         }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
-            new AnimatorStateInfo { name = state, normalizedTime = time };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = time };
     }
 
     public struct HumanPose

@@ -10,12 +10,6 @@ namespace UnityEngine
 {
     internal static class Engine
     {
-        internal sealed class InvokeEntry
-        {
-            public readonly MonoBehaviour owner; public readonly string method; public double due; public readonly float rate;
-            public InvokeEntry(MonoBehaviour o, string m, double d, float r) { owner = o; method = m; due = d; rate = r; }
-        }
-
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
         // Scripts waiting for Start (queued when enabled), and those with each loop message.
@@ -23,8 +17,7 @@ namespace UnityEngine
         static readonly Dictionary<string, List<MonoBehaviour>> loopers = new Dictionary<string, List<MonoBehaviour>>
             { ["FixedUpdate"] = new List<MonoBehaviour>(), ["Update"] = new List<MonoBehaviour>(), ["LateUpdate"] = new List<MonoBehaviour>() };
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
-        internal static readonly List<(Object obj, double at)> destroyQueue = new List<(Object, double)>();
+        internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly ConcurrentQueue<Action> posts = new ConcurrentQueue<Action>();
         internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
         internal static bool building;
@@ -43,7 +36,7 @@ namespace UnityEngine
                     if (c.awoken) Call(c, "OnDestroy");
                 }
             foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
-            objects.Clear(); behaviours.Clear(); startQueue.Clear(); foreach (var l in loopers.Values) l.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); assets.Clear();
+            objects.Clear(); behaviours.Clear(); startQueue.Clear(); foreach (var l in loopers.Values) l.Clear(); coroutines.Clear(); destroyQueue.Clear(); assets.Clear();
             while (posts.TryDequeue(out _)) { }
             building = false; time = fixedTime = 0;
         }
@@ -156,13 +149,18 @@ namespace UnityEngine
         internal static void EndScene()
         {
             building = false;
-            foreach (GameObject g in SceneObjects)
+            ActivateAll(SceneObjects);
+        }
+        // Awake and OnEnable for the components of the active objects, in order.
+        static void ActivateAll(IEnumerable<GameObject> tree)
+        {
+            foreach (GameObject g in tree.ToList())
                 foreach (Component c in g.components.ToList())
                     if (!c.destroyed && g.activeInHierarchy) Activate(c);
         }
 
         // ---- destroy ----
-        internal static void QueueDestroy(Object o, float t) => destroyQueue.Add((o, time + t));
+        internal static void QueueDestroy(Object o) => destroyQueue.Add(o);
         internal static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
@@ -188,11 +186,11 @@ namespace UnityEngine
             else { o.destroyed = true; return; }
             behaviours.RemoveAll(b => b.destroyed);
             coroutines.RemoveAll(r => { if (r.owner.destroyed) r.done = true; return r.done; });
-            invokes.RemoveAll(i => i.owner.destroyed);
         }
 
         // ---- instantiate ----
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? pos, Quaternion? rot)
+        // A root copy, placed where the original is in the world.
+        internal static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = original as GameObject ?? (original as Component)?.go;
@@ -205,14 +203,9 @@ namespace UnityEngine
                         foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             f.SetValue(kv.Value, MapValue(f.GetValue(sc), map));
             copy.name = src.name + "(Clone)";
-            Transform ct = copy.transform, st = src.transform;
-            if (parent != null) { ct.parentT = parent; parent.children.Add(ct); }
-            if (pos.HasValue) { ct.position = pos.Value; ct.rotation = rot.Value; }
-            else if (parent == null || worldSpace) { ct.position = st.position; ct.rotation = st.rotation; }
-            if (!building && !copy.isAsset)
-                foreach (GameObject g in copy.Tree(false).ToList())
-                    foreach (Component c in g.components.ToList())
-                        if (!c.destroyed && g.activeInHierarchy) Activate(c);
+            copy.transform.position = src.transform.position;
+            copy.transform.rotation = src.transform.rotation;
+            if (!building && !copy.isAsset) ActivateAll(copy.Tree(false));
             return map[original];
         }
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map, Transform parent)
@@ -248,7 +241,7 @@ namespace UnityEngine
                     var nl = (IList)Activator.CreateInstance(v.GetType());
                     foreach (object x in l) nl.Add(MapValue(x, map));
                     return nl;
-                case object x when x.GetType().IsClass && x.GetType().IsSerializable && !(x is string) && !(x is Delegate):
+                case object x when x.GetType().IsClass && x.GetType().IsDefined(typeof(SerializableAttribute), false) && !(x is string) && !(x is Delegate):
                     // Unity serialises [Serializable] class values into the copy, with their references remapped.
                     object c = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(x.GetType());
                     foreach (FieldInfo f in x.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
@@ -259,15 +252,15 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (!owner.go.activeInHierarchy)
             {
-                Debug.LogError($"Coroutine couldn't be started because the the game object '{owner.name}' is inactive!");
+                Debug.LogError($"Coroutine couldn't be started because the game object '{owner.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine, methodName = name };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -332,7 +325,6 @@ namespace UnityEngine
             Time.frameCount++;
             Time.deltaTime = dt;
             time += dt;
-            Time.time = (float)time;
             while (posts.TryDequeue(out Action a))
             {
                 try { a(); } catch (Exception e) { Debug.LogException(e); }
@@ -346,7 +338,7 @@ namespace UnityEngine
                 {
                     if (m.started || m.destroyed || !m.awoken || !Live(m.go) || !m.isActiveAndEnabled) continue;
                     m.started = true;
-                    if (Call(m, "Start") is IEnumerator e) StartCoroutine(m, e, "Start");
+                    if (Call(m, "Start") is IEnumerator e) StartCoroutine(m, e);
                 }
             }
             while (fixedTime + Time.fixedDeltaTime <= time)
@@ -357,24 +349,14 @@ namespace UnityEngine
                 Time.deltaTime = dt;
             }
             CallAll("Update");
-            foreach (InvokeEntry i in invokes.ToList())
-            {
-                if (!invokes.Contains(i) || time < i.due) continue;
-                if (i.rate > 0f) i.due += i.rate; else invokes.Remove(i);
-                MethodInfo m = FindMethod(i.owner.GetType(), i.method, 0);
-                if (m != null) Invoke(i.owner, m, null);
-                else Debug.LogError($"Trying to Invoke method: {i.owner.GetType().Name}.{i.method} couldn't be called.");
-            }
             Resume(ReadyInUpdate);
             foreach (Animator an in behaviours.OfType<Animator>().ToList())
                 if (!an.destroyed && Live(an.go) && an.isActiveAndEnabled) an.Update(dt);
             CallAll("LateUpdate");
             Resume(c => c.wait is WaitForEndOfFrame);
-            foreach (var d in destroyQueue.Where(d => d.at <= time).ToList())
-            {
-                destroyQueue.Remove(d);
-                if (d.obj is not null) DestroyNow(d.obj);
-            }
+            List<Object> due = destroyQueue.ToList();
+            destroyQueue.Clear();
+            foreach (Object o in due) DestroyNow(o);
             Input.EndFrame();
             PlayerPrefs.Flush();
         }

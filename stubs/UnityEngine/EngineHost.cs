@@ -56,16 +56,16 @@ namespace UnityEngine
                 foreach (GameObject x in g.Tree(true)) x.isAsset = true;
         }
 
-        public static void RunFrame(float deltaTime = 1f / 30f) => Engine.RunFrame(deltaTime);
-        public static void RunFrames(int count, float deltaTime = 1f / 30f)
+        public static void RunFrame() => Engine.RunFrame(1f / 30f);
+        public static void RunFrames(int count)
         {
-            for (int i = 0; i < count; i++) Engine.RunFrame(deltaTime);
+            for (int i = 0; i < count; i++) RunFrame();
         }
         public static void RunSeconds(float seconds)
         {
             if (Time.timeScale <= 0f) { RunFrames((int)Math.Ceiling(seconds * 30f - 1e-3)); return; }
             double end = Engine.time + seconds - 1e-6;
-            while (Engine.time < end) Engine.RunFrame(1f / 30f);
+            while (Engine.time < end) RunFrame();
         }
 
         /// <summary>Thread-safe: the action runs on the main thread at the start of the next frame.</summary>

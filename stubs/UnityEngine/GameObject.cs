@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool selfActive = true;
         internal bool isAsset;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -36,32 +35,11 @@ namespace UnityEngine
             if (value != selfActive) Engine.ChangeActivity(this, () => selfActive = value);
         }
 
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.Split('/');
-            bool rooted = name.StartsWith("/");
-            foreach (GameObject g in Engine.SceneObjects)
-            {
-                if (!g.activeInHierarchy || g.name != parts[parts.Length - 1]) continue;
-                Transform t = g.transform;
-                int i = parts.Length - 2;
-                for (; i >= 0 && parts[i] != ""; i--)
-                {
-                    t = t.parentT;
-                    if (t == null || t.name != parts[i]) break;
-                }
-                if (i < 0 || (parts[i] == "" && (!rooted || t.parentT == null))) return g;
-            }
-            return null;
-        }
-
         public Component AddComponent(Type type) => Engine.AddComponent(this, type);
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);
-        public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         internal IEnumerable<GameObject> Tree(bool includeInactive)
@@ -71,30 +49,14 @@ namespace UnityEngine
             foreach (Transform c in transform.children.ToArray())
                 foreach (GameObject g in c.go.Tree(includeInactive)) yield return g;
         }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
-            Tree(includeInactive).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            Tree(includeInactive).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Tree(includeInactive).SelectMany(g => g.components).OfType<T>().ToArray();
-        public Component GetComponentInParent(Type type)
-        {
-            if (!activeInHierarchy) return null;
-            for (Transform t = transform; t != null; t = t.parentT)
-            {
-                Component c = t.go.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInParent<T>() => (T)(object)GetComponentInParent(typeof(T));
+        public Component GetComponentInChildren(Type type) => Tree(false).SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+        public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
+        public T[] GetComponentsInChildren<T>() => Tree(false).SelectMany(g => g.components).OfType<T>().ToArray();
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
     }
 }

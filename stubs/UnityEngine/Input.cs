@@ -4,18 +4,17 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+    public enum TouchPhase { Began = 0, Stationary = 2, Ended = 3, Canceled = 4 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }
 
     public enum KeyCode
     {
-        None = 0, Escape = 27
+        Escape = 27
     }
 
     public static class Input
@@ -23,32 +22,27 @@ namespace UnityEngine
         internal static Touch[] touchList = new Touch[0];
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
         static Vector3 mousePos;
-        static bool held, down, up;
+        static bool held, up;
 
         public static int touchCount => touchList.Length;
         public static Touch[] touches => touchList.ToArray();
-        public static Touch GetTouch(int index) => touchList[index];
         public static Vector3 mousePosition => mousePos;
         public static bool GetMouseButton(int button) => button == 0 && held;
-        public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         // A key pressed by the host is pressed and released within the next frame.
-        public static bool GetKey(KeyCode key) => pressed.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
         public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
 
         internal static void SetMouse(Vector3 position, bool leftHeld)
         {
-            down |= leftHeld && !held;
             up |= !leftHeld && held;
             held = leftHeld;
             mousePos = position;
         }
-        // End of frame: down/up flags cleared; ended touches lifted, the others rest.
+        // End of frame: the up flag cleared; ended touches lifted, the others rest.
         internal static void EndFrame()
         {
             pressed.Clear();
-            down = up = false;
+            up = false;
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => { t.phase = TouchPhase.Stationary; return t; }).ToArray();
         }

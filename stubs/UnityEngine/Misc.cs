@@ -20,10 +20,8 @@ namespace UnityEngine
 
     public enum SystemLanguage
     {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+        Arabic = 1, English = 10, French = 14, German = 15, Indonesian = 20, Japanese = 22, Korean = 23, Polish = 27,
+        Portuguese = 28, Russian = 30, Spanish = 34, Vietnamese = 39, ChineseSimplified = 40, ChineseTraditional = 41
     }
 
     public static class Application
@@ -38,32 +36,30 @@ namespace UnityEngine
         public static void Quit() => EngineHost.QuitRequested = true;
     }
 
-    public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
+    public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }
 
     public struct Resolution
     {
-        public int width, height, refreshRate;
+        public int width, height;
     }
 
     public static class Screen
     {
         public static int width => 1280;
         public static int height => 720;
-        public static float dpi => 320f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
+        public static Resolution currentResolution => new Resolution { width = width, height = height };
     }
 
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         internal const float fixedDeltaTime = 0.02f;
         internal static void Reset()
         {
-            time = deltaTime = 0f;
+            deltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
         }
@@ -72,9 +68,7 @@ namespace UnityEngine
     public static class Random
     {
         static readonly System.Random rng = new System.Random();
-        public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-        public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
     }
 
     public static class Debug
@@ -86,7 +80,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
     }
 
-    public enum ShadowQuality { Disable = 0, HardOnly = 1, All = 2 }
+    public enum ShadowQuality { Disable = 0, All = 2 }
 
     public static class QualitySettings
     {

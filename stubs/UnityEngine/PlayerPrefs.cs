@@ -54,7 +54,5 @@ namespace UnityEngine
         public static void SetFloat(string key, float value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Prefs.Remove(key)) dirty = true; }
-        public static void DeleteAll() { Prefs.Clear(); dirty = true; }
     }
 }

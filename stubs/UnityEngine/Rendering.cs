@@ -8,13 +8,11 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2 }
+    public enum DepthTextureMode { None = 0, Depth = 1 }
 
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
         public DepthTextureMode depthTextureMode { get; set; }
 
         // The first enabled scene camera tagged "MainCamera".
@@ -36,17 +34,12 @@ namespace UnityEngine
             float h = HalfHeight(p.z);
             return transform.position + transform.rotation * new Vector3((p.x - 0.5f) * 2f * h * Aspect, (p.y - 0.5f) * 2f * h, p.z);
         }
-        public Ray ScreenPointToRay(Vector3 p)
-        {
-            Vector3 near = ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, nearClipPlane));
-            return new Ray(near, near - transform.position);
-        }
+        public Ray ScreenPointToRay(Vector3 p) => new Ray();
     }
 
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
     }
 
     public class Shader : Object
@@ -83,14 +76,7 @@ namespace UnityEngine
     {
         Material[] mats = new Material[0];
         public bool enabled { get; set; } = true;
-        public Bounds bounds { get; set; }
 
-        public Material[] sharedMaterials { get => (Material[])mats.Clone(); set => mats = (Material[])(value ?? new Material[0]).Clone(); }
-        public Material sharedMaterial
-        {
-            get => mats.Length > 0 ? mats[0] : null;
-            set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
-        }
         public Material[] materials
         {
             get
@@ -100,12 +86,12 @@ namespace UnityEngine
                         mats[i] = new Material(mats[i]) { name = mats[i].name + " (Instance)", owner = this };
                 return (Material[])mats.Clone();
             }
-            set => sharedMaterials = value;
+            set => mats = (Material[])(value ?? new Material[0]).Clone();
         }
         public Material material
         {
             get => mats.Length > 0 ? materials[0] : null;
-            set => sharedMaterial = value;
+            set { if (mats.Length == 0) mats = new Material[1]; mats[0] = value; }
         }
     }
 
@@ -113,47 +99,27 @@ namespace UnityEngine
 
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
-        // No skinning is computed: the baked mesh is the shared mesh's geometry.
-        public void BakeMesh(Mesh mesh)
-        {
-            mesh.Clear();
-            if (sharedMesh == null) return;
-            mesh.vertices = sharedMesh.vertices;
-        }
+        // No skinning is computed: the baked mesh stays empty.
+        public void BakeMesh(Mesh mesh) { }
     }
 
-    public sealed class Mesh : Object
-    {
-        Vector3[] verts = new Vector3[0];
-        public Vector3[] vertices { get => (Vector3[])verts.Clone(); set { verts = (Vector3[])value.Clone(); RecalculateBounds(); } }
-        public Bounds bounds { get; set; }
-        public void RecalculateBounds()
-        {
-            Bounds b = new Bounds(verts.Length > 0 ? verts[0] : Vector3.zero, Vector3.zero);
-            foreach (Vector3 v in verts) b.Encapsulate(v);
-            bounds = b;
-        }
-        public void Clear() { verts = new Vector3[0]; bounds = default; }
-        internal override Object CloneObject() => new Mesh { name = name, vertices = verts };
-    }
+    // Meshes hold no geometry.
+    public sealed class Mesh : Object { }
 
     public class Font : Object { }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public virtual int width => 0;
     }
 
-    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
     public class Texture2D : Texture
     {
         int w, h;
         Color32[] px;
         public TextureFormat format { get; private set; }
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             format = textureFormat;
@@ -162,15 +128,13 @@ namespace UnityEngine
         void Reinitialize(int width, int height) { w = width; h = height; px = new Color32[w * h]; }
         internal override Object CloneObject() { var t = (Texture2D)base.CloneObject(); t.px = (Color32[])px.Clone(); return t; }
 
-        public override int width { get => w; set { } }
-        public override int height { get => h; set { } }
+        public override int width => w;
+        public int height => h;
         Color32 Fix(Color c) { Color32 p = c; if (format == TextureFormat.RGB24) p.a = 255; return p; }
 
-        public Color GetPixel(int x, int y) => px[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
-        public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = Fix(c); }
-        public Color[] GetPixels() => px.Select(p => (Color)p).ToArray();
-        public Color[] GetPixels(int miplevel) => GetPixels();
-        public void SetPixels(Color[] colors) => SetPixels(colors, 0);
+        Color GetPixel(int x, int y) => px[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)];
+        void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = Fix(c); }
+        public Color[] GetPixels(int miplevel) => px.Select(p => (Color)p).ToArray();
         public void SetPixels(Color[] colors, int miplevel)
         {
             if (colors.Length < px.Length) throw new ArgumentException("Array size must be at least width*height");
@@ -185,15 +149,12 @@ namespace UnityEngine
             Color b = Color.Lerp(GetPixel(x0, y0 + 1), GetPixel(x0 + 1, y0 + 1), fx);
             return Color.Lerp(a, b, fy);
         }
-        public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false) { }
-        // Nothing is rendered: the screen read is blank (the main camera's background colour).
-        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true)
+        public void Apply() { }
+        // Nothing is rendered: the screen read is blank (black).
+        public void ReadPixels(Rect source, int destX, int destY)
         {
-            Camera cam = Camera.main;
-            Color blank = cam != null ? cam.backgroundColor : Color.black;
-            blank.a = 1f;
             for (int y = 0; y < (int)source.height; y++)
-                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, blank);
+                for (int x = 0; x < (int)source.width; x++) SetPixel(destX + x, destY + y, Color.black);
         }
 
         public byte[] EncodeToPNG()
@@ -225,7 +186,7 @@ namespace UnityEngine
         }
 
         // Reads 8-bit PNG (grey, grey+alpha, RGB, RGBA; not interlaced). The texture takes its size.
-        public bool LoadImage(byte[] data, bool markNonReadable = false)
+        public bool LoadImage(byte[] data)
         {
             try
             {
@@ -284,12 +245,6 @@ namespace UnityEngine
             }
             catch (Exception) { return false; }
         }
-    }
-
-    public static class ImageConversion
-    {
-        public static byte[] EncodeToPNG(Texture2D tex) => tex.EncodeToPNG();
-        public static bool LoadImage(Texture2D tex, byte[] data) => tex.LoadImage(data);
     }
 
     static class Png

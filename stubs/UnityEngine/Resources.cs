@@ -11,7 +11,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, TextAsset> cache = new Dictionary<string, TextAsset>();
 
         public static Object Load(string path) => Load(path, typeof(Object));
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (Engine.assets.TryGetValue(path, out Object a) && a && systemTypeInstance.IsInstanceOfType(a)) return a;

@@ -1,5 +1,5 @@
 // Stand-in for Voxel Busters' Sharing (the OS share sheet and the Twitter composer): records what
-// was shared and completes, on the main thread, with the result the host set.
+// was shared and completes, on the main thread, as closed (no sheet is shown).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,15 +9,13 @@ namespace VoxelBusters.NativePlugins
 
 	public enum eShareResult
 	{
-		CLOSED,
-		SHARED
+		CLOSED
 	}
 
 	public interface IShareView
 	{
-		string Text { get; set; }
+		string Text { get; }
 		byte[] ImageData { get; }
-		void AttachImage(Texture2D _texture);
 	}
 
 	public abstract class ShareComposer : IShareView
@@ -45,17 +43,13 @@ namespace VoxelBusters.NativePlugins
 		// Host: every view shown, in order.
 		public static List<IShareView> SharedViews { get; } = new List<IShareView>();
 
-		// Host: how the user leaves the next share views (default: closed).
-		public static eShareResult NextResult { get; set; } = eShareResult.CLOSED;
-
 		public void ShowView(IShareView _view, SharingCompletion _onCompletion)
 		{
 			SharedViews.Add(_view);
-			eShareResult result = NextResult;
 			EngineHost.Post(() =>
 			{
 				if (_onCompletion != null)
-					_onCompletion(result);
+					_onCompletion(eShareResult.CLOSED);
 			});
 		}
 	}
