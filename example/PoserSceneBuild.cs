@@ -106,7 +106,6 @@ public partial class PoserScene
 		{
 			anims[i] = Child("AnimPack_" + packs[i], data);
 			PoserAnimationGroupController g = Add<PoserAnimationGroupController>(anims[i]);
-			g.categoryName = packs[i];
 			g.categoryStringIndex = i == 0 ? 288 : 291;
 			g.iconName = "Img_PoserUI_Icon_AnimationPack01_" + packs[i] + "_{0}";
 			g.anim = new RuntimeAnimatorController { name = packs[i] };

@@ -6,7 +6,6 @@ using UnityEngine;
 /// whose animName is the name of a clip (and state) of the pack's controller, anim.
 /// </summary>
 public class PoserAnimationGroupController : MonoBehaviour {
-    public string categoryName;
     public int categoryStringIndex;
     /// <summary>
     /// Slot sprite name with a {0} for the clip name (PoserUIHandElementConroller.InitAnim).

@@ -32,6 +32,14 @@ public abstract class AppTest : IDisposable
 		return App;
 	}
 
+	/// <summary>Adds a figure as a user does: the main-menu button, a figure type, a start pose (0: none).</summary>
+	protected void AddFigure(int type = 0, int pose = 1)
+	{
+		App.Click("poserMainManager.OnClickMainMenuButton", "0");
+		App.Click("Model_" + type.ToString("00"));
+		App.Click("StartPose_" + pose.ToString("00"));
+	}
+
 	/// <summary>Opens the app past the privacy policy and the sign-in popup, into the editor.</summary>
 	protected PoserScene OpenEditor()
 	{

@@ -11,9 +11,10 @@ public class EditTests : AppTest
 	public void Job20_UndressAndChangeType_UndoActsOnThatFigureWhileAnotherIsSelected()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_01");           // figure 1, selected
-		AddFigure("Model_01", "StartPose_02");           // figure 2
+		AddFigure(0, 1);           // figure 1, selected
+		AddFigure(1, 2);           // figure 2
 		App.Click("poserMainManager.ChangeGlassesMaterial", "5");
+		App.Click("poserMainManager.ChangeHairMaterial", "4");
 		App.Click("PoserUISelectorController.OnClickModelUnderWear");
 		Assert.Equal(0, Fig(1).EquipedDressID);
 		App.Click("poserMainManager.OnClickModelMenu_ChangeModel");
@@ -28,6 +29,7 @@ public class EditTests : AppTest
 		Assert.Equal(0, Fig(1).modelID);
 		Assert.Equal(-20, Arm(1));
 		Assert.Equal(5, Fig(1).materialIndex_Glasses);
+		Assert.Equal(4, Fig(1).materialIndex_Hair);
 		App.Click("poserMainManager.OnClickUndo");      // the undress
 		Assert.Equal(1, Fig(1).EquipedDressID);
 		Assert.Equal(-20, Arm(1));
@@ -44,7 +46,7 @@ public class EditTests : AppTest
 	public void Job20_CopyUpToTheFreeLimit_DeleteOnlyAfterConfirming()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_02");
+		AddFigure(0, 2);
 		App.Click("poserMainManager.OnClickModelMenu_CopyPaste");
 		Assert.Equal(M.GetXmlString(188), M.toastMessageController.labelDesc.text);
 		App.Click("poserMainManager.OnClickModelMenu_CopyPaste");
@@ -69,7 +71,7 @@ public class EditTests : AppTest
 	public void Job21_FreeBodyPresets_LockedSlotsAskForAnAd_CloseRecordsUndoAndAutosaves()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_01");
+		AddFigure(0, 1);
 		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, M.modelPosePopupManager.myCategoryList.Select(c => c._index));
 		App.Click("modelPosePopupManager/PrefabUI_ModelPoseSlot#2");
@@ -93,7 +95,7 @@ public class EditTests : AppTest
 	public void Job21_BoughtPackShowsItsPresets_AppliedWithOrWithoutTheirProps()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_01");
+		AddFigure(0, 1);
 		BecomePro();
 		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
 		Assert.Equal(6, M.modelPosePopupManager.myCategoryList.Count);
@@ -118,8 +120,8 @@ public class EditTests : AppTest
 	public void Job22_AnimationPreset_CancelRestoresThePose_AcceptKeepsTheShownFrameAsOneUndoEntry()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_02");
-		AddFigure("Model_01", "StartPose_01");
+		AddFigure(0, 2);
+		AddFigure(1, 1);
 		PoserAnimationManager player = M.groupLayer3.GetComponent<PoserAnimationManager>();
 		App.Click("poserMainManager.OnClickOpenAnimationLayer");
 		Assert.False(Fig(2).gameObject.activeSelf);
@@ -153,7 +155,7 @@ public class EditTests : AppTest
 		List<int> entries = new List<int>();
 		Action done = () => { states.Add(State()); entries.Add(M.curHistoryCursor + 1); };
 		done();
-		AddFigure("Model_00", "StartPose_01"); done();
+		AddFigure(0, 1); done();
 		App.Tap(App.Part(1, "LeftForeArm")); App.Slider("sliderXAxis", 0.8f, 3); done();
 		App.Tap(App.Part(1, "LeftHand")); App.Slider("sliderWAxis", 0.9f, 3); done();
 		// Selected again after another joint, the hand keeps its scale when a turn is undone.
@@ -198,7 +200,7 @@ public class EditTests : AppTest
 	public void Rule_UndoneEditIsRedone_ANewEditAfterAnUndoDropsTheRedoBranch()
 	{
 		OpenEditor();
-		AddFigure("Model_00", "StartPose_01");
+		AddFigure(0, 1);
 		List<float> start = State();
 		App.Tap(App.Part(1, "LeftArm"));
 		App.Slider("sliderZAxis", 0.8f, 3);
@@ -216,13 +218,6 @@ public class EditTests : AppTest
 		AssertSame(other, State());
 		App.Click("poserMainManager.OnClickUndo");
 		AssertSame(start, State());
-	}
-
-	void AddFigure(string model, string pose)
-	{
-		App.Click("poserMainManager.OnClickMainMenuButton", "0");
-		App.Click(model);
-		App.Click(pose);
 	}
 
 	poserModelController Fig(int uid) { return M.GetModelController(uid); }

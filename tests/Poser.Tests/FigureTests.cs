@@ -3,14 +3,6 @@ using Xunit;
 
 public class FigureTests : AppTest
 {
-	/// <summary>The main-menu button, a figure type and a start pose (0: none).</summary>
-	void AddFigure(int type = 0, int pose = 1)
-	{
-		App.Click("poserMainManager.OnClickMainMenuButton", "0");
-		App.Click("Model_" + type.ToString("00"));
-		App.Click("StartPose_" + pose.ToString("00"));
-	}
-
 	Transform Joint(string name, int figure = 1)
 	{
 		return App.Figures()[figure - 1].GetJointAtName("Rot_" + name).transform;

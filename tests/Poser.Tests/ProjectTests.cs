@@ -16,13 +16,6 @@ public class ProjectTests : AppTest
 		App.Click("PoserLoginPopup.ClosePopup");
 	}
 
-	void AddFigure()
-	{
-		App.Click("poserMainManager.OnClickMainMenuButton", "0");
-		App.Click("Model_00");
-		App.Click("StartPose_01");
-	}
-
 	[Fact]
 	public void Job2_StartMenuPagesLinksMailAndExit()
 	{

@@ -4,13 +4,6 @@ using Xunit;
 
 public class PropTests : AppTest
 {
-	void AddFigure()
-	{
-		App.Click("poserMainManager.OnClickMainMenuButton", "0");
-		App.Click("Model_00");
-		App.Click("StartPose_01");
-	}
-
 	/// <summary>A click on that object (a slot, tab or swatch), as NGUI sends it.</summary>
 	void Press(Component c)
 	{
