@@ -15,13 +15,15 @@ public partial class PoserScene
 		GameObject camera = Child("Main Camera", null, typeof(Camera));
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 1, -5);
+		// The manager starts first: a Pro restart knows the purchase when the rotation checker starts.
+		GameObject main = Child("poserMainManager", null);
 		GameObject uiRoot = Child("UI Root", null, typeof(PoserRotationChecker));
+		main.transform.parent = uiRoot.transform;
 		Child("UICamera", uiRoot.transform, typeof(Camera), typeof(UICamera));
 		GameObject light = Child("Directional Light", null, typeof(Light));
 		GameObject back = Child("Back Light", null, typeof(Light));
 		GameObject floor = Child("Floor", null, typeof(PhysicalBoneCollider));
 
-		GameObject main = Child("poserMainManager", uiRoot.transform);
 		Manager = Add<poserMainManager>(main);
 		Manager.lightDirection = light;
 		Manager.lightBack = back;

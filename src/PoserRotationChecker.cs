@@ -223,15 +223,6 @@ public class PoserRotationChecker : MonoBehaviour {
 
 
         screen_rotButton.SetActive(true);
-        // At launch Start runs before the stored purchase is known, so the saved orientation is applied here.
-        if (poserMainManager.instance.myOptionData.screen_rot == 2)
-        {
-            LockLandscapeLeft();
-        }
-        else if (poserMainManager.instance.myOptionData.screen_rot == 3)
-        {
-            LockLandscapeRight();
-        }
 
         // Potrait
         SetAnchorPotrait(leftTopOrig, AnchorLeftTop, true, true);

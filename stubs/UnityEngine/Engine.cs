@@ -316,8 +316,9 @@ namespace UnityEngine
         {
             List<MonoBehaviour> list = loopers[name];
             list.RemoveAll(m => m.destroyed);
-            foreach (MonoBehaviour m in list.ToList())
-                if (!m.destroyed && m.started && Live(m.go) && m.isActiveAndEnabled) Call(m, name);
+            // A script enabled during the pass is called from the next frame on.
+            foreach (MonoBehaviour m in list.Where(m => m.started && Live(m.go) && m.isActiveAndEnabled).ToList())
+                if (!m.destroyed && Live(m.go) && m.isActiveAndEnabled) Call(m, name);
         }
         internal static void RunFrame(float deltaTime)
         {
