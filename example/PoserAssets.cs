@@ -2,25 +2,29 @@
 // paths the app's Resources.Load asks for. Called between EngineHost.BeginScene and EndScene, so
 // the prefabs never get Awake.
 using System;
+using System.Reflection;
 using UnityEngine;
 using DigitalRubyShared;
 
 /// <summary>
 /// A button's click wiring as the scene holds it (NGUI's onClick list): "OnClick" on the object
-/// calls the handler of the given component, unless the object's UIButton is disabled.
+/// calls the public handler of the given component, with the argument the scene gives (an int or
+/// a bool) or none, unless the object's UIButton is disabled.
 /// </summary>
 public class ClickWire : MonoBehaviour
 {
 	public Component target;
 	public string method;
-	public bool hasArgument;
-	public int argument;
+	public object argument;
 
 	void OnClick()
 	{
 		UIButton button = GetComponent<UIButton>();
 		if (button != null && !button.isEnabled) return;
-		if (target != null) target.SendMessage(method, hasArgument ? argument : null, SendMessageOptions.DontRequireReceiver);
+		// As NGUI's EventDelegate: the handler is called directly, on a closed popup too.
+		MethodInfo m = target.GetType().GetMethod(method, argument == null ? Type.EmptyTypes : new[] { argument.GetType() });
+		try { m.Invoke(target, argument == null ? null : new[] { argument }); }
+		catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
 	}
 
 	/// <summary>Wires a click on the target's own object to its handler.</summary>
@@ -29,14 +33,20 @@ public class ClickWire : MonoBehaviour
 		Wire(target.gameObject, target, method, null);
 	}
 
-	/// <summary>Wires a click on the button object to the target's handler, with an int argument or none.</summary>
-	public static void Wire(GameObject button, Component target, string method, int? argument)
+	/// <summary>Wires a click on the button object to the target's handler, with an argument or none.</summary>
+	public static void Wire(GameObject button, Component target, string method, object argument)
 	{
 		ClickWire w = button.AddComponent<ClickWire>();
 		w.target = target;
 		w.method = method;
-		w.hasArgument = argument.HasValue;
-		w.argument = argument ?? 0;
+		w.argument = argument;
+	}
+
+	/// <summary>True when this wire calls Type.Method with the argument as typed (null: none).</summary>
+	public bool Calls(string handler, string arg)
+	{
+		return target != null && target.GetType().Name + "." + method == handler
+		       && (argument == null ? arg == null : string.Equals(argument.ToString(), arg, StringComparison.OrdinalIgnoreCase));
 	}
 }
 

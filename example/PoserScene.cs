@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
@@ -76,33 +75,24 @@ public partial class PoserScene
 	}
 
 	/// <summary>
-	/// A button's click: "Type.Method [arg]" calls that handler of the first active scene
-	/// component of the type (the scene wires buttons to handlers); a path sends "OnClick" to
-	/// that object, as NGUI does. False when nothing (active, for a path) matched.
+	/// A button's click, as a touch reaches it: by the button object's name or path, or by
+	/// "Type.Method [arg]", the button that the scene wires to that handler (with that argument).
+	/// NGUI sends "OnClick" to it only when it is shown and enabled and the interface is drawn.
+	/// False when no such button can be touched.
 	/// </summary>
 	public bool Click(string target, string arg = null)
 	{
-		int dot = target.IndexOf('.');
-		if (dot > 0 && target.IndexOf('/') < 0 && Find(target) == null)
-		{
-			Component c = FindComponent(target.Substring(0, dot));
-			string name = target.Substring(dot + 1);
-			int argc = arg == null ? 0 : 1;
-			MethodInfo m = c == null ? null : c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).FirstOrDefault(
-				x => x.Name == name && x.GetParameters().Count(p => !p.IsOptional) <= argc && argc <= x.GetParameters().Length);
-			if (m == null) return false;
-			ParameterInfo[] ps = m.GetParameters();
-			object[] args = new object[ps.Length];
-			for (int i = 0; i < ps.Length; i++) args[i] = i < argc ? Convert(arg, ps[i].ParameterType) : ps[i].DefaultValue;
-			try { m.Invoke(c, args); }
-			catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
-		}
-		else
-		{
-			GameObject go = Find(target);
-			if (go == null || !go.activeInHierarchy) return false;
-			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		}
+		GameObject button = Find(target);
+		if (button == null && target.IndexOf('.') > 0)
+			button = EngineHost.SceneObjects.FirstOrDefault(go => go.GetComponents<ClickWire>().Any(w => w.Calls(target, arg)) && Reachable(go));
+		return Click(button);
+	}
+
+	/// <summary>A click on the button object, when a touch can reach it.</summary>
+	public bool Click(GameObject button)
+	{
+		if (button == null || !Reachable(button)) return false;
+		button.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 		Frames(2);
 		return true;
 	}
@@ -111,14 +101,23 @@ public partial class PoserScene
 	public bool Slider(string path, float value, int frames = 1)
 	{
 		GameObject go = Find(path);
-		UISlider slider = go != null && go.activeInHierarchy ? go.GetComponent<UISlider>() : null;
-		if (slider == null) return false;
+		UISlider slider = go != null && Reachable(go) ? go.GetComponent<UISlider>() : null;
+		if (slider == null || !slider.enabled) return false;
 		EngineHost.SetMouse(Vector3.zero, true);
 		slider.value = value;
 		Frames(Math.Max(1, frames));
 		EngineHost.SetMouse(Vector3.zero, false);
 		Frames(2);
 		return true;
+	}
+
+	/// <summary>What a touch can reach: shown, drawn by the interface camera, its collider and button on.</summary>
+	static bool Reachable(GameObject go)
+	{
+		Camera ui = UICamera.mainCamera;
+		Collider c = go.GetComponent<Collider>();
+		UIButton b = go.GetComponent<UIButton>();
+		return go.activeInHierarchy && (ui == null || ui.enabled) && (c == null || c.enabled) && (b == null || b.isEnabled);
 	}
 
 	/// <summary>A key press and release (the Back key is Escape).</summary>
@@ -166,34 +165,11 @@ public partial class PoserScene
 		return current != null && current.Count > 0 ? current[0] : null;
 	}
 
-	/// <summary>The first active scene component whose type has this name (else the first inactive).</summary>
-	public Component FindComponent(string typeName)
-	{
-		Component found = null;
-		foreach (GameObject go in EngineHost.SceneObjects)
-			foreach (Component c in go.GetComponents<Component>())
-				if (c != null && c.GetType().Name == typeName)
-				{
-					if (go.activeInHierarchy) return c;
-					if (found == null) found = c;
-				}
-		return found;
-	}
-
 	/// <summary>True when parent is above t in the hierarchy.</summary>
 	public static bool IsUnder(Transform t, Transform parent)
 	{
 		for (Transform p = t.parent; p != null; p = p.parent)
 			if (p == parent) return true;
 		return false;
-	}
-
-	static object Convert(string s, Type t)
-	{
-		if (t == typeof(int)) return int.Parse(s);
-		if (t == typeof(float)) return float.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
-		if (t == typeof(bool)) return s == "1" || s.ToLowerInvariant() == "true";
-		if (t.IsEnum) return Enum.Parse(t, s, true);
-		return s;
 	}
 }

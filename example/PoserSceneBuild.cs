@@ -36,6 +36,7 @@ public partial class PoserScene
 		Fill(Manager);
 		Fill(Child("PoserBillingManager", null, typeof(PoserBillingManager)).GetComponent<PoserBillingManager>());
 		Popup();
+		Panels();
 
 		// Popups, layers and sub pages start closed; the code opens them.
 		PoserStartMenu menu = Manager.startMenu;
@@ -46,7 +47,7 @@ public partial class PoserScene
 			Manager.handPoseAndPropPopupManager.gameObject, Manager.headPropPopupManager.gameObject, Manager.shoePropPopupManager.gameObject,
 			Manager.mySaveLoadPopup.gameObject, Manager.StartPoseManager.gameObject, Manager.popupManager.gameObject, Manager.myShop.gameObject,
 			Manager.myColorPopup_skin.gameObject, Manager.myColorPopup_prop.gameObject, mainPopup.gameObject, Manager.FingerEditManager.gameObject,
-			Manager.myAnimPopup.gameObject, Manager.modelSubMenuManager.gameObject, Manager.mainJointController.gameObject,
+			Manager.myAnimPopup.gameObject, Manager.modelSubMenuManager.menuForModel, Manager.modelSubMenuManager.menuForProp, Manager.mainJointController.gameObject,
 			Manager.groupLayer2, Manager.groupLayer3, Manager.popupsBG, Manager.popupsBG2 });
 		Manager.userAccountManager.popup.gameObject.name = "signInPopup";
 		foreach (GameObject go in Popups) go.SetActive(false);
@@ -227,6 +228,158 @@ public partial class PoserScene
 		foreach (PoserOptionToggleController t in new[] { mainPopup.controlResolution, mainPopup.controlShadow, mainPopup.controlReverseDrag, mainPopup.controlUIMode })
 			ClickWire.Wire(t, "OnClickThis");
 		ClickWire.Wire(Manager.rotaionChecker.screen_rotButton, Manager, "OnClickScreenRotate", null);
+	}
+
+	/// <summary>
+	/// The interface's panels and their buttons: each button under the panel that shows it, wired
+	/// to its handler (with the scene's argument); where the app holds the button, that object.
+	/// </summary>
+	void Panels()
+	{
+		poserMainManager m = Manager;
+		// The editor layer, hidden in camera and animation mode: top and bottom menus, history,
+		// the object list with the selection's name tag, the figure and prop menus.
+		Under(m.groupLayer1, m.underMainMenu, m.uiGroupWorkHistory, m.myModels_UISelector.gameObject, m.modelSubMenuManager.gameObject);
+		Under(m.groupLayer1, m.GroupTopButtons);
+		Button(m.GroupTopButtons[0], m, "OnClickOpenMenu");
+		Button(m.GroupTopButtons[1], m, "OnClickCameraMode");
+		Button(m.GroupTopButtons[2], m, "OnClickChangeMaterial");
+		Button(m.GroupTopButtons[2], m, "OnClickHideAllUI");
+		Under(m.underMainMenu, m.shopButton.gameObject);
+		Button(m.underMainMenu, m, "OnClickMainMenuButton", 0);
+		Button(m.underMainMenu, m.myMainPropPopup, "OpenPopup");
+		Button(m.underMainMenu, m.mySaveLoadPopup, "InitPopup", false);
+		Button(m.underMainMenu, m.mySaveLoadPopup, "InitPopup", true);
+		Button(m.uiGroupWorkHistory, m, "OnClickUndo");
+		Button(m.uiGroupWorkHistory, m, "OnClickRedo");
+		PoserUISelectorController selector = m.myModels_UISelector;
+		Under(selector.curSelectInfo, selector.toggleButtonVisible.gameObject, selector.toggleHairPhysics.gameObject, selector.toggleDressEquip.gameObject);
+		ClickWire.Wire(selector.toggleButtonVisible.gameObject, selector, "OnClickVisibleModel", null);
+		ClickWire.Wire(selector.toggleHairPhysics.gameObject, selector, "OnClickPhysicsHair", null);
+		ClickWire.Wire(selector.toggleDressEquip.gameObject, selector, "OnClickModelUnderWear", null);
+		Button(selector.curSelectInfo, m, "OnClickOpenModelMenu");
+		PoserObjectSelecterSubPopupManager sub = m.modelSubMenuManager;
+		foreach (string h in new[] { "OnClickModelMenu_ResetPose", "OnClickModelMenu_Symm", "OnClickModelMenu_CopyPaste", "OnClickModelMenu_DeleteModel",
+		                             "OnClickModelMenu_ChangeModel", "OpenColorPopup_Skin", "OnClickOpenBodyPresetPopup", "OnClickOpenAnimationLayer" })
+			Button(sub.menuForModel, m, h);
+		foreach (string h in new[] { "OnClickPropMenu_CopyPaste", "OnClickPropMenu_Reset", "OnClickPropMenu_Delete", "OpenColorPopup_Prop" })
+			Button(sub.menuForProp, m, h);
+		Button(sub.menuForModel, sub, "onClickCloseSubMenu");
+		Button(sub.menuForProp, sub, "onClickCloseSubMenu");
+
+		// The joint panel: its own buttons, the mover's drop to the ground, the eye grid's page.
+		PoserJointSliderController joints = m.mainJointController;
+		ClickWire.Wire(joints.buttonResetJoint.gameObject, joints, "OnClickResetJoint", null);
+		ClickWire.Wire(joints.buttonMirrorJoint.gameObject, joints, "OnClickMirrorJoint", null);
+		ClickWire.Wire(joints.buttonHandPose.gameObject, m, "OnClickOpenHandPosePopup", null);
+		ClickWire.Wire(joints.buttonHeadProp.gameObject, m, "OnClickHeadProps", null);
+		ClickWire.Wire(joints.buttonShoeProp.gameObject, m, "OnClickShoe", null);
+		Button(joints.groupMainController, m, "OnClickFindGround");
+		Under(joints.groupEyeDirController, joints.tapLeftEye, joints.tapRightEye, joints.toggleEyeControl_Same.gameObject);
+		Under(joints.groupEyeDirController, Array.ConvertAll(joints.dirEyeControllers, e => e.gameObject));
+		ClickWire.Wire(joints.tapLeftEye.GetComponent<SliderTapController>(), "onClickThis");
+		ClickWire.Wire(joints.tapRightEye.GetComponent<SliderTapController>(), "onClickThis");
+		ClickWire.Wire(joints.toggleEyeControl_Same.gameObject, joints, "onClickEyeControl_Same", null);
+
+		// Camera mode (layer 2) and the animation layer (layer 3).
+		Under(m.groupLayer2, m.UIlayer2Group, m.UILayer2Group_Under);
+		foreach (string h in new[] { "OnClickCancelCameraMode", "OnclickTakeScreenShotNormal", "OnClickTakeScreenShotTransparent", "NativeShare", "TwitterShare",
+		                             "OnClickControlLight", "OnClickControlCamera", "OnClickToggleLayer2Shadow", "OnClickToggleLayer2AA" })
+			Button(m.UIlayer2Group, m, h);
+		Under(m.UILayer2Group_Under, m.sliderLayer2_FOV.gameObject, m.sliderLayer2_FishEYE.gameObject);
+		PoserAnimationManager player = m.groupLayer3.GetComponent<PoserAnimationManager>();
+		Button(player.controlPanel, player, "OnClickAccept");
+		Button(player.controlPanel, player, "OnClickCancel");
+
+		// The start menu, its sub pages, the sign-in popup.
+		PoserStartMenu menu = m.startMenu;
+		foreach (string h in new[] { "CloseMenu", "OpenAccountPopup", "OnClickHelp", "OnClickChangeLanguage", "OnClickCommunity", "OnClickContact", "OnClickExit" })
+			Button(menu.gameObject, menu, h);
+		Under(menu.subPopup, menu.depthHelp, menu.depthCommunity, menu.depthContact, menu.depthLanguage, menu.depthCredit);
+		Button(menu.subPopup, menu, "CloseSubPopup");
+		for (int i = 6; i <= 11; i++) Button(i < 9 ? menu.depthHelp : menu.depthCommunity, menu, "OpenUrl", i);
+		Button(menu.depthContact, menu, "SendMailContact");
+		Button(menu.depthContact, menu, "SendMainTranslate");
+		Button(menu.depthContact, menu, "OnClickCredit");
+		PoserLoginPopup login = m.userAccountManager.popup;
+		Button(login.loginPopup, login, "ClosePopup");
+		Button(login.loginPopup, login, "OpenAccountPopup");
+		Under(login.connectingPopup, login.cancelButton);
+
+		// The main menu: its pages, the purchase group (Free users), restore, the options' controls.
+		poserMainPopupController main = m.mainPopupManager;
+		Button(main.gameObject, main, "CloseButton");
+		foreach (string h in new[] { "OnClickNewProject", "OnClickExit", "OnClickSetup", "OnClickChangeLanguage", "OnClickContact" })
+			Button(main.depthMain, main, h);
+		Under(main.depthMain, main.GroupPurchase, main.restoreButton);
+		Button(main.GroupPurchase, m, "onClickPurchasePro");
+		ClickWire.Wire(main.restoreButton, m, "onClickRestore", null);
+		Under(main.depthSetup, Array.ConvertAll(new Component[] { main.controlResolution, main.controlShadow, main.controlFOV, main.controlSliderForce,
+		                                                          main.controlSliderAcce, main.controlReverseDrag, main.controlUIMode }, c => c.gameObject));
+
+		// The popups' buttons: where the app shows and hides a button by its label, that label.
+		poserPopupController confirm = m.popupManager;
+		Label(confirm.labelYes, confirm, "OnClickYes");
+		Label(confirm.labelNo, confirm, "OnClickNo");
+		poserLoadModelPopupController models = m.myPopupUI_ModelSelector;
+		Button(models.gameObject, models, "closePopup");
+		Label(models.labelWatchAds, models, "OnClickWatchAds");
+		Button(m.StartPoseManager.gameObject, m.StartPoseManager, "OnClickClose");
+		PoserMainPropPopupManager props = m.myMainPropPopup;
+		Label(props.labelAccept, props, "onClickAccept");
+		Label(props.labelClosePopup, props, "onClickClose");
+		Label(props.labelWatchAds, props, "OnClickVideoAds");
+		PoserHandPoseAndPropPopupManager hand = m.handPoseAndPropPopupManager;
+		Label(hand.labelAccept, hand, "onClickAccept");
+		Label(hand.labelClosePopup, hand, "onClickClose");
+		Label(hand.labelWatchAds, hand, "OnClickVideoAds");
+		Label(hand.labelFingerEdit, hand, "onClickEditFinger");
+		poserHeadPropPopupManager head = m.headPropPopupManager;
+		Label(head.labelAccept, head, "onClickAccept");
+		Label(head.labelClosePopup, head, "onClickClose");
+		Label(head.labelWatchAds, head, "OnClickVideoAds");
+		poserShoePropPopupManager shoe = m.shoePropPopupManager;
+		Label(shoe.labelAccept, shoe, "onClickAccept");
+		Label(shoe.labelClosePopup, shoe, "onClickClose");
+		Label(shoe.labelWatchAds, shoe, "OnClickVideoAds");
+		poserModelPresetLoadPopupManager body = m.modelPosePopupManager;
+		Label(body.labelAccept, body, "onClickAccept");
+		Label(body.labelClosePopup, body, "onClickClose");
+		Label(body.labelWatchAds, body, "OnClickWatchAds");
+		ClickWire.Wire(body.objToggleIncludeProps, body, "onClickAttachedProp", null);
+		PoserAnimationPresetPopup anims = m.myAnimPopup;
+		Label(anims.acceptLabel, anims, "OnClickAccept");
+		Label(anims.closeLabel, anims, "OnClickClose");
+		Label(anims.watchAdsLabel, anims, "OnClickWatchAds");
+		PoserSaveLoadPopupManager save = m.mySaveLoadPopup;
+		Label(save.labelClose, save, "OnClickClose");
+		Label(save.labelSaveCurrent, save, "OnClickSaveSelectedSlot");
+		Label(save.labelLoadCurrent, save, "OnClickLoadSelectedSlot");
+		Label(save.labelDeleteCurrent, save, "OnClickDeleteSelectSlot");
+		Label(save.labelLoadCurrent_FreeMode, save, "OnClickWatchAdsAfterLoad");
+		Button(m.myShop.gameObject, m.myShop, "Close");
+		Button(m.myColorPopup_skin.gameObject, m.myColorPopup_skin, "ClosePopup");
+		Button(m.myColorPopup_prop.gameObject, m.myColorPopup_prop, "ClosePopup");
+		Button(m.FingerEditManager.gameObject, m.FingerEditManager, "OnClickAccept");
+		Button(m.FingerEditManager.gameObject, m.FingerEditManager, "OnClickCancel");
+	}
+
+	/// <summary>A button under the panel, named after its handler (and argument), wired to it.</summary>
+	static void Button(GameObject panel, Component target, string handler, object argument = null)
+	{
+		ClickWire.Wire(Child(argument == null ? handler : handler + "_" + argument, panel.transform, typeof(UIButton)), target, handler, argument);
+	}
+
+	/// <summary>A button that the app shows and hides by its label: the label's object.</summary>
+	static void Label(UILabel label, Component target, string handler)
+	{
+		ClickWire.Wire(label.gameObject, target, handler, null);
+	}
+
+	/// <summary>Moves the objects under the panel.</summary>
+	static void Under(GameObject panel, params GameObject[] objects)
+	{
+		foreach (GameObject go in objects) go.transform.parent = panel.transform;
 	}
 
 	/// <summary>A child object with a component, its references filled, its click wired to the handler.</summary>

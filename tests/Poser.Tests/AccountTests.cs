@@ -83,7 +83,7 @@ public class AccountTests : AppTest
 	public void Job29_BuyPro_UnpaidGrantsNothing_PaidPassesServerChecksAndSurvivesRestart()
 	{
 		OpenEditor();
-		App.Click("poserMainManager.onClickPurchasePro");
+		MainMenu("poserMainManager.onClickPurchasePro");
 		Assert.Equal(M.GetXmlString(285), UI.PendingAlert.Message);   // sign in before buying
 		UI.PressAlertButton();
 		GoogleSignIn.SetUser("dave@example.com");
@@ -97,7 +97,7 @@ public class AccountTests : AppTest
 		Assert.False(M.myAdManager.isRemovedAds);
 
 		Billing.SetNextPurchaseResult("GPA.1234-5678-9012");
-		App.Click("poserMainManager.onClickPurchasePro");
+		MainMenu("poserMainManager.onClickPurchasePro");
 		Until(() => UI.PendingAlert != null);
 		Assert.Equal(M.GetXmlString(26), UI.PendingAlert.Message);
 		Assert.False(M.IsPurchaseUser());
@@ -116,7 +116,7 @@ public class AccountTests : AppTest
 	{
 		OpenEditor();
 		Assert.False(App.Click("shopButton"));
-		App.Click("poserMainManager.onClickRestore");
+		MainMenu("poserMainManager.onClickRestore");
 		App.Frames(5);
 		Assert.False(M.IsPurchaseUser());
 		Assert.False(M.IsPurchaseDLC(1));
@@ -138,7 +138,7 @@ public class AccountTests : AppTest
 
 		// Signing in again reads Pro and the pack back from the server's item list.
 		App.Click("PoserShop.Close");
-		App.Click("poserMainManager.onClickExitApplication");
+		MainMenu("poserMainPopupController.OnClickExit");
 		App.Click("poserPopupController.OnClickYes");
 		SignIn("PoserStartMenu", "LoginGoogle");
 		Assert.True(M.IsPurchaseDLC(1));
@@ -153,7 +153,7 @@ public class AccountTests : AppTest
 	{
 		OpenEditor();
 		BecomePro();
-		App.Click("poserMainManager.onClickExitApplication");
+		MainMenu("poserMainPopupController.OnClickExit");
 		App.Click("poserPopupController.OnClickYes");
 		GoogleSignIn.SetUser(null);
 		SignIn("PoserStartMenu", "LoginGoogle");        // cancelled: signed out, Free
@@ -161,7 +161,7 @@ public class AccountTests : AppTest
 
 		GoogleSignIn.SetUser("buyer@example.com");
 		App.Click("PoserStartMenu.CloseMenu");
-		App.Click("poserMainManager.onClickPurchasePro");
+		MainMenu("poserMainManager.onClickPurchasePro");
 		UI.PressAlertButton();
 		App.Click("LoginGoogle");
 		Until(() => UI.PendingAlert != null);
@@ -180,7 +180,7 @@ public class AccountTests : AppTest
 		App.Click("PoserStartMenu.CloseMenu");
 		Assert.False(M.myAdManager.isShowBanner[0]);
 		Assert.True(M.myAdManager.isShowBanner[1]);
-		App.Click("poserMainManager.onClickNewProject");
+		MainMenu("poserMainPopupController.OnClickNewProject");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Equal(1, M.myAdManager.countInterstitial);
 
@@ -199,7 +199,7 @@ public class AccountTests : AppTest
 		BecomePro();
 		Assert.True(M.myAdManager.isRemovedAds);
 		Assert.False(M.myAdManager.isShowBanner[0] || M.myAdManager.isShowBanner[1]);
-		App.Click("poserMainManager.onClickNewProject");
+		MainMenu("poserMainPopupController.OnClickNewProject");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Equal(1, M.myAdManager.countInterstitial);
 		App.Click("poserMainManager.OnClickMainMenuButton", "0");

@@ -40,6 +40,28 @@ public abstract class AppTest : IDisposable
 		App.Click("StartPose_" + pose.ToString("00"));
 	}
 
+	/// <summary>Opens the main menu with its top button and presses an item on it.</summary>
+	protected bool MainMenu(string item, string arg = null)
+	{
+		App.Click("poserMainManager.OnClickOpenMenu");
+		return App.Click(item, arg);
+	}
+
+	/// <summary>Opens the selection's menu from its name tag, presses an item, closes the menu if it stays open.</summary>
+	protected bool ObjectMenu(string item)
+	{
+		App.Click("poserMainManager.OnClickOpenModelMenu");
+		bool pressed = App.Click("poserMainManager." + item);
+		App.Click("PoserObjectSelecterSubPopupManager.onClickCloseSubMenu");
+		return pressed;
+	}
+
+	/// <summary>A click on that object (a slot, tab or swatch of an open popup), as NGUI sends it.</summary>
+	protected void Press(Component c)
+	{
+		Assert.True(App.Click(c.gameObject));
+	}
+
 	/// <summary>Opens the app past the privacy policy and the sign-in popup, into the editor.</summary>
 	protected PoserScene OpenEditor()
 	{
@@ -60,7 +82,7 @@ public abstract class AppTest : IDisposable
 	{
 		Google.GoogleSignIn.SetUser("buyer@example.com");
 		VoxelBusters.NativePlugins.Billing.SetNextPurchaseResult("GPA.0000-0000-0000");
-		App.Click("poserMainManager.onClickPurchasePro");
+		MainMenu("poserMainManager.onClickPurchasePro");
 		if (!M.myOfflineCertification.isSuccessCertification)
 		{
 			VoxelBusters.NativePlugins.UI.PressAlertButton();

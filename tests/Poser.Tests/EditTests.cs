@@ -13,11 +13,11 @@ public class EditTests : AppTest
 		OpenEditor();
 		AddFigure(0, 1);           // figure 1, selected
 		AddFigure(1, 2);           // figure 2
-		App.Click("poserMainManager.ChangeGlassesMaterial", "5");
-		App.Click("poserMainManager.ChangeHairMaterial", "4");
+		Colour(4, 5);              // glasses
+		Colour(1, 4);              // hair
 		App.Click("PoserUISelectorController.OnClickModelUnderWear");
 		Assert.Equal(0, Fig(1).EquipedDressID);
-		App.Click("poserMainManager.OnClickModelMenu_ChangeModel");
+		ObjectMenu("OnClickModelMenu_ChangeModel");
 		App.Click("Model_02");
 		Assert.Equal(2, Fig(1).modelID);
 		Assert.Equal(0, Fig(1).EquipedDressID);
@@ -42,24 +42,33 @@ public class EditTests : AppTest
 		Assert.Equal(2, App.Figures().Count);
 	}
 
+	/// <summary>A swatch of a tab of the selected figure's colour popup (tab 0 skin, 1 hair, 4 glasses).</summary>
+	void Colour(int tab, int swatch)
+	{
+		ObjectMenu("OpenColorPopup_Skin");
+		Press(M.myColorPopup_skin.tapList[tab]);
+		Press(M.myColorPopup_skin.pickerGrid.transform.GetChild(swatch).GetComponent<PoserColorPick>());
+		App.Click("PoserColorPickPopup.ClosePopup");
+	}
+
 	[Fact]
 	public void Job20_CopyUpToTheFreeLimit_DeleteOnlyAfterConfirming()
 	{
 		OpenEditor();
 		AddFigure(0, 2);
-		App.Click("poserMainManager.OnClickModelMenu_CopyPaste");
+		ObjectMenu("OnClickModelMenu_CopyPaste");
 		Assert.Equal(M.GetXmlString(188), M.toastMessageController.labelDesc.text);
-		App.Click("poserMainManager.OnClickModelMenu_CopyPaste");
+		ObjectMenu("OnClickModelMenu_CopyPaste");
 		Assert.Equal(-40, Arm(3));
-		App.Click("poserMainManager.OnClickModelMenu_CopyPaste");
+		ObjectMenu("OnClickModelMenu_CopyPaste");
 		Assert.Equal(M.GetXmlString(116), M.toastMessageController.labelDesc.text);
 		Assert.Equal(3, App.Figures().Count);
 
-		App.Click("poserMainManager.OnClickModelMenu_DeleteModel");
+		ObjectMenu("OnClickModelMenu_DeleteModel");
 		Assert.Equal(M.GetXmlString(13), M.popupManager.labelDesc.text);
 		App.Click("poserPopupController.OnClickNo");
 		Assert.Equal(3, App.Figures().Count);
-		App.Click("poserMainManager.OnClickModelMenu_DeleteModel");
+		ObjectMenu("OnClickModelMenu_DeleteModel");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Null(Fig(1));
 		Assert.Equal(2, App.Figures().Count);
@@ -72,7 +81,7 @@ public class EditTests : AppTest
 	{
 		OpenEditor();
 		AddFigure(0, 1);
-		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
+		ObjectMenu("OnClickOpenBodyPresetPopup");
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, M.modelPosePopupManager.myCategoryList.Select(c => c._index));
 		App.Click("modelPosePopupManager/PrefabUI_ModelPoseSlot#2");
 		Assert.Equal(-60, Arm(1));
@@ -97,13 +106,13 @@ public class EditTests : AppTest
 		OpenEditor();
 		AddFigure(0, 1);
 		BecomePro();
-		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
+		ObjectMenu("OnClickOpenBodyPresetPopup");
 		Assert.Equal(6, M.modelPosePopupManager.myCategoryList.Count);
 		App.Click("poserModelPresetLoadPopupManager.onClickClose");
 		BuyDLC(1);                                       // after the pack list was built
 		App.Click("PoserShop.Close");
 
-		App.Click("poserMainManager.OnClickOpenBodyPresetPopup");
+		ObjectMenu("OnClickOpenBodyPresetPopup");
 		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, M.modelPosePopupManager.myCategoryList.Select(c => c._index));
 		App.Click("modelPosePopupManager/PrefabUI_PosePack#6");
 		App.Click("poserModelPresetLoadPopupManager.onClickAttachedProp");   // props off
@@ -123,7 +132,7 @@ public class EditTests : AppTest
 		AddFigure(0, 2);
 		AddFigure(1, 1);
 		PoserAnimationManager player = M.groupLayer3.GetComponent<PoserAnimationManager>();
-		App.Click("poserMainManager.OnClickOpenAnimationLayer");
+		ObjectMenu("OnClickOpenAnimationLayer");
 		Assert.False(Fig(2).gameObject.activeSelf);
 		App.Click("myAnimPopup/PrefabUI_AnimationSlot#2");
 		Assert.True(Fig(1).GetComponent<Animator>().enabled);
@@ -136,7 +145,7 @@ public class EditTests : AppTest
 		Assert.Equal(4, M.myWorkHitoryList.Count);
 		Assert.True(M.groupLayer1.activeSelf && Fig(2).gameObject.activeSelf);
 
-		App.Click("poserMainManager.OnClickOpenAnimationLayer");
+		ObjectMenu("OnClickOpenAnimationLayer");
 		App.Click("myAnimPopup/PrefabUI_AnimationSlot#2");
 		App.Click("PoserAnimationPresetPopup.OnClickClose");
 		App.Click("PoserAnimationManager.OnClickAccept");
@@ -171,13 +180,14 @@ public class EditTests : AppTest
 		App.Slider("sliderYAxis", 0.8f, 3); done();    // turned
 		App.Click("objSwitchButton"); App.Slider("sliderYAxis", 0.9f, 3); done();   // lifted
 		App.Click("poserMainManager.OnClickFindGround"); done();   // redo keeps the figure's turn
-		App.Click("poserMainManager.OnClickModelMenu_ChangeColor", "1"); done();
+		Colour(0, 1); done();
 		App.Click("PoserUISelectorController.OnClickModelUnderWear"); done();
-		App.Click("poserMainManager.OnClickModelMenu_ChangeModel"); App.Click("Model_02"); done();
-		App.Click("poserMainManager.OnClickModelMenu_CopyPaste"); done();
-		App.Click("poserMainManager.OnClickModelMenu_ResetPose"); App.Click("poserPopupController.OnClickYes"); done();
-		App.Click("poserMainManager.OnClickModelMenu_DeleteModel"); App.Click("poserPopupController.OnClickYes"); done();
-		App.Click("poserMainManager.OnClickControlLight"); App.Slider("sliderXAxis", 0.8f, 3); done();
+		ObjectMenu("OnClickModelMenu_ChangeModel"); App.Click("Model_02"); done();
+		ObjectMenu("OnClickModelMenu_CopyPaste"); done();
+		ObjectMenu("OnClickModelMenu_ResetPose"); App.Click("poserPopupController.OnClickYes"); done();
+		ObjectMenu("OnClickModelMenu_DeleteModel"); App.Click("poserPopupController.OnClickYes"); done();
+		App.Click("poserMainManager.OnClickCameraMode"); App.Click("poserMainManager.OnClickControlLight");
+		App.Slider("sliderXAxis", 0.8f, 3); App.Click("poserMainManager.OnClickCancelCameraMode"); done();
 		Assert.Equal(entries.Distinct().OrderBy(n => n), entries);   // each edit is recorded
 
 		for (int k = states.Count - 2; k >= 0; k--)

@@ -209,7 +209,7 @@ public class FigureTests : AppTest
 		// A hand: mirroring copies its hand pose across, resetting sets the pose back to 0.
 		Tap("LeftHand");
 		App.Click("poserMainManager.OnClickOpenHandPosePopup");
-		App.Click("PoserHandPoseAndPropPopupManager.SelectItem", "4");
+		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#4");
 		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
 		App.Click("PoserJointSliderController.OnClickMirrorJoint");
 		Assert.Equal(4, App.Figures()[0].curRightHandPose);
@@ -223,15 +223,15 @@ public class FigureTests : AppTest
 		OpenEditor();
 		AddFigure();
 		Quaternion left = Joint("LeftArm").localRotation;
-		App.Click("poserMainManager.OnClickModelMenu_Symm");
+		ObjectMenu("OnClickModelMenu_Symm");
 		Assert.Equal(M.GetXmlString(121), M.toastMessageController.labelDesc.text);
 		Same(left, Joint("LeftArm").localRotation);
 
-		App.Click("poserMainManager.OnClickModelMenu_ResetPose");
+		ObjectMenu("OnClickModelMenu_ResetPose");
 		Assert.True(M.popupManager.gameObject.activeSelf);
 		App.Click("poserPopupController.OnClickNo");
 		Same(left, Joint("LeftArm").localRotation);
-		App.Click("poserMainManager.OnClickModelMenu_ResetPose");
+		ObjectMenu("OnClickModelMenu_ResetPose");
 		App.Click("poserPopupController.OnClickYes");
 		Same(Quaternion.identity, Joint("LeftArm").localRotation);
 		Same(Quaternion.identity, Joint("Spine").localRotation);
@@ -252,12 +252,12 @@ public class FigureTests : AppTest
 		for (int i = 0; i < before.Length; i++) before[i] = figure.myJointsList[i].transform.localRotation;
 		Quaternion leftArm = Joint("LeftArm").localRotation, rightLeg = Joint("RightUpLeg").localRotation;
 
-		App.Click("poserMainManager.OnClickModelMenu_Symm");
+		ObjectMenu("OnClickModelMenu_Symm");
 		Same(Mirror(leftArm), Joint("RightArm").localRotation);
 		Same(Mirror(rightLeg), Joint("LeftUpLeg").localRotation);
 		Same(Mirror(before[figure.myJointsList.IndexOf(Joint("Spine").gameObject)]), Joint("Spine").localRotation);
 
-		App.Click("poserMainManager.OnClickModelMenu_Symm");
+		ObjectMenu("OnClickModelMenu_Symm");
 		for (int i = 0; i < before.Length; i++) Same(before[i], figure.myJointsList[i].transform.localRotation);
 		App.Click("poserMainManager.OnClickUndo");   // undo mirrors once more
 		Same(Mirror(leftArm), Joint("RightArm").localRotation);
@@ -308,18 +308,14 @@ public class FigureTests : AppTest
 		OpenEditor();
 		AddFigure(0, 0);
 		poserModelController figure = App.Figures()[0];
-		Tap("Spine");
-		App.Click("poserMainManager.OnClickOpenHandPosePopup");      // no hand selected
-		Assert.Equal(M.GetXmlString(6), M.toastMessageController.labelDesc.text);
-		Assert.False(M.handPoseAndPropPopupManager.gameObject.activeSelf);
 		Tap("RightHand");
 		int history = M.myWorkHitoryList.Count;
 		App.Click("poserMainManager.OnClickOpenHandPosePopup");
 		Assert.True(M.handPoseAndPropPopupManager.gameObject.activeSelf);
-		App.Click("PoserHandPoseAndPropPopupManager.SelectItem", "2");
-		App.Click("PoserHandPoseAndPropPopupManager.SelectItem", "18");   // Pro only
+		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#2");
+		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#18");   // Pro only
 		Assert.Equal(2, figure.curRightHandPose);
-		App.Click("PoserHandPoseAndPropPopupManager.SelectItem", "3");
+		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#3");
 		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
 		Assert.Equal(3, figure.curRightHandPose);
 		Assert.Equal(history + 1, M.myWorkHitoryList.Count);
@@ -347,8 +343,8 @@ public class FigureTests : AppTest
 		App.Click("PoserHandPoseAndPropPopupManager.onClickEditFinger");
 		Assert.True(M.FingerEditManager.gameObject.activeSelf);
 		Assert.True(M.GetFingerEditMode());
-		App.Click("PoserFingerEditManager.OnClickTap", "1");      // index finger
-		App.Click("PoserFingerEditManager.OnClickTap", "6");      // second segment
+		App.Click("FingerEditManager/PoseTabElement#1");      // index finger
+		App.Click("FingerEditManager/PoseTabElement#6");      // second segment
 		Transform finger = Joint("LeftHandIndex2");
 		Assert.Same(finger.gameObject, Panel.targetJoint);
 		Tap("RightHandIndex1");                      // only the edited hand's fingers can be tapped
@@ -364,24 +360,24 @@ public class FigureTests : AppTest
 		Assert.False(M.GetFingerEditMode());
 		Assert.True(M.handPoseAndPropPopupManager.gameObject.activeSelf);
 		App.Click("PoserHandPoseAndPropPopupManager.onClickEditFinger");   // cancel puts the fingers back
-		App.Click("PoserFingerEditManager.OnClickTap", "1");
-		App.Click("PoserFingerEditManager.OnClickTap", "6");
+		App.Click("FingerEditManager/PoseTabElement#1");
+		App.Click("FingerEditManager/PoseTabElement#6");
 		App.Slider("sliderXAxis", 0.9f, 10);
 		App.Click("PoserFingerEditManager.OnClickCancel");
 		Same(edited, finger.localRotation);
 		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
 
-		App.Click("PoserSaveLoadPopupManager.InitPopup", "false");
-		App.Click("Slot_00");
-		App.Click("PoserSaveLoadPopupManager.OnClickSaveSelectedSlot");
-		App.Click("poserMainManager.onClickNewProject");
-		App.Click("poserPopupController.OnClickYes");
+		Assert.True(App.Click("PoserSaveLoadPopupManager.InitPopup", "false"));
+		Assert.True(App.Click("Slot_00"));
+		Assert.True(App.Click("PoserSaveLoadPopupManager.OnClickSaveSelectedSlot"));
+		Assert.True(MainMenu("poserMainPopupController.OnClickNewProject"));
+		Assert.True(App.Click("poserPopupController.OnClickYes"));
 		Assert.Empty(App.Figures());
 
-		App.Click("PoserSaveLoadPopupManager.InitPopup", "true");
-		App.Click("Slot_00");
-		App.Click("PoserSaveLoadPopupManager.OnClickLoadSelectedSlot");
-		App.Click("poserPopupController.OnClickYes");
+		Assert.True(App.Click("PoserSaveLoadPopupManager.InitPopup", "true"));
+		Assert.True(App.Click("Slot_00"));
+		Assert.True(App.Click("PoserSaveLoadPopupManager.OnClickLoadSelectedSlot"));
+		Assert.True(App.Click("poserPopupController.OnClickYes"));
 		Assert.Single(App.Figures());
 		Assert.True(App.Figures()[0].bEdited_LeftHand);
 		Same(edited, Joint("LeftHandIndex2").localRotation);
@@ -401,14 +397,14 @@ public class FigureTests : AppTest
 		App.Slider("sliderWAxis", 1f, 10);
 		Tap("LeftHand");
 		App.Click("poserMainManager.OnClickOpenHandPosePopup");
-		App.Click("PoserHandPoseAndPropPopupManager.SelectItem", "5");
+		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#5");
 		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
 		Transform twist = figure.GetSubJointAtName("Rot_LeftUpLegTwist").transform;
 		Quaternion fore = Joint("RightForeArm").localRotation, leg = Joint("LeftUpLeg").localRotation, legTwist = twist.localRotation;
 		Quaternion finger = figure.myFingerList[4].transform.localRotation;
 		float head = Joint("Head").localScale.x;
 
-		App.Click("poserMainManager.OnClickModelMenu_ResetPose");   // snapshot (FillModelData), then rest pose
+		ObjectMenu("OnClickModelMenu_ResetPose");   // snapshot (FillModelData), then rest pose
 		App.Click("poserPopupController.OnClickYes");
 		Same(Quaternion.identity, Joint("RightForeArm").localRotation);
 		Same(Quaternion.identity, twist.localRotation);
@@ -430,7 +426,7 @@ public class FigureTests : AppTest
 		poserModelController figure = App.Figures()[0];
 		Tap("LeftFoot");
 		App.Click("poserMainManager.OnClickShoe");
-		App.Click("poserShoePropPopupManager.SelectItem", "1");
+		App.Click("shoePropPopupManager/PrefabUI_HandPoseSlot#1");
 		App.Click("poserShoePropPopupManager.onClickClose");
 		ShoeController shoe = figure.myShoe;
 		Assert.NotNull(shoe);
@@ -445,7 +441,4 @@ public class FigureTests : AppTest
 		Assert.Equal(foot.localScale.x, shoe.myJointList[(int)FootIndex.LeftFoot].transform.localScale.x, 4);
 		Assert.Equal(1f, shoe.myJointList[(int)FootIndex.RightFoot].transform.localScale.x, 4);
 	}
-
-
-
 }

@@ -45,7 +45,7 @@ public class ProjectTests : AppTest
 		App.Click("PoserStartMenu.CloseMenu");
 		Assert.False(menu.gameObject.activeSelf);
 		AddFigure();
-		App.Click("poserMainManager.onClickExitApplication");  // exit to title: autosaved
+		MainMenu("poserMainPopupController.OnClickExit");  // exit to title: autosaved
 		App.Click("poserPopupController.OnClickYes");
 		Assert.True(menu.gameObject.activeSelf);
 		App.Key(KeyCode.Escape);
@@ -139,9 +139,11 @@ public class ProjectTests : AppTest
 	public void Job25_SaveLoadAndDeleteASlot_FreeUsesSlots0And1()
 	{
 		OpenEditor();
+		App.Click("poserMainManager.OnClickCameraMode");
 		App.Click("poserMainManager.OnClickControlCamera");   // pan the camera: its orbit target moves
 		App.Slider("sliderWAxis", 0.9f, 10);
 		App.Frames(30);
+		App.Click("poserMainManager.OnClickCancelCameraMode");
 		Vector3 target = M.gestureCameraConroller.OrbitTarget.transform.position;
 		Assert.True(target.magnitude > 1f);
 		PoserSaveLoadPopupManager popup = M.mySaveLoadPopup;
@@ -168,7 +170,7 @@ public class ProjectTests : AppTest
 		App.Click("poserPopupController.OnClickYes");
 		App.Click("PoserSaveLoadPopupManager.OnClickClose");
 
-		App.Click("poserMainManager.onClickNewProject");
+		MainMenu("poserMainPopupController.OnClickNewProject");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Empty(App.Figures());
 		Assert.Equal(Vector3.zero, M.gestureCameraConroller.OrbitTarget.transform.position);
@@ -207,7 +209,7 @@ public class ProjectTests : AppTest
 		Assert.True(M.mySaveLoadPopup.labelSaveCurrent.gameObject.activeSelf);
 		App.Click("PoserSaveLoadPopupManager.OnClickClose");
 		AddFigure();
-		App.Click("poserMainManager.onClickExitApplication");  // autosave
+		MainMenu("poserMainPopupController.OnClickExit");  // autosave
 		App.Click("poserPopupController.OnClickYes");
 
 		Open();
@@ -239,7 +241,6 @@ public class ProjectTests : AppTest
 		App.Click("poserMainManager.OnClickCameraMode");           // the camera-mode choices come back
 		Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
 		Assert.Equal(1f, M.sliderLayer2_FishEYE.slider.value, 3);
-		App.Click("poserMainManager.OnClickCancelCameraMode");
 
 		App.Click("poserMainManager.OnClickControlLight");
 		Vector3 main = M.lightDirection.transform.eulerAngles, back = M.lightBack.transform.eulerAngles;
@@ -250,6 +251,7 @@ public class ProjectTests : AppTest
 		App.Slider("sliderXAxis", 0.8f, 10);
 		Assert.NotEqual(back, M.lightBack.transform.eulerAngles);
 		Assert.Equal(mainTurned, M.lightDirection.transform.eulerAngles);
+		App.Click("poserMainManager.OnClickCancelCameraMode");
 		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(back, M.lightBack.transform.eulerAngles);
 		App.Click("poserMainManager.OnClickUndo");

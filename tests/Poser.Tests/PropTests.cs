@@ -4,13 +4,6 @@ using Xunit;
 
 public class PropTests : AppTest
 {
-	/// <summary>A click on that object (a slot, tab or swatch), as NGUI sends it.</summary>
-	void Press(Component c)
-	{
-		c.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-		App.Frames(2);
-	}
-
 	[Fact]
 	public void Job14_HandProps_BasicForFree_PacksOnceBought_MoveScaleTurn()
 	{
@@ -117,22 +110,22 @@ public class PropTests : AppTest
 		Assert.True(Quaternion.Angle(Quaternion.identity, t0.localRotation) > 1f);
 
 		// Copy: a third prop one unit aside; a fourth is over the Free limit, by copy or by the popup.
-		App.Click("poserMainManager.OnClickPropMenu_CopyPaste");
+		ObjectMenu("OnClickPropMenu_CopyPaste");
 		Assert.Equal(3, M.myLoadedPropList.Count);
 		Assert.Equal(t0.position + Vector3.right, M.myLoadedPropList[2].transform.position);
-		App.Click("poserMainManager.OnClickPropMenu_CopyPaste");
+		ObjectMenu("OnClickPropMenu_CopyPaste");
 		Assert.Equal(3, M.myLoadedPropList.Count);
 		Assert.Equal(M.GetXmlString(164), Toast);
 
-		App.Click("poserMainManager.OnClickPropMenu_Reset");
+		ObjectMenu("OnClickPropMenu_Reset");
 		Assert.Equal(Vector3.zero, t0.position);
 		Assert.Equal(Vector3.one, t0.localScale);
 		Assert.Equal(Quaternion.identity, t0.localRotation);
 
-		App.Click("poserMainManager.OnClickPropMenu_Delete");
+		ObjectMenu("OnClickPropMenu_Delete");
 		App.Click("poserPopupController.OnClickNo");
 		Assert.Equal(3, M.myLoadedPropList.Count);
-		App.Click("poserMainManager.OnClickPropMenu_Delete");
+		ObjectMenu("OnClickPropMenu_Delete");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Equal(2, M.myLoadedPropList.Count);
 		Assert.DoesNotContain(prop, M.myLoadedPropList);
@@ -163,6 +156,7 @@ public class PropTests : AppTest
 		poserModelController figure = App.Figures()[0];
 		poserHeadPropPopupManager popup = M.headPropPopupManager;
 		int entries = M.myWorkHitoryList.Count;
+		App.Tap(App.Part(1, "Head"));
 		App.Click("poserMainManager.OnClickHeadProps");
 		Assert.Equal(3, popup.myTapList.Count);
 		Assert.Equal(9, popup.myPropList.Count);         // none and the 8 hairs of this figure
@@ -208,6 +202,7 @@ public class PropTests : AppTest
 		poserModelController figure = App.Figures()[0];
 		poserShoePropPopupManager popup = M.shoePropPopupManager;
 		int entries = M.myWorkHitoryList.Count;
+		App.Tap(App.Part(1, "LeftFoot"));
 		App.Click("poserMainManager.OnClickShoe");
 		Assert.Equal(11, popup.myPropList.Count);
 		for (int i = 0; i < 11; i++)
@@ -230,6 +225,7 @@ public class PropTests : AppTest
 		Assert.Null(figure.myShoe);
 
 		BecomePro();                                     // the reopened popup has every shoe open
+		App.Tap(App.Part(1, "LeftFoot"));
 		App.Click("poserMainManager.OnClickShoe");
 		Assert.DoesNotContain(popup.myPropList, s => s.isLock || s.isProOnly);
 		Press(popup.myPropList[10]);
@@ -243,6 +239,7 @@ public class PropTests : AppTest
 		AddFigure();
 		poserModelController figure = App.Figures()[0];
 		poserModelHeadController head = figure.myHeadController;
+		App.Tap(App.Part(1, "Head"));
 		App.Click("poserMainManager.OnClickHeadProps");
 		for (int t = 0; t < 3; t++)
 		{
@@ -250,6 +247,7 @@ public class PropTests : AppTest
 			Press(M.headPropPopupManager.myPropList[1]);
 		}
 		App.Click("poserHeadPropPopupManager.onClickClose");
+		App.Tap(App.Part(1, "LeftFoot"));
 		App.Click("poserMainManager.OnClickShoe");
 		Press(M.shoePropPopupManager.myPropList[1]);
 		App.Click("poserShoePropPopupManager.onClickClose");
@@ -270,7 +268,7 @@ public class PropTests : AppTest
 			() => figure.rightEye.GetComponent<Renderer>(), () => head.myHairAcce1.GetComponent<Renderer>() };
 		PoserColorPickPopup popup = M.myColorPopup_skin;
 		int entries = M.myWorkHitoryList.Count;
-		App.Click("poserMainManager.OpenColorPopup_Skin");
+		ObjectMenu("OpenColorPopup_Skin");
 		for (int t = 0; t < 9; t++)
 		{
 			Press(popup.tapList[t]);
@@ -289,7 +287,7 @@ public class PropTests : AppTest
 		App.Click("PoserMainPropPopupManager.onClickClose");
 		poserPropController prop = M.myLoadedPropList[0];
 		App.Tap(prop.GetComponent<Collider>());
-		App.Click("poserMainManager.OpenColorPopup_Prop");
+		ObjectMenu("OpenColorPopup_Prop");
 		PoserColorPick pick = M.myColorPopup_prop.pickerGrid.transform.GetChild(5).GetComponent<PoserColorPick>();
 		Press(pick);
 		Assert.Equal(pick.colockPick.color, prop.myRenderer.material.color);
@@ -313,7 +311,7 @@ public class PropTests : AppTest
 		Assert.Equal(entries + 2, M.myWorkHitoryList.Count);
 
 		App.Click("PoserJointSliderController.onClickEyeControl_Same");   // unlink the eyes
-		App.Click("PoserJointSliderController.EyeControlSelectTap", "1"); // right eye tab
+		App.Click("tapRightEye");                         // right eye tab
 		App.Click("EyeDir_6");
 		Assert.Equal(2, figure.GetEyeDirection(0));
 		Assert.Equal(6, figure.GetEyeDirection(1));

@@ -26,13 +26,11 @@ public class StartTests : AppTest
 	public void Job5_NewProjectClearsFiguresAndHistory()
 	{
 		OpenEditor();
-		App.Click("poserMainManager.OnClickMainMenuButton", "0");
-		App.Click("Model_00");
-		App.Click("StartPose_01");
+		AddFigure();
 		Assert.Single(App.Figures());
 		Assert.NotEmpty(M.myWorkHitoryList);
 
-		App.Click("poserMainManager.onClickNewProject");
+		MainMenu("poserMainPopupController.OnClickNewProject");
 		App.Click("poserPopupController.OnClickYes");
 		Assert.Empty(App.Figures());
 		Assert.Empty(M.myWorkHitoryList);
