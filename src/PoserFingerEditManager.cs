@@ -6,8 +6,9 @@ using UnityEngine;
 /// (0 thumb .. 4 pinky) and a segment (5..7), and hand that joint to the joint panel, whose
 /// sliders turn it (one undo entry per drag). Finger joints of that hand can also be tapped, since
 /// the manager is in finger edit mode. Accept marks the hand as edited when a finger moved, so the
-/// project saves its finger rotations; cancel puts the fingers back as they were on opening. Both
-/// end in poserMainManager.CloseHandEditMode, which brings the hand popup back.
+/// project saves its finger rotations; cancel puts the fingers and the undo history back as they
+/// were on opening. Both end in poserMainManager.CloseHandEditMode, which brings the hand popup
+/// back.
 /// </summary>
 public class PoserFingerEditManager : MonoBehaviour {
     public UIGrid gridTap;
@@ -26,6 +27,8 @@ public class PoserFingerEditManager : MonoBehaviour {
     /// </summary>
     Quaternion[] prevFingerRotation = new Quaternion[15];
     bool prevEdited = false;
+    List<poserMainManager.poserWorkHistoryData> prevHistory;
+    int prevHistoryCursor;
 
     /// <summary>
     /// Opens the editor on one hand (0 left, 1 right). The hand pose index is the popup's highlighted
@@ -43,6 +46,8 @@ public class PoserFingerEditManager : MonoBehaviour {
 
         curHandSide = _handSide;
         prevEdited = curHandSide == 0 ? targetModel.bEdited_LeftHand : targetModel.bEdited_RightHand;
+        prevHistory = new List<poserMainManager.poserWorkHistoryData>(poserMainManager.instance.myWorkHitoryList);
+        prevHistoryCursor = poserMainManager.instance.curHistoryCursor;
 
         // myFingerList holds the left hand at 0..14 and the right hand at 15..29.
         for (int i = 0; i < 15; i++)
@@ -162,6 +167,8 @@ public class PoserFingerEditManager : MonoBehaviour {
         {
             targetModel.bEdited_RightHand = prevEdited;
         }
+        poserMainManager.instance.myWorkHitoryList = prevHistory;
+        poserMainManager.instance.curHistoryCursor = prevHistoryCursor;
 
         Close();
     }

@@ -327,6 +327,12 @@ public class PoserJointSliderController : MonoBehaviour
             prevRotationValue = targetModel.transform.eulerAngles;
             prevScaleValue = targetModel.transform.localScale;
         }
+        else if ((isGlobalPropMode || isHandPropMode) && targetJoint != null)
+        {
+            prevPositionValue = targetJoint.transform.localPosition;
+            prevScaleValue = targetJoint.transform.localScale;
+            prevRotationValue = targetJoint.transform.localEulerAngles;
+        }
     }
 
     /// <summary>
@@ -2830,6 +2836,16 @@ public class PoserJointSliderController : MonoBehaviour
             targetSubJointPrevValue = _subValue;
     }
 
+    /// <summary>
+    /// After a whole-pose change of a figure (reset, preset, mirror), its selected joint takes its
+    /// baselines from the new pose.
+    /// </summary>
+    public void RefreshPrevPose(int _uniqueID)
+    {
+        if (targetJoint != null && CheckSelectedJoint(_uniqueID, targetJoint, null))
+            RefreshPrevValue(targetJoint.transform.localRotation, targetSubJoint != null ? targetSubJoint.transform.localRotation : Quaternion.identity);
+    }
+
     public void RefreshStepSnapButton()
     {
         if (isStepSnapRot)
@@ -2902,7 +2918,7 @@ public class PoserJointSliderController : MonoBehaviour
     {
         if (isHead_or_EyeMode && workmode_Eye_or_Head == 1)
         {
-            SetEyeDirection(4, true);
+            SetEyeDirection(4, true, true);
         }
         else
         {
@@ -2925,6 +2941,7 @@ public class PoserJointSliderController : MonoBehaviour
                     targetJoint.transform.localRotation = Quaternion.identity;
                     poserMainManager.instance.endRotProp(curSelectedProp_UniqueID, prevRotationValue, Vector3.zero);
                 }
+                SetOldPosition();
             }
             else if (isHandPropMode)
             {

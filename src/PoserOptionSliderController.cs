@@ -39,11 +39,10 @@ public class PoserOptionSliderController : MonoBehaviour {
 		
 		labelName.text = _name;
 
-		// The label is formatted before curValue is set, so it shows the previous value.
 		if (sliderType == 2) {
-			labelValue.text = string.Format("{0:000}", curValue);
+			labelValue.text = string.Format("{0:000}", _cur);
 		} else {
-			labelValue.text = string.Format("{0:F1}", curValue);
+			labelValue.text = string.Format("{0:F1}", _cur);
 		}
 
 		// Maps the value onto 0-1. With min 3, max 10 and cur 4, the ratio is 1/7, about 0.14. If

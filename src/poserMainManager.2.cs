@@ -158,6 +158,7 @@ public partial class poserMainManager : MonoBehaviour
         }
 
         myModel.SetMirrorPose();
+        mainJointController.RefreshPrevPose(_uniqueID);
         if (_bAddWorkHistory)
         {
             AddWork_ModelMirror(_uniqueID);
@@ -296,6 +297,7 @@ public partial class poserMainManager : MonoBehaviour
             curSelectedModel = myLoadedModelList[myLoadedModelList.Count - 1];
             curSelectedModel.gameObject.GetComponent<DigitalRubyShared.FingersPanRotateScaleScript>().isLockMover = false;
             cursorController.SetCursor(curSelectedModel.gameObject); ;
+            myModels_UISelector.RefreshNameTag();
         }
 
         return false;

@@ -522,6 +522,7 @@ public partial class poserMainManager : MonoBehaviour{
             // The undo step is recorded before SetDefaultPose so it holds the pose as it was.
             AddWork_ResetDefaultPose(curSelectedModel.uniqueID, curSelectedModel);
             curSelectedModel.SetDefaultPose();
+            mainJointController.RefreshPrevPose(curSelectedModel.uniqueID);
             curSelectedModel.SelectAll(false);
             curSelectedModel.ShowJointHighlight();
 

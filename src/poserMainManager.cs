@@ -304,6 +304,7 @@ public partial class poserMainManager : MonoBehaviour {
             propTransform.localPosition = new Vector3(0f, -curSelectedProp.FindGround(), 0f);
 
             AddWork_PropReset(curSelectedProp.uniqueID, curSelectedProp.propCategory, curSelectedProp.propID, prevPos, prevScale, prevRotate, propTransform.localPosition);
+            mainJointController.SetOldPosition();
         }
     }
     #endregion
@@ -542,7 +543,6 @@ public partial class poserMainManager : MonoBehaviour {
             else {
                 myModel.transform.localScale = _data.changedVectorScale;
             }
-            mainJointController.SetOldPosition();
         }
         else if (_data.workType == poserMainManager.HistoryType.moveModel) {       //개별모델을 이동한 경우
             poserModelController myModel = GetModelController(_data.uniqueID);
@@ -558,7 +558,6 @@ public partial class poserMainManager : MonoBehaviour {
                 myModel.transform.position = _data.changedVectorPos;
                 myModel.transform.eulerAngles = _data.changedRotationMain.eulerAngles;
             }
-            mainJointController.SetOldPosition();
         }
         else if (_data.workType == poserMainManager.HistoryType.moveGlobalProp) {      //전역 소품들을 이동한 경우
             poserPropController myProp = GetPropController(_data.uniqueID);
@@ -990,6 +989,10 @@ public partial class poserMainManager : MonoBehaviour {
                 SetHairAcce_Undo(_data.uniqueID, _data.changedIntValue);
             }
         }
+
+        // The selected figure's or prop's baselines follow the replay, so its next drag records
+        // only its own change.
+        mainJointController.SetOldPosition();
     }
 
     /// <summary>
@@ -1018,6 +1021,7 @@ public partial class poserMainManager : MonoBehaviour {
         else {
             myModel.CopyModelInfo(_data, true);
         }
+        mainJointController.RefreshPrevPose(_uniqueID);
     }
 
     public GameObject LoadModelPrefab(int _modelType, int _dressID) {
@@ -1265,6 +1269,7 @@ public partial class poserMainManager : MonoBehaviour {
         newProp.GetComponent<poserPropController>().propCategory = curController.propCategory;
         newProp.GetComponent<poserPropController>().uniqueID = newUniqueID;
         newProp.GetComponent<poserPropController>().propID = curController.propID;
+        newProp.GetComponent<poserPropController>().materialIndex = curController.materialIndex;
         newProp.GetComponent<poserPropController>().SetSelect(false);
         // The copy is offset by one unit along x so it does not overlap the source.
         newProp.transform.localPosition = curController.gameObject.transform.localPosition + new Vector3(1f, 0f, 0f);

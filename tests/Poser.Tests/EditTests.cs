@@ -40,6 +40,10 @@ public class EditTests : AppTest
 		Assert.Equal(-40, Arm(2));
 		Assert.Same(Fig(2), M.curSelectedModel);
 		Assert.Equal(2, App.Figures().Count);
+		App.Click("PoserUISelectorController.OnClickModelUnderWear");   // undressed, undone, undressed again
+		App.Click("poserMainManager.OnClickUndo");
+		App.Click("PoserUISelectorController.OnClickModelUnderWear");
+		Assert.Equal(0, Fig(2).EquipedDressID);
 	}
 
 	[Fact]

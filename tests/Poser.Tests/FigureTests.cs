@@ -231,10 +231,18 @@ public class FigureTests : AppTest
 		Assert.True(M.popupManager.gameObject.activeSelf);
 		App.Click("poserPopupController.OnClickNo");
 		Same(left, Joint("LeftArm").localRotation);
+		Tap("LeftArm");
 		App.Click("poserMainManager.OnClickModelMenu_ResetPose");
 		App.Click("poserPopupController.OnClickYes");
 		Same(Quaternion.identity, Joint("LeftArm").localRotation);
 		Same(Quaternion.identity, Joint("Spine").localRotation);
+		App.Slider("sliderXAxis", 0.8f, 10);         // the selected joint's next drag undoes to the reset pose
+		App.Click("poserMainManager.OnClickUndo");
+		Same(Quaternion.identity, Joint("LeftArm").localRotation);
+		App.Click("poserMainManager.OnClickUndo");   // the reset: the next drag undoes to the pose before it
+		App.Slider("sliderXAxis", 0.8f, 10);
+		App.Click("poserMainManager.OnClickUndo");
+		Same(left, Joint("LeftArm").localRotation);
 	}
 
 	[Fact]
@@ -261,6 +269,10 @@ public class FigureTests : AppTest
 		for (int i = 0; i < before.Length; i++) Same(before[i], figure.myJointsList[i].transform.localRotation);
 		App.Click("poserMainManager.OnClickUndo");   // undo mirrors once more
 		Same(Mirror(leftArm), Joint("RightArm").localRotation);
+		Quaternion mirrored = Joint("RightUpLeg").localRotation;
+		App.Slider("sliderXAxis", 0.8f, 10);         // the selected joint's next drag undoes to the mirrored pose
+		App.Click("poserMainManager.OnClickUndo");
+		Same(mirrored, Joint("RightUpLeg").localRotation);
 	}
 
 	[Fact]
@@ -366,9 +378,11 @@ public class FigureTests : AppTest
 		App.Click("PoserHandPoseAndPropPopupManager.onClickEditFinger");   // cancel puts the fingers back
 		App.Click("PoserFingerEditManager.OnClickTap", "1");
 		App.Click("PoserFingerEditManager.OnClickTap", "6");
+		int history = M.myWorkHitoryList.Count;
 		App.Slider("sliderXAxis", 0.9f, 10);
 		App.Click("PoserFingerEditManager.OnClickCancel");
 		Same(edited, finger.localRotation);
+		Assert.Equal(history, M.myWorkHitoryList.Count);   // and its drags leave the history
 		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
 
 		App.Click("PoserSaveLoadPopupManager.InitPopup", "false");

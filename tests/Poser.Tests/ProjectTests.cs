@@ -109,6 +109,11 @@ public class ProjectTests : AppTest
 		Assert.Equal(!shadow, M.myOptionData.bHasShadow);
 		Assert.Equal(!shadow ? ShadowQuality.All : ShadowQuality.Disable, QualitySettings.shadows);
 		Assert.Equal(!reverse, M.myOptionData.bReverseDragMode);
+		App.Click("PoserLoginPopup.ClosePopup");
+		App.Click("PoserStartMenu.CloseMenu");
+		App.Click("poserMainManager.OnClickOpenMenu");
+		App.Click("poserMainPopupController.OnClickSetup");
+		Assert.Equal("60.0", M.mainPopupManager.controlFOV.labelValue.text);   // at the top of its range
 	}
 
 	[Fact]

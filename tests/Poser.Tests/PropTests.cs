@@ -36,8 +36,13 @@ public class PropTests : AppTest
 		Quaternion rot = prop.localRotation;
 		App.Tap(prop.GetComponent<Collider>());
 		Assert.True(M.mainJointController.isHandPropMode);
-		App.Slider("sliderXAxis", 0.2f, 10);
+		App.Slider("sliderXAxis", 0.8f, 10);
+		App.Click("poserMainManager.OnClickUndo");
+		App.Slider("sliderXAxis", 0.2f, 10);             // its undo returns to where the last undo left it
 		Assert.NotEqual(pos, prop.localPosition);
+		App.Click("poserMainManager.OnClickUndo");
+		Assert.Equal(pos, prop.localPosition);
+		App.Slider("sliderXAxis", 0.2f, 10);
 		App.Click("objSwitchButton");                    // scale
 		App.Slider("sliderZAxis", 0.2f, 10);
 		Assert.True(prop.localScale.x < scale.x);
@@ -107,14 +112,25 @@ public class PropTests : AppTest
 		Transform t0 = prop.transform;
 		App.Tap(prop.GetComponent<Collider>());
 		Assert.Same(prop, M.curSelectedProp);
-		App.Slider("sliderXAxis", 0.2f, 10);
+		Vector3 start = t0.position;
+		App.Slider("sliderXAxis", 0.8f, 10);
+		App.Click("poserMainManager.OnClickUndo");
+		App.Slider("sliderXAxis", 0.2f, 10);             // its undo returns to where the last undo left it
 		Assert.True(t0.position.x > 0.1f);
+		App.Click("poserMainManager.OnClickUndo");
+		Assert.Equal(start, t0.position);
+		App.Slider("sliderXAxis", 0.2f, 10);
 		App.Click("objSwitchButton");
 		App.Slider("sliderZAxis", 0.8f, 10);
 		Assert.True(t0.localScale.y > 1.1f);
 		App.Click("objSwitchButton");
 		App.Slider("sliderYAxis", 0.2f, 10);
 		Assert.True(Quaternion.Angle(Quaternion.identity, t0.localRotation) > 1f);
+		App.Click("PoserJointSliderController.OnClickResetJoint");
+		App.Slider("sliderYAxis", 0.2f, 10);             // its undo returns to where the reset left it
+		App.Click("poserMainManager.OnClickUndo");
+		Assert.Equal(Quaternion.identity, t0.localRotation);
+		App.Slider("sliderYAxis", 0.2f, 10);
 
 		// Copy: a third prop one unit aside; a fourth is over the Free limit, by copy or by the popup.
 		App.Click("poserMainManager.OnClickPropMenu_CopyPaste");
@@ -127,6 +143,9 @@ public class PropTests : AppTest
 		App.Click("poserMainManager.OnClickPropMenu_Reset");
 		Assert.Equal(Vector3.zero, t0.position);
 		Assert.Equal(Vector3.one, t0.localScale);
+		Assert.Equal(Quaternion.identity, t0.localRotation);
+		App.Slider("sliderYAxis", 0.2f, 10);             // its undo returns to where the reset left it
+		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(Quaternion.identity, t0.localRotation);
 
 		App.Click("poserMainManager.OnClickPropMenu_Delete");
@@ -293,6 +312,9 @@ public class PropTests : AppTest
 		PoserColorPick pick = M.myColorPopup_prop.pickerGrid.transform.GetChild(5).GetComponent<PoserColorPick>();
 		Press(pick);
 		Assert.Equal(pick.colockPick.color, prop.myRenderer.material.color);
+		App.Click("PoserColorPickPopup.ClosePopup");
+		App.Click("poserMainManager.OnClickPropMenu_CopyPaste");   // the copy keeps the colour
+		Assert.Equal(pick.colockPick.color, M.myLoadedPropList[1].myRenderer.material.color);
 		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(M.GetPropMaterial(0).color, prop.myRenderer.material.color);
 	}
@@ -319,6 +341,11 @@ public class PropTests : AppTest
 		Assert.Equal(6, figure.GetEyeDirection(1));
 		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(2, figure.GetEyeDirection(1));
+		App.Click("PoserJointSliderController.OnClickResetJoint");   // both eyes to 4, undoable
+		Assert.Equal(4, figure.GetEyeDirection(0));
+		App.Click("poserMainManager.OnClickUndo");
+		App.Click("poserMainManager.OnClickUndo");
+		Assert.Equal(new[] { 2, 2 }, new[] { figure.GetEyeDirection(0), figure.GetEyeDirection(1) });
 	}
 
 	[Fact]
