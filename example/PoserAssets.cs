@@ -66,7 +66,7 @@ public static class PoserAssets
 		UIPrefab("PrefabUI_AnimationSlot", typeof(PoserUIHandElementConroller), "OnClickThis");
 		UIPrefab("PoseTabElement", typeof(PoserTapElementController), "OnClickThis");
 		UIPrefab("PrefabUI_PosePack", typeof(PoserPosePackUI), "OnClickThis");
-		UIPrefab("PrefabUI_ColorPickButton", typeof(PoserColorPick), "OnClickColorPick");
+		((PoserColorPick)UIPrefab("PrefabUI_ColorPickButton", typeof(PoserColorPick), "OnClickColorPick")).seletedObj.SetActive(false);   // unmarked until picked
 
 		// Scene props and hand props (index 0 is "none", so numbering starts at 1).
 		Props("Props/prefab_Props_Figure_", 12, false);
@@ -88,7 +88,7 @@ public static class PoserAssets
 	}
 
 	/// <summary>A UI prefab: the component with its references filled, a button wired to the handler.</summary>
-	static void UIPrefab(string path, Type component, string handler)
+	static Component UIPrefab(string path, Type component, string handler)
 	{
 		GameObject go = new GameObject(path);
 		Component c = PoserScene.Add(go, component);
@@ -96,6 +96,7 @@ public static class PoserAssets
 		new PoserScene().Fill(c, false);
 		ClickWire.Wire(c, handler);
 		EngineHost.RegisterAsset(path, go);
+		return c;
 	}
 
 	static void Props(string prefix, int count, bool hand)

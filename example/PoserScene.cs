@@ -62,6 +62,21 @@ public partial class PoserScene
 		return found;
 	}
 
+	/// <summary>The collider of the prop a figure holds in its left ("L") or right hand.</summary>
+	public Collider Held(int figure, string hand)
+	{
+		List<poserModelController> figures = Figures();
+		if (figure < 1 || figure > figures.Count) return null;
+		GameObject prop = (hand == "L" ? figures[figure - 1].myLeftHandController : figures[figure - 1].myRightHandController).myProp;
+		return prop != null ? prop.GetComponent<Collider>() : null;
+	}
+
+	/// <summary>The collider of the n-th scene prop (1 is the first loaded).</summary>
+	public Collider Prop(int n)
+	{
+		return n >= 1 && n <= Manager.myLoadedPropList.Count ? Manager.myLoadedPropList[n - 1].GetComponent<Collider>() : null;
+	}
+
 	// ---- user actions, as a touch delivers them ----
 
 	/// <summary>Runs frames; a short real pause per frame lets the server's answers arrive.</summary>

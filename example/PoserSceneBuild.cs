@@ -183,10 +183,11 @@ public partial class PoserScene
 		ClickWire.Wire(Manager.userAccountManager.popup.cancelButton, Manager.userAccountManager, "Abortconnect", null);
 		Manager.userAccountManager.popup.cancelButton.SetActive(false);
 
+		// The figure's colour popup has a tab per part; the prop's has none.
+		for (int i = 0; i < 9; i++)
+			Manager.myColorPopup_skin.tapList.Add(Button<PoserTapElementController>(Manager.myColorPopup_skin, "ColorTab_" + i, "OnClickThis"));
 		foreach (PoserColorPickPopup colors in new[] { Manager.myColorPopup_skin, Manager.myColorPopup_prop })
 		{
-			for (int i = 0; i < 9; i++)
-				colors.tapList.Add(Button<PoserTapElementController>(colors, "ColorTab_" + i, "OnClickThis"));
 			colors.eyeColors = Colors(15);
 			colors.shoeColors = Colors(2);
 		}

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ public static class Program
 		"slider <object path> <0..1> [frames]   drag a slider to the value, hold, release\n" +
 		"key <back|KeyCode>            a key press (back: the Back key)\n" +
 		"tap <figure> <part>           a tap on a figure's part (figure: 1, 2, ... in load order), tap none: empty space\n" +
+		"tap <figure> holds <L|R>      a tap on the prop the figure holds in that hand; tap prop <n>: the n-th scene prop\n" +
 		"alert [button]                press a button of the native alert on top (default: its first)\n" +
 		"frames <n>                    let n frames pass (1/30 s each)";
 
@@ -62,8 +64,8 @@ public static class Program
 				case "tap":
 					if (w.Length == 2 && w[1] == "none") { scene.Tap(null); return null; }
 					if (w.Length < 3) return Help;
-					Collider part = scene.Part(int.Parse(w[1]), w[2]);
-					if (part == null) return "no part " + w[2] + " on figure " + w[1];
+					Collider part = w[1] == "prop" ? scene.Prop(int.Parse(w[2])) : w[2] == "holds" && w.Length > 3 ? scene.Held(int.Parse(w[1]), w[3]) : scene.Part(int.Parse(w[1]), w[2]);
+					if (part == null) return "no " + string.Join(" ", w, 1, w.Length - 1);
 					scene.Tap(part);
 					return null;
 				case "alert":
@@ -117,6 +119,7 @@ public static class Program
 			if (EngineHost.QuitRequested) Console.WriteLine("  the app quit");
 			Line("open", string.Join(", ", scene.Popups.FindAll(p => p.activeInHierarchy).ConvertAll(p => p.name)), true);
 			Line("selected", Selection(), false);
+			Line("view", "display mode " + scene.Manager.curModelVisibleMode + (UICamera.mainCamera.enabled ? "" : ", interface hidden"), false);
 			Line("figures", Figures(), false);
 			Line("props", Props(), false);
 			Line("slots", Slots(), false);
@@ -152,16 +155,26 @@ public static class Program
 			for (int i = 0; i < figures.Count; i++)
 			{
 				poserModelController m = figures[i];
-				s.Append("\n    " + (i + 1) + " " + PoserAssets.FigureNames[m.modelID] + (m.EquipedDressID == 0 ? " undressed" : "")
-				         + " at " + V(m.transform.position) + " turned " + V(m.transform.eulerAngles) + " scale " + N(m.transform.localScale.x) + ":");
-				foreach (GameObject j in m.myJointsList)
+				s.Append("\n    " + (i + 1) + " " + PoserAssets.FigureNames[m.modelID] + (m.EquipedDressID == 0 ? " undressed" : "") + (m.isVisible ? "" : " hidden")
+				         + Place(m.transform.position, m.transform.eulerAngles, m.transform.localScale.x) + ":");
+				// Every joint out of its rest pose: main joints, twist joints, fingers.
+				foreach (GameObject j in m.myJointsList.Concat(m.mySubJointList).Concat(m.myFingerList).Distinct())
 					if (j.transform.localEulerAngles != Vector3.zero || j.transform.localScale != Vector3.one)
 						s.Append(" " + j.name.Substring(4) + V(j.transform.localEulerAngles) + (j.transform.localScale != Vector3.one ? "x" + N(j.transform.localScale.x) : ""));
-				s.Append(" hands " + m.curLeftHandPose + "/" + m.curRightHandPose + " eyes " + m.GetEyeDirection(0) + "/" + m.GetEyeDirection(1) + " colour " + m.materialIndex);
-				if (m.myLeftHandController.myProp != null) s.Append(" holds L " + m.myLeftHandController.myProp.name);
-				if (m.myRightHandController.myProp != null) s.Append(" holds R " + m.myRightHandController.myProp.name);
+				s.Append(" hands " + m.curLeftHandPose + "/" + m.curRightHandPose + " eyes " + m.GetEyeDirection(0) + "/" + m.GetEyeDirection(1));
+				foreach (PoserModelHandController h in new[] { m.myLeftHandController, m.myRightHandController })
+					if (h.myProp != null)
+					{
+						Transform t = h.myProp.transform;
+						s.Append(" holds " + (h == m.myLeftHandController ? "L " : "R ") + t.name + Place(t.localPosition, t.localEulerAngles, t.localScale.x));
+					}
 				if (m.myShoe != null) s.Append(" shoes " + m.myShoeIndex);
 				if (m.myHeadController.myHair != null) s.Append(" hair " + m.EquipHairType);
+				if (m.EquipAcceType != 0) s.Append(" glasses " + m.EquipAcceType);
+				if (m.EquipHairAcceType != 0) s.Append(" hair accessory " + m.EquipHairAcceType);
+				s.Append(" colours skin " + m.materialIndex + " hair " + m.materialIndex_Hair + " glasses " + m.materialIndex_Glasses + " accessory " + m.EquipHairAcceMaterial
+				         + " shoes " + m.myShoeMaterialIndex + " eyes " + m.GetEyeMaterial(0) + "/" + m.GetEyeMaterial(1)
+				         + " hand props " + m.myLeftHandController.GetPropMaterialIndex() + "/" + m.myRightHandController.GetPropMaterialIndex());
 			}
 			return s.ToString();
 		}
@@ -170,8 +183,8 @@ public static class Program
 		{
 			StringBuilder s = new StringBuilder();
 			foreach (poserPropController p in scene.Manager.myLoadedPropList)
-				s.Append("\n    " + p.name + " #" + p.uniqueID + " at " + V(p.transform.position) + " turned " + V(p.transform.eulerAngles)
-				         + " scale " + N(p.transform.localScale.x) + " colour " + p.materialIndex);
+				s.Append("\n    " + p.name + " #" + p.uniqueID + (p.gameObject.activeSelf ? "" : " hidden")
+				         + Place(p.transform.position, p.transform.eulerAngles, p.transform.localScale.x) + " colour " + p.materialIndex);
 			return s.ToString();
 		}
 
@@ -185,7 +198,7 @@ public static class Program
 				foreach (PoserUIHandElementConroller e in p.GetComponentsInChildren<PoserUIHandElementConroller>())
 					items.Add(e.myIndex + (e.isProOnly ? "P" : e.isLock ? "L" : "") + (e.spriteSelector.enabled ? "*" : ""));
 				foreach (PoserTapElementController t in p.GetComponentsInChildren<PoserTapElementController>())
-					items.Add("tab" + t.myIndex + (t.background.spriteName.EndsWith("01") ? "*" : ""));
+					items.Add("tab" + t.myIndex + (t.background != null && t.background.spriteName != null && t.background.spriteName.EndsWith("01") ? "*" : ""));
 				foreach (PoserUIButtonController_ModelSelect b in p.GetComponentsInChildren<PoserUIButtonController_ModelSelect>())
 					items.Add("figure" + b.myIndex + (b.isLock ? "L" : ""));
 				foreach (poserSaveSlotElementController v in p.GetComponentsInChildren<poserSaveSlotElementController>())
@@ -197,6 +210,11 @@ public static class Program
 				if (items.Count > 0) s.Append("\n    " + p.name + ": " + string.Join(" ", items));
 			}
 			return s.ToString();
+		}
+
+		static string Place(Vector3 position, Vector3 turn, float scale)
+		{
+			return " at " + V(position) + " turned " + V(turn) + " scale " + N(scale);
 		}
 
 		static string V(Vector3 v)

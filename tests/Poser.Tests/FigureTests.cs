@@ -99,7 +99,7 @@ public class FigureTests : AppTest
 		Assert.Same(App.Figures()[0], M.curSelectedModel);
 		Assert.Same(Joint("LeftForeArm").gameObject, Panel.targetJoint);
 		Assert.Equal("LeftForeArm", Panel.labelJointName.text);
-		Assert.False(Panel.sliderYAxis.enabled);     // a forearm does not turn about Y
+		Assert.False(App.Slider("sliderYAxis", 0.9f));   // a forearm does not turn about Y
 		Assert.False(Panel.sliderWAxis.gameObject.activeSelf);
 		Assert.Same(Joint("RightForeArm").gameObject, Panel.targetMirrorJoint);
 

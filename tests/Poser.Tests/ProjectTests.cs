@@ -135,6 +135,7 @@ public class ProjectTests : AppTest
 		Assert.True(figure.gameObject.activeSelf);
 
 		App.Click("poserMainManager.OnClickHideAllUI");
+		Assert.False(App.Click("poserMainManager.OnClickOpenMenu"));   // no button can be touched
 		Assert.False(UICamera.mainCamera.enabled);
 		App.Tap(null);
 		Assert.True(UICamera.mainCamera.enabled);

@@ -27,7 +27,7 @@ public class PropTests : AppTest
 		Transform prop = hand.myProp.transform;
 		Vector3 pos = prop.localPosition, scale = prop.localScale;
 		Quaternion rot = prop.localRotation;
-		App.Tap(prop.GetComponent<Collider>());
+		App.Tap(App.Held(1, "R"));
 		Assert.True(M.mainJointController.isHandPropMode);
 		App.Slider("sliderXAxis", 0.8f, 10);
 		App.Click("poserMainManager.OnClickUndo");

@@ -35,5 +35,11 @@ public class StartTests : AppTest
 		Assert.Empty(App.Figures());
 		Assert.Empty(M.myWorkHitoryList);
 		Assert.Equal(-1, M.curHistoryCursor);
+
+		for (int i = 0; i < 4; i++)                      // Back opens the main menu and closes it, each time
+		{
+			App.Key(KeyCode.Escape);
+			Assert.Equal(i % 2 == 0, M.mainPopupManager.gameObject.activeSelf);
+		}
 	}
 }
