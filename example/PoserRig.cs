@@ -54,6 +54,7 @@ public static class PoserRig
 				PoserHighlightController h = PoserScene.Add<PoserHighlightController>(part);
 				h.myParent = root;
 				h.myPartsIndex = i;
+				model.myHighlightList.Add(h);
 			}
 		}
 		return root;
@@ -202,7 +203,7 @@ public static class PoserRig
 	static void Leg(string side, Transform hips, float s)
 	{
 		Transform up = Chain(hips, side + "UpLeg", new Vector3(0.1f * s, 0, 0));
-		Transform leg = Chain(up, side + "Leg", new Vector3(0, -0.45f, 0), side + "Foot", new Vector3(0, -0.45f, 0), side + "ToeBase", new Vector3(0, -0.05f, 0.1f));
+		Chain(up, side + "Leg", new Vector3(0, -0.45f, 0), side + "Foot", new Vector3(0, -0.45f, 0), side + "ToeBase", new Vector3(0, -0.05f, 0.1f));
 		Joint(side + "UpLegTwist", up.GetChild(0), new Vector3(0, -0.2f, 0));
 	}
 

@@ -77,7 +77,6 @@ public partial class PoserScene
 		Manager.material_Selected = Materials("Selected", 1)[0];
 		Font[] fonts = new Font[LanguageNames.Length];
 		for (int i = 0; i < fonts.Length; i++) fonts[i] = new Font { name = "Font_" + LanguageNames[i] };
-		Manager.fontDefault = fonts[1];
 		Manager.languageFonts = fonts;
 		Manager.GroupTopButtons = new[] { Child("TopButton_00", data), Child("TopButton_01", data), Child("TopButton_02", data) };
 

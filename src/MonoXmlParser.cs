@@ -73,7 +73,6 @@ public class MonoXmlParser
     static object ConvertText(string _text, Type _type)
     {
         if (_type == typeof(string)) return _text;
-        if (_type.IsEnum) return Enum.Parse(_type, _text.Trim());
 
         return Convert.ChangeType(_text.Trim(), _type, CultureInfo.InvariantCulture);
     }

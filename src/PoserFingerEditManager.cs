@@ -26,26 +26,19 @@ public class PoserFingerEditManager : MonoBehaviour {
     /// The 15 finger rotations of the edited hand when the editor opened.
     /// </summary>
     Quaternion[] prevFingerRotation = new Quaternion[15];
-    bool prevEdited = false;
     List<poserMainManager.poserWorkHistoryData> prevHistory;
     int prevHistoryCursor;
 
     /// <summary>
     /// Opens the editor on one hand (0 left, 1 right). The hand pose index is the popup's highlighted
     /// slot, which may be a pose that was not applied (locked or Pro only), so the editor starts
-    /// from the figure's fingers and reset uses the figure's own pose number.
+    /// from the figure's fingers.
     /// </summary>
     public void SetTargetFingerInfo(int _handPoseIndex, int _handSide, int _uniqueID)
     {
         targetModel = poserMainManager.instance.GetModelController(_uniqueID);
-        if (targetModel == null)
-        {
-            poserMainManager.instance.CloseHandEditMode();
-            return;
-        }
 
         curHandSide = _handSide;
-        prevEdited = curHandSide == 0 ? targetModel.bEdited_LeftHand : targetModel.bEdited_RightHand;
         prevHistory = new List<poserMainManager.poserWorkHistoryData>(poserMainManager.instance.myWorkHitoryList);
         prevHistoryCursor = poserMainManager.instance.curHistoryCursor;
 
@@ -113,23 +106,6 @@ public class PoserFingerEditManager : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Puts the hand back to the preset it wears.
-    /// </summary>
-    public void OnClickReset()
-    {
-        if (curHandSide == 0)
-        {
-            targetModel.SetHandPresetLeft(targetModel.curLeftHandPose);
-        }
-        else
-        {
-            targetModel.SetHandPresetRight(targetModel.curRightHandPose);
-        }
-
-        SelectFingerJoint();
-    }
-
     public void OnClickAccept()
     {
         for (int i = 0; i < 15; i++)
@@ -158,15 +134,6 @@ public class PoserFingerEditManager : MonoBehaviour {
             targetModel.myFingerList[curHandSide * 15 + i].transform.localRotation = prevFingerRotation[i];
         }
 
-        // Reset clears the flag along with the fingers; both come back.
-        if (curHandSide == 0)
-        {
-            targetModel.bEdited_LeftHand = prevEdited;
-        }
-        else
-        {
-            targetModel.bEdited_RightHand = prevEdited;
-        }
         poserMainManager.instance.myWorkHitoryList = prevHistory;
         poserMainManager.instance.curHistoryCursor = prevHistoryCursor;
 

@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// Orbit camera: moves Camera.main around OrbitTarget. One finger (or the left mouse button when
-/// there is no touch) orbits, two fingers pan and pinch-zoom; the manager locks all gestures while
-/// a touch is on the UI and the two-finger ones in model move mode. The joint panel's camera
-/// sliders orbit (CameraMoveManual) and pan (SetMenualPanVelocity) whatever the locks.
+/// Orbit camera: moves Camera.main around OrbitTarget. One finger orbits, two fingers pan and
+/// pinch-zoom; the manager locks all gestures while a touch is on the UI and the two-finger ones
+/// in model move mode. The joint panel's camera sliders orbit (CameraMoveManual) and pan
+/// (SetMenualPanVelocity) whatever the locks.
 /// The camera is moved from where it stands, so a loaded camera placement is kept.
 /// </summary>
 public class PoserGestureCameraController : MonoBehaviour {
@@ -34,24 +34,13 @@ public class PoserGestureCameraController : MonoBehaviour {
     Vector3 firstTargetPosition;
 
     void Awake () {
-        if (Camera.main != null)
-        {
-            firstCameraPosition = Camera.main.transform.position;
-            firstCameraRotation = Camera.main.transform.rotation;
-        }
-        if (OrbitTarget != null)
-        {
-            firstTargetPosition = OrbitTarget.transform.position;
-        }
+        firstCameraPosition = Camera.main.transform.position;
+        firstCameraRotation = Camera.main.transform.rotation;
+        firstTargetPosition = OrbitTarget.transform.position;
     }
 
     // Update is called once per frame
     void Update () {
-        if (Camera.main == null || OrbitTarget == null)
-        {
-            return;
-        }
-
         UpdateGesture();
 
         if (panVelocity != Vector3.zero)
@@ -84,11 +73,6 @@ public class PoserGestureCameraController : MonoBehaviour {
             {
                 touch1 = Input.touches[1].position;
             }
-        }
-        else if (Input.GetMouseButton(0))
-        {
-            count = 1;
-            touch0 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f);
         }
 
         if (!isLockAllGesture && count == lastTouchCount)

@@ -381,7 +381,11 @@ public class PoserHandPoseAndPropPopupManager : MonoBehaviour
 
     public void RefreshList()
     {
-        Init();
+        // A bought or revoked pack changes the tabs; a list not built yet is built on the first open.
+        if (myTapList.Count > 0)
+        {
+            Init();
+        }
     }
 
     public void RefreshThisCategory()

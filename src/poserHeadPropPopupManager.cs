@@ -483,6 +483,19 @@ public class poserHeadPropPopupManager : MonoBehaviour
 	public void onClickTap(int _tapIndex)
 	{
 		// Each tab highlights what is equipped in it: hair, glasses or hair accessory.
-		SelectTap(_tapIndex, _tapIndex == 0 ? targetModel.EquipHairType : _tapIndex == 1 ? targetModel.EquipAcceType : targetModel.EquipHairAcceType, targetModel.modelID);
+		int equipped;
+		if (_tapIndex == 0)
+		{
+			equipped = targetModel.EquipHairType;
+		}
+		else if (_tapIndex == 1)
+		{
+			equipped = targetModel.EquipAcceType;
+		}
+		else
+		{
+			equipped = targetModel.EquipHairAcceType;
+		}
+		SelectTap(_tapIndex, equipped, targetModel.modelID);
 	}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using CodeStage.AntiCheat.ObscuredTypes;
 
 public partial class poserMainManager : MonoBehaviour {
     public static poserMainManager instance;
@@ -78,8 +79,7 @@ public partial class poserMainManager : MonoBehaviour {
     public GameObject[] BodyPresetCategory;
     public GameObject[] animPresetCategory;
     public poserHandPresetGroupController[] ModelHandsPosePreset;
-    // One font per poserLanguage value; a missing entry falls back to fontDefault.
-    public Font fontDefault;
+    // One font per poserLanguage value.
     public Font[] languageFonts;
 
     public poserOptionData myOptionData;
@@ -127,7 +127,6 @@ public partial class poserMainManager : MonoBehaviour {
     bool isFirstViewModeIntro;
     bool isInstantOption_Shadow;
     bool isInstantOption_AA;
-    bool isInstantOption_FishEYE;
     float curFishEyeValue = 0.5f;
 
     // Snapshots taken when a popup opens, compared when it closes.
@@ -180,13 +179,9 @@ public partial class poserMainManager : MonoBehaviour {
         texH = 170;
 
         dbStringAll = MonoXmlParser.Read<xmlSystemStrings>("xmlData/SystemStrings");
-        privacyPolicy = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetBool("PrivacyPolicy", false);
+        privacyPolicy = ObscuredPrefs.GetBool("PrivacyPolicy", false);
 
         LoadFile_Setup();
-
-        // This run is counted: the stored count of earlier runs plus one, saved with the options.
-        myOptionData.cntRunApp = CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.GetInt("CountRuntime", 0) + 1;
-        SaveFile_Setup();
     }
 
     /// <summary>
@@ -205,8 +200,8 @@ public partial class poserMainManager : MonoBehaviour {
     }
 
     public void SavePrivacyPolicy() {
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetBool("PrivacyPolicy", privacyPolicy);
-        CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.Save();
+        ObscuredPrefs.SetBool("PrivacyPolicy", privacyPolicy);
+        ObscuredPrefs.Save();
 
         // The popup opens only at start-up, before the account check, so agreeing continues it.
         if (privacyPolicy) {
@@ -219,11 +214,7 @@ public partial class poserMainManager : MonoBehaviour {
     }
 
     public Font GetFont(poserLanguage _language) {
-        int index = (int)_language;
-        if (languageFonts != null && index < languageFonts.Length && languageFonts[index] != null) {
-            return languageFonts[index];
-        }
-        return fontDefault;
+        return languageFonts[(int)_language];
     }
 
     /// <summary>
@@ -361,11 +352,9 @@ public partial class poserMainManager : MonoBehaviour {
         groupLayer3.SetActive(true);
 
         for (int i = 0; i < myLoadedModelList.Count; ++i) {
+            myLoadedModelList[i].isVisible = myLoadedModelList[i].gameObject.activeSelf;
             if (myLoadedModelList[i] != curSelectedModel) {
-                // Hiding a figure clears its isVisible; CloseAnimationLayer must see its own state.
-                bool visible = myLoadedModelList[i].isVisible;
                 myLoadedModelList[i].gameObject.SetActive(false);
-                myLoadedModelList[i].isVisible = visible;
             }
         }
         for (int i = 0; i < myLoadedPropList.Count; ++i) {
@@ -413,8 +402,8 @@ public partial class poserMainManager : MonoBehaviour {
         }
     }
 
+    // The fish-eye image effect is not rebuilt here, so there is no state to switch.
     public void SetForcedToggleFishEYEMode(bool _bOn) {
-        isInstantOption_FishEYE = _bOn;
     }
 
     // The _SetLayer2 methods apply a camera-mode choice only; the saved options stay as they are.
@@ -439,10 +428,6 @@ public partial class poserMainManager : MonoBehaviour {
     public void OnClickToggleLayer2AA() {
         isInstantOption_AA = !isInstantOption_AA;
         _SetLayer2AA(isInstantOption_AA);
-    }
-
-    public void OnClickToggleLayer2FishEYE() {
-        SetForcedToggleFishEYEMode(!isInstantOption_FishEYE);
     }
     #endregion
 

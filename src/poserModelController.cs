@@ -32,7 +32,7 @@ public class poserModelController : MonoBehaviour
 	public SkinnedMeshRenderer			myBodyMesh;
 
 	/// <summary>
-	/// One part per pickable body piece. Filled from the figure's hierarchy when empty.
+	/// One part per pickable body piece.
 	/// </summary>
 	public List<PoserHighlightController>	myHighlightList		= new List<PoserHighlightController>();
 
@@ -89,25 +89,6 @@ public class poserModelController : MonoBehaviour
 	void Awake()
 	{
 		Init_Joint();
-
-		if (myHighlightList.Count == 0)
-		{
-			FindAllHighlight(gameObject);
-		}
-		for (int i = 0; i < myHighlightList.Count; i++)
-		{
-			myHighlightList[i].myParent = gameObject;
-		}
-	}
-
-	void OnEnable()
-	{
-		isVisible = true;
-	}
-
-	void OnDisable()
-	{
-		isVisible = false;
 	}
 
 	private void Init_Joint()
@@ -204,19 +185,6 @@ public class poserModelController : MonoBehaviour
 			}
 		}
 		return null;
-	}
-
-	private void FindAllHighlight(GameObject _parent)
-	{
-		for (int i = 0; i < _parent.transform.childCount; i++)
-		{
-			PoserHighlightController part = _parent.transform.GetChild(i).GetComponent<PoserHighlightController>();
-			if (part != null)
-			{
-				myHighlightList.Add(part);
-			}
-			FindAllHighlight(_parent.transform.GetChild(i).gameObject);
-		}
 	}
 
 	public void SetID(int _modelType, int _uniqueID, int _dressID)

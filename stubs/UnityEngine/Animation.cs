@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Animator and its controller, and the humanoid types.
-// No curves are evaluated: the Animator keeps its state and time, which advance each frame.
+// No curves are evaluated: playing a state leaves the bones as they are.
 using System.Linq;
 
 namespace UnityEngine
@@ -8,31 +8,12 @@ namespace UnityEngine
 
     public class Avatar : Object { }
 
-    public struct AnimatorStateInfo
-    {
-        public float normalizedTime { get; internal set; }
-    }
-
     public class Animator : Behaviour
     {
-        string state;
-        float time;
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
         public Avatar avatar { get; }
-        public float speed { get; set; } = 1f;
 
-        public void Play(string stateName, int layer, float normalizedTime)
-        {
-            state = stateName;
-            time = normalizedTime;
-        }
-        // Advances the current state by deltaTime, a state lasting one second (the engine calls this
-        // each frame while enabled).
-        internal void Update(float deltaTime)
-        {
-            if (state != null) time += deltaTime * speed;
-        }
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { normalizedTime = time };
+        public void Play(string stateName, int layer, float normalizedTime) { }
     }
 
     public struct HumanPose

@@ -351,8 +351,6 @@ namespace UnityEngine
             }
             CallAll("Update");
             Resume(ReadyInUpdate);
-            foreach (Animator an in behaviours.OfType<Animator>().ToList())
-                if (!an.destroyed && Live(an.go) && an.isActiveAndEnabled) an.Update(dt);
             CallAll("LateUpdate");
             Resume(c => c.wait is WaitForEndOfFrame);
             List<Object> due = destroyQueue.ToList();

@@ -72,7 +72,7 @@ namespace UnityEngine
         public static void Post(Action action) => Engine.posts.Enqueue(action);
 
         public static void SetTouches(params Touch[] touches) => Input.touchList = touches.ToArray();
-        public static void SetMouse(Vector3 position, bool leftButtonHeld) => Input.SetMouse(position, leftButtonHeld);
+        public static void SetMouse(Vector3 position, bool leftButtonHeld) => Input.SetMouse(leftButtonHeld);
         public static void PressKey(KeyCode key) => Input.pressed.Add(key);
 
         /// <summary>What the next Physics.Raycast calls hit (null: nothing).</summary>

@@ -21,22 +21,18 @@ namespace UnityEngine
     {
         internal static Touch[] touchList = new Touch[0];
         internal static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
-        static Vector3 mousePos;
         static bool held, up;
 
         public static int touchCount => touchList.Length;
         public static Touch[] touches => touchList.ToArray();
-        public static Vector3 mousePosition => mousePos;
-        public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         // A key pressed by the host is pressed and released within the next frame.
         public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
 
-        internal static void SetMouse(Vector3 position, bool leftHeld)
+        internal static void SetMouse(bool leftHeld)
         {
             up |= !leftHeld && held;
             held = leftHeld;
-            mousePos = position;
         }
         // End of frame: the up flag cleared; ended touches lifted, the others rest.
         internal static void EndFrame()
@@ -50,7 +46,6 @@ namespace UnityEngine
         {
             EndFrame();
             touchList = new Touch[0];
-            mousePos = Vector3.zero;
             held = false;
         }
     }

@@ -140,7 +140,7 @@ public class EditTests : AppTest
 		Assert.False(Fig(2).gameObject.activeSelf);
 		App.Click("myAnimPopup/PrefabUI_AnimationSlot#2");
 		Assert.True(Fig(1).GetComponent<Animator>().enabled);
-		Assert.Equal("FemaleBasic_02", player.labelAnimName.text);
+		Assert.Equal("FemaleBasic", Fig(1).GetComponent<Animator>().runtimeAnimatorController.name);
 		Assert.Equal(0, Arm(1));                        // the clip starts from the rest pose
 		App.Click("PoserAnimationPresetPopup.OnClickClose");
 		Assert.True(player.controlPanel.activeSelf);
