@@ -130,12 +130,12 @@ public partial class PoserScene
 			if (p.Value.Count == 1 && !singletons.ContainsKey(p.Key)) singletons[p.Key] = p.Value[0];
 	}
 
-	/// <summary>Public fields and [SerializeField] ones, declared by the app's classes.</summary>
+	/// <summary>Public fields, declared by the app's classes.</summary>
 	static IEnumerable<FieldInfo> SceneFields(Type type)
 	{
 		for (Type t = type; t != null && t.Assembly == App; t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
+				if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly)
 					yield return f;
 	}
 

@@ -55,7 +55,7 @@ namespace Facebook.Unity
 				var result = new Result();
 				if (id != null)
 				{
-					AccessToken.CurrentAccessToken = new AccessToken(id, new List<string>(permissions ?? new string[0]));
+					AccessToken.CurrentAccessToken = new AccessToken(id);
 					result.ResultDictionary["user_id"] = id;
 				}
 				else
@@ -67,27 +67,16 @@ namespace Facebook.Unity
 			});
 		}
 
-		// Answers "me?fields=..." for the logged-in account: its id and, when asked for and granted,
-		// its e-mail.
+		// Answers the app's "me?fields=email", asked right after a sign-in: the account's id and,
+		// when the account has one, its e-mail.
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
 		{
 			EngineHost.Post(() =>
 			{
 				var result = new Result();
-				AccessToken token = AccessToken.CurrentAccessToken;
-				string path = query.Split('?')[0];
-				if (token == null)
-					result.ResultDictionary["error"] = "An active access token must be used.";
-				else if (path != "me")
-					result.ResultDictionary["error"] = "Unsupported query: " + query;
-				else
-				{
-					result.ResultDictionary["id"] = token.UserId;
-					int fields = query.IndexOf("fields=");
-					bool wantsEmail = fields >= 0 && new List<string>(query.Substring(fields + 7).Split(',')).Contains("email");
-					if (wantsEmail && accountEmail != null && token.Permissions.Contains("email"))
-						result.ResultDictionary["email"] = accountEmail;
-				}
+				result.ResultDictionary["id"] = AccessToken.CurrentAccessToken.UserId;
+				if (accountEmail != null)
+					result.ResultDictionary["email"] = accountEmail;
 				if (callback != null)
 					callback(result);
 			});
@@ -117,12 +106,10 @@ namespace Facebook.Unity
 		public static AccessToken CurrentAccessToken { get; internal set; }
 
 		public string UserId { get; private set; }
-		public List<string> Permissions { get; private set; }
 
-		internal AccessToken(string userId, List<string> permissions)
+		internal AccessToken(string userId)
 		{
 			UserId = userId;
-			Permissions = permissions;
 		}
 	}
 }

@@ -16,7 +16,7 @@ using System.Threading;
 
 namespace PoserServer
 {
-    public class AccountServer : IDisposable
+    public class AccountServer
     {
         class User
         {
@@ -63,8 +63,6 @@ namespace PoserServer
             listener = null;
             thread.Join();
         }
-
-        public void Dispose() { Stop(); }
 
         void Serve()
         {

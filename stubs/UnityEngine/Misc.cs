@@ -94,8 +94,7 @@ namespace UnityEngine
         public static string EscapeURL(string s) => System.Web.HttpUtility.UrlEncode(s, System.Text.Encoding.UTF8);
     }
 
-    // Script attributes (RequireComponent is honoured by AddComponent).
-    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    // Script attribute (honoured by AddComponent).
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
     {

@@ -66,7 +66,6 @@ namespace UnityEngine
         public void SetColor(string name, Color value) => props[name] = value;
         public Color GetColor(string name) => props.TryGetValue(name, out object v) ? (Color)v : Color.white;
         public void SetFloat(string name, float value) => props[name] = value;
-        public float GetFloat(string name) => props.TryGetValue(name, out object v) ? (float)v : 0f;
         public void SetTexture(string name, Texture value) => props[name] = value;
         public Texture GetTexture(string name) => props.TryGetValue(name, out object v) ? (Texture)v : null;
     }

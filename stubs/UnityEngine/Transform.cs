@@ -1,10 +1,9 @@
 // Stand-in for the Unity engine: Transform (hierarchy, local and world position, rotation and scale).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -72,6 +71,5 @@ namespace UnityEngine
         }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
     }
 }

@@ -62,6 +62,13 @@ public abstract class AppTest : IDisposable
 		Assert.True(App.Click(c.gameObject));
 	}
 
+	/// <summary>The angle between two rotations in degrees, as Unity's Quaternion.Angle gives it.</summary>
+	protected static float Angle(Quaternion a, Quaternion b)
+	{
+		float d = Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w);
+		return d > 0.999999f ? 0f : (float)(Math.Acos(Math.Min(d, 1f)) * 360 / Math.PI);
+	}
+
 	/// <summary>Opens the app past the privacy policy and the sign-in popup, into the editor.</summary>
 	protected PoserScene OpenEditor()
 	{

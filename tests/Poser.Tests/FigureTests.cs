@@ -20,7 +20,7 @@ public class FigureTests : AppTest
 
 	static void Same(Quaternion expected, Quaternion actual)
 	{
-		Assert.True(Quaternion.Angle(expected, actual) < 0.1f, expected + " != " + actual);
+		Assert.True(Angle(expected, actual) < 0.1f, expected + " != " + actual);
 	}
 
 	PoserJointSliderController Panel { get { return M.mainJointController; } }
@@ -131,12 +131,12 @@ public class FigureTests : AppTest
 		Assert.Equal(0.5f, Panel.sliderXAxis.value);
 		Assert.Equal(history + 1, M.myWorkHitoryList.Count);
 		Quaternion turned = arm.localRotation;
-		Assert.True(Quaternion.Angle(Quaternion.identity, turned) > 5f);
+		Assert.True(Angle(Quaternion.identity, turned) > 5f);
 		Assert.True(Mathf.Abs(turned.x) > 0.04f && Mathf.Abs(turned.y) < 1e-4f && Mathf.Abs(turned.z) < 1e-4f);
 
 		App.Slider("sliderYAxis", 0.2f, 10);         // Y: the twist joint follows in part
 		Assert.Equal(history + 2, M.myWorkHitoryList.Count);
-		Assert.True(Quaternion.Angle(Quaternion.identity, twist.localRotation) > 3f);
+		Assert.True(Angle(Quaternion.identity, twist.localRotation) > 3f);
 
 		App.Click("poserMainManager.OnClickUndo");
 		Same(turned, arm.localRotation);
@@ -147,7 +147,7 @@ public class FigureTests : AppTest
 		Tap("LeftFoot");                             // W twists the toe
 		Transform toe = Joint("LeftToeBase");
 		App.Slider("sliderWAxis", 0.9f, 10);
-		Assert.True(Quaternion.Angle(Quaternion.identity, toe.localRotation) > 5f);
+		Assert.True(Angle(Quaternion.identity, toe.localRotation) > 5f);
 		Same(Quaternion.identity, Joint("LeftFoot").localRotation);
 		Assert.Equal(history + 1, M.myWorkHitoryList.Count);
 		App.Click("poserMainManager.OnClickUndo");
@@ -366,7 +366,7 @@ public class FigureTests : AppTest
 		Tap("LeftHandIndex2");
 		App.Slider("sliderZAxis", 0.1f, 10);
 		Quaternion edited = finger.localRotation;
-		Assert.True(Quaternion.Angle(Quaternion.identity, edited) > 5f);
+		Assert.True(Angle(Quaternion.identity, edited) > 5f);
 		App.Click("PoserFingerEditManager.OnClickAccept");
 		Assert.True(App.Figures()[0].bEdited_LeftHand);
 		Assert.False(M.GetFingerEditMode());
@@ -450,7 +450,7 @@ public class FigureTests : AppTest
 		App.Click("objSwitchFoot");
 		App.Slider("sliderWAxis", 1f, 20);
 		Transform foot = Joint("LeftFoot");
-		Assert.True(Quaternion.Angle(Quaternion.identity, foot.localRotation) > 5f);
+		Assert.True(Angle(Quaternion.identity, foot.localRotation) > 5f);
 		Same(foot.localRotation, shoe.myJointList[(int)FootIndex.LeftFoot].transform.localRotation);
 		Assert.Equal(foot.localScale.x, shoe.myJointList[(int)FootIndex.LeftFoot].transform.localScale.x, 4);
 		Assert.Equal(1f, shoe.myJointList[(int)FootIndex.RightFoot].transform.localScale.x, 4);

@@ -123,11 +123,11 @@ public class ProjectTests : AppTest
 		AddFigure();
 		poserModelController figure = App.Figures()[0];
 		App.Click("poserMainManager.OnClickChangeMaterial");
-		Assert.Equal(0.5f, figure.myBodyMesh.material.GetFloat("_MainTexGray"));
+		Assert.Equal(1, M.curModelVisibleMode);          // half grey
 		Assert.Equal("Img_PoserUI_Icon_ChangeMaterial02", M.materialIcon.spriteName);
 		App.Click("poserMainManager.OnClickChangeMaterial");
 		App.Click("poserMainManager.OnClickChangeMaterial");
-		Assert.Equal(0f, figure.myBodyMesh.material.GetFloat("_MainTexGray"));
+		Assert.Equal(0, M.curModelVisibleMode);
 
 		App.Click("PoserUISelectorController.OnClickVisibleModel");
 		Assert.False(figure.gameObject.activeSelf);

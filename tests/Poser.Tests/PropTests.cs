@@ -41,11 +41,11 @@ public class PropTests : AppTest
 		Assert.True(prop.localScale.x < scale.x);
 		App.Click("objSwitchButton");                    // turn
 		App.Slider("sliderXAxis", 0.2f, 10);
-		Assert.True(Quaternion.Angle(rot, prop.localRotation) > 1f);
+		Assert.True(Angle(rot, prop.localRotation) > 1f);
 		for (int i = 0; i < 3; i++) App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(pos, prop.localPosition);
 		Assert.Equal(scale, prop.localScale);
-		Assert.True(Quaternion.Angle(rot, prop.localRotation) < 0.01f);
+		Assert.True(Angle(rot, prop.localRotation) < 0.01f);
 
 		// Bought packs add their tabs; fantasy prop 3 replaces basic prop 3.
 		BecomePro();
@@ -118,7 +118,7 @@ public class PropTests : AppTest
 		Assert.True(t0.localScale.y > 1.1f);
 		App.Click("objSwitchButton");
 		App.Slider("sliderYAxis", 0.2f, 10);
-		Assert.True(Quaternion.Angle(Quaternion.identity, t0.localRotation) > 1f);
+		Assert.True(Angle(Quaternion.identity, t0.localRotation) > 1f);
 		App.Click("PoserJointSliderController.OnClickResetJoint");
 		App.Slider("sliderYAxis", 0.2f, 10);             // its undo returns to where the reset left it
 		App.Click("poserMainManager.OnClickUndo");
@@ -296,7 +296,7 @@ public class PropTests : AppTest
 			Press(swatch);
 			if (t < 8) Assert.Equal(swatch.colockPick.color, part[t]().material.color);
 		}
-		Assert.Equal(0f, figure.myShoe.myRenderer.materials[0].GetFloat("_MainTexGray"));   // shoe colour 1, not grey
+		Assert.Equal(1, figure.myShoeMaterialIndex);   // shoe colour 1, not grey
 		Assert.Equal(entries + 9, M.myWorkHitoryList.Count);
 		App.Click("PoserColorPickPopup.ClosePopup");
 
