@@ -172,10 +172,7 @@ public class AccountTests : AppTest
 	[Fact]
 	public void Job30_RewardedVideoGivesFreeTimeThatCountsDown_AdsForFreeUsersRemovedWithPro()
 	{
-		Open();
-		App.Click("checkAgreeButton");
-		App.Click("privacyPolicyButton");
-		App.Click("PoserLoginPopup.ClosePopup");
+		OpenStartMenu();
 		Assert.True(M.myAdManager.isShowBanner[0]);
 		App.Click("PoserStartMenu.CloseMenu");
 		Assert.False(M.myAdManager.isShowBanner[0]);

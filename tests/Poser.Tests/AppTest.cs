@@ -69,13 +69,19 @@ public abstract class AppTest : IDisposable
 		return d > 0.999999f ? 0f : (float)(Math.Acos(Math.Min(d, 1f)) * 360 / Math.PI);
 	}
 
-	/// <summary>Opens the app past the privacy policy and the sign-in popup, into the editor.</summary>
-	protected PoserScene OpenEditor()
+	/// <summary>Opens past the privacy policy and the sign-in popup, with the start menu shown.</summary>
+	protected void OpenStartMenu()
 	{
 		Open();
 		App.Click("checkAgreeButton");
 		App.Click("privacyPolicyButton");
 		App.Click("PoserLoginPopup.ClosePopup");
+	}
+
+	/// <summary>Opens the app past the privacy policy and the sign-in popup, into the editor.</summary>
+	protected PoserScene OpenEditor()
+	{
+		OpenStartMenu();
 		App.Click("PoserStartMenu.CloseMenu");
 		return App;
 	}

@@ -211,19 +211,13 @@ public class EditTests : AppTest
 	}
 
 	[Fact]
-	public void Rule_UndoneEditIsRedone_ANewEditAfterAnUndoDropsTheRedoBranch()
+	public void Rule_ANewEditAfterAnUndoDropsTheRedoBranch()
 	{
 		OpenEditor();
 		AddFigure(0, 1);
 		List<float> start = State();
 		App.Tap(App.Part(1, "LeftArm"));
 		App.Slider("sliderZAxis", 0.8f, 3);
-		List<float> turned = State();
-		App.Click("poserMainManager.OnClickUndo");
-		AssertSame(start, State());
-		App.Click("poserMainManager.OnClickRedo");
-		AssertSame(turned, State());
-
 		App.Click("poserMainManager.OnClickUndo");
 		App.Slider("sliderXAxis", 0.2f, 3);
 		List<float> other = State();

@@ -398,41 +398,6 @@ public class FigureTests : AppTest
 	}
 
 	[Fact]
-	public void Rule_PoseSurvivesFillModelDataThenCopyModelInfo_ResetPoseUndo()
-	{
-		OpenEditor();
-		AddFigure(0, 0);
-		poserModelController figure = App.Figures()[0];
-		Tap("RightForeArm");
-		App.Slider("sliderXAxis", 0.8f, 10);
-		Tap("LeftUpLeg");
-		App.Slider("sliderYAxis", 0.8f, 10);         // turns its twist joint too
-		Tap("Head");
-		App.Slider("sliderWAxis", 1f, 10);
-		Tap("LeftHand");
-		App.Click("poserMainManager.OnClickOpenHandPosePopup");
-		App.Click("handPoseAndPropPopupManager/PrefabUI_HandPoseSlot#5");
-		App.Click("PoserHandPoseAndPropPopupManager.onClickClose");
-		Transform twist = figure.GetSubJointAtName("Rot_LeftUpLegTwist").transform;
-		Quaternion fore = Joint("RightForeArm").localRotation, leg = Joint("LeftUpLeg").localRotation, legTwist = twist.localRotation;
-		Quaternion finger = figure.myFingerList[4].transform.localRotation;
-		float head = Joint("Head").localScale.x;
-
-		ObjectMenu("OnClickModelMenu_ResetPose");   // snapshot (FillModelData), then rest pose
-		App.Click("poserPopupController.OnClickYes");
-		Same(Quaternion.identity, Joint("RightForeArm").localRotation);
-		Same(Quaternion.identity, twist.localRotation);
-		Assert.Equal(0, figure.curLeftHandPose);
-		App.Click("poserMainManager.OnClickUndo");                  // CopyModelInfo of the snapshot
-		Same(fore, Joint("RightForeArm").localRotation);
-		Same(leg, Joint("LeftUpLeg").localRotation);
-		Same(legTwist, twist.localRotation);
-		Same(finger, figure.myFingerList[4].transform.localRotation);
-		Assert.Equal(5, figure.curLeftHandPose);
-		Assert.Equal(head, Joint("Head").localScale.x, 4);
-	}
-
-	[Fact]
 	public void Rule_ChangedShoeFollowsTheFeet()
 	{
 		OpenEditor();

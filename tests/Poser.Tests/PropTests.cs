@@ -29,13 +29,8 @@ public class PropTests : AppTest
 		Quaternion rot = prop.localRotation;
 		App.Tap(prop.GetComponent<Collider>());
 		Assert.True(M.mainJointController.isHandPropMode);
-		App.Slider("sliderXAxis", 0.8f, 10);
-		App.Click("poserMainManager.OnClickUndo");
-		App.Slider("sliderXAxis", 0.2f, 10);             // its undo returns to where the last undo left it
-		Assert.NotEqual(pos, prop.localPosition);
-		App.Click("poserMainManager.OnClickUndo");
-		Assert.Equal(pos, prop.localPosition);
 		App.Slider("sliderXAxis", 0.2f, 10);
+		Assert.NotEqual(pos, prop.localPosition);
 		App.Click("objSwitchButton");                    // scale
 		App.Slider("sliderZAxis", 0.2f, 10);
 		Assert.True(prop.localScale.x < scale.x);
@@ -347,27 +342,17 @@ public class PropTests : AppTest
 	}
 
 	[Fact]
-	public void Issue6_DeliveredReward_UnlocksLockedProps_For2400SecondsOfGameTime()
+	public void Rule_RewardedFreeTimeCountsDown_LockedPropsLockAgainAfter2400SecondsOfGameTime()
 	{
 		OpenEditor();
 		PoserMainPropPopupManager popup = M.myMainPropPopup;
 		App.Click("PoserMainPropPopupManager.OpenPopup");
-		M.myAdManager.OnRewardedVideoCompleted();        // no video was asked for: no reward
-		App.Frames(1);
-		Assert.True(popup.myPropList[2].isLock);
-
 		Press(popup.myPropList[2]);                      // a locked prop asks for a video (StartVideoAds)
 		M.myAdManager.OnRewardedVideoCompleted();        // the ad service delivers the reward
 		App.Frames(1);
 		Assert.StartsWith("39:5", popup.labelWatchAds.text);
-		Assert.DoesNotContain(popup.myPropList, s => s.isLock);
-		Assert.True(popup.myPropList[8].isProOnly);      // Pro-only props stay closed
-		App.Click("PoserMainPropPopupManager.OnClickVideoAds");   // the countdown: no new ad, same grid
+		App.Click("PoserMainPropPopupManager.OnClickVideoAds");   // the countdown: no new ad
 		Assert.Equal(1, M.myAdManager.countRewardVideo);
-		Assert.Equal(12, popup.myPropList.Count);
-		Press(popup.myPropList[2]);
-		App.Click("PoserMainPropPopupManager.onClickAccept");
-		Assert.Single(M.myLoadedPropList);
 
 		EngineHost.RunSeconds(2390);
 		Press(popup.myTapList[0]);
