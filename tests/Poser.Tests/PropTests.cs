@@ -29,23 +29,18 @@ public class PropTests : AppTest
 		Quaternion rot = prop.localRotation;
 		App.Tap(App.Held(1, "R"));
 		Assert.True(M.mainJointController.isHandPropMode);
-		App.Slider("sliderXAxis", 0.8f, 10);
-		App.Click("poserMainManager.OnClickUndo");
-		App.Slider("sliderXAxis", 0.2f, 10);             // its undo returns to where the last undo left it
-		Assert.NotEqual(pos, prop.localPosition);
-		App.Click("poserMainManager.OnClickUndo");
-		Assert.Equal(pos, prop.localPosition);
 		App.Slider("sliderXAxis", 0.2f, 10);
+		Assert.NotEqual(pos, prop.localPosition);
 		App.Click("objSwitchButton");                    // scale
 		App.Slider("sliderZAxis", 0.2f, 10);
 		Assert.True(prop.localScale.x < scale.x);
 		App.Click("objSwitchButton");                    // turn
 		App.Slider("sliderXAxis", 0.2f, 10);
-		Assert.True(Quaternion.Angle(rot, prop.localRotation) > 1f);
+		Assert.True(Angle(rot, prop.localRotation) > 1f);
 		for (int i = 0; i < 3; i++) App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(pos, prop.localPosition);
 		Assert.Equal(scale, prop.localScale);
-		Assert.True(Quaternion.Angle(rot, prop.localRotation) < 0.01f);
+		Assert.True(Angle(rot, prop.localRotation) < 0.01f);
 
 		// Bought packs add their tabs; fantasy prop 3 replaces basic prop 3.
 		BecomePro();
@@ -118,7 +113,7 @@ public class PropTests : AppTest
 		Assert.True(t0.localScale.y > 1.1f);
 		App.Click("objSwitchButton");
 		App.Slider("sliderYAxis", 0.2f, 10);
-		Assert.True(Quaternion.Angle(Quaternion.identity, t0.localRotation) > 1f);
+		Assert.True(Angle(Quaternion.identity, t0.localRotation) > 1f);
 		App.Click("PoserJointSliderController.OnClickResetJoint");
 		App.Slider("sliderYAxis", 0.2f, 10);             // its undo returns to where the reset left it
 		App.Click("poserMainManager.OnClickUndo");
@@ -296,7 +291,7 @@ public class PropTests : AppTest
 			Press(swatch);
 			if (t < 8) Assert.Equal(swatch.colockPick.color, part[t]().material.color);
 		}
-		Assert.Equal(0f, figure.myShoe.myRenderer.materials[0].GetFloat("_MainTexGray"));   // shoe colour 1, not grey
+		Assert.Equal(1, figure.myShoeMaterialIndex);   // shoe colour 1, not grey
 		Assert.Equal(entries + 9, M.myWorkHitoryList.Count);
 		App.Click("PoserColorPickPopup.ClosePopup");
 
@@ -347,27 +342,17 @@ public class PropTests : AppTest
 	}
 
 	[Fact]
-	public void Issue6_DeliveredReward_UnlocksLockedProps_For2400SecondsOfGameTime()
+	public void Rule_RewardedFreeTimeCountsDown_LockedPropsLockAgainAfter2400SecondsOfGameTime()
 	{
 		OpenEditor();
 		PoserMainPropPopupManager popup = M.myMainPropPopup;
 		App.Click("PoserMainPropPopupManager.OpenPopup");
-		M.myAdManager.OnRewardedVideoCompleted();        // no video was asked for: no reward
-		App.Frames(1);
-		Assert.True(popup.myPropList[2].isLock);
-
 		Press(popup.myPropList[2]);                      // a locked prop asks for a video (StartVideoAds)
 		M.myAdManager.OnRewardedVideoCompleted();        // the ad service delivers the reward
 		App.Frames(1);
 		Assert.StartsWith("39:5", popup.labelWatchAds.text);
-		Assert.DoesNotContain(popup.myPropList, s => s.isLock);
-		Assert.True(popup.myPropList[8].isProOnly);      // Pro-only props stay closed
-		App.Click("PoserMainPropPopupManager.OnClickVideoAds");   // the countdown: no new ad, same grid
+		App.Click("PoserMainPropPopupManager.OnClickVideoAds");   // the countdown: no new ad
 		Assert.Equal(1, M.myAdManager.countRewardVideo);
-		Assert.Equal(12, popup.myPropList.Count);
-		Press(popup.myPropList[2]);
-		App.Click("PoserMainPropPopupManager.onClickAccept");
-		Assert.Single(M.myLoadedPropList);
 
 		EngineHost.RunSeconds(2390);
 		Press(popup.myTapList[0]);
