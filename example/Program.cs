@@ -155,7 +155,7 @@ public static class Program
 			for (int i = 0; i < figures.Count; i++)
 			{
 				poserModelController m = figures[i];
-				s.Append("\n    " + (i + 1) + " " + PoserAssets.FigureNames[m.modelID] + (m.EquipedDressID == 0 ? " undressed" : "") + (m.isVisible ? "" : " hidden")
+				s.Append("\n    " + (i + 1) + " " + PoserAssets.FigureNames[m.modelID] + (m.EquipedDressID == 0 ? " undressed" : "") + (m.gameObject.activeSelf ? "" : " hidden")
 				         + Place(m.transform.position, m.transform.eulerAngles, m.transform.localScale.x) + ":");
 				// Every joint out of its rest pose: main joints, twist joints, fingers.
 				foreach (GameObject j in m.myJointsList.Concat(m.mySubJointList).Concat(m.myFingerList).Distinct())

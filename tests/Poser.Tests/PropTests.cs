@@ -151,7 +151,7 @@ public class PropTests : AppTest
 		App.Click("PoserMainPropPopupManager.OpenPopup");
 		Assert.DoesNotContain(popup.myPropList, s => s.isLock || s.isProOnly);
 		Press(popup.myPropList[11]);
-		while (M.myLoadedPropList.Count < 80) popup.onClickAccept();
+		for (int i = 0; i < 80 && M.myLoadedPropList.Count < 80; i++) App.Click("PoserMainPropPopupManager.onClickAccept");
 		App.Click("PoserMainPropPopupManager.onClickAccept");
 		Assert.Equal(80, M.myLoadedPropList.Count);
 		Assert.Equal(M.GetXmlString(164), Toast);
