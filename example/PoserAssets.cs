@@ -9,7 +9,7 @@ using DigitalRubyShared;
 /// <summary>
 /// A button's click wiring as the scene holds it (NGUI's onClick list): "OnClick" on the object
 /// calls the public handler of the given component, with the argument the scene gives (an int or
-/// a bool) or none, unless the object's UIButton is disabled.
+/// a bool) or none. A disabled button gets no click (PoserScene.Click).
 /// </summary>
 public class ClickWire : MonoBehaviour
 {
@@ -19,8 +19,6 @@ public class ClickWire : MonoBehaviour
 
 	void OnClick()
 	{
-		UIButton button = GetComponent<UIButton>();
-		if (button != null && !button.isEnabled) return;
 		// As NGUI's EventDelegate: the handler is called directly, on a closed popup too.
 		MethodInfo m = target.GetType().GetMethod(method, argument == null ? Type.EmptyTypes : new[] { argument.GetType() });
 		try { m.Invoke(target, argument == null ? null : new[] { argument }); }

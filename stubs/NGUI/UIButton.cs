@@ -1,6 +1,6 @@
 // Stand-in for NGUI: a clickable button. Sprite and colours of its states only hold values. A click
-// arrives as NGUI delivers it, the "OnClick" message sent to the button's object; the scene's
-// wiring (the start's ClickWire) ignores it while the button is disabled.
+// arrives as NGUI delivers it, the "OnClick" message sent to the button's object; the host sends
+// none while the button is disabled.
 using UnityEngine;
 
 public class UIButton : MonoBehaviour
