@@ -12,7 +12,8 @@ public partial class PoserScene
 
 	void Build()
 	{
-		GameObject camera = Child("Main Camera", null, typeof(Camera));
+		GameObject camera = Child("Main Camera", null, typeof(Camera), typeof(UnityStandardAssets.ImageEffects.Fisheye));
+		camera.GetComponent<UnityStandardAssets.ImageEffects.Fisheye>().enabled = false;
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 1, -5);
 		// The manager starts first: a Pro restart knows the purchase when the rotation checker starts.
@@ -178,6 +179,7 @@ public partial class PoserScene
 		ClickWire.Wire(accounts.accountButtons[0].gameObject, accounts, "Login_Google", null);
 		ClickWire.Wire(accounts.accountButtons[1].gameObject, accounts, "Login_FB", null);
 		ClickWire.Wire(accounts.accountButtons[2].gameObject, accounts, "Login_GooglePlus", null);
+		Button(accounts.gameObject, accounts, "CloseAccountPopup");
 		// The "connecting" popup's cancel button (shown after 3 s) gives up the sign-in.
 		ClickWire.Wire(Manager.userAccountManager.popup.cancelButton, Manager.userAccountManager, "Abortconnect", null);
 		Manager.userAccountManager.popup.cancelButton.SetActive(false);

@@ -7,6 +7,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using VoxelBusters.NativePlugins;
 
 public static class Program
 {
@@ -92,7 +93,7 @@ public static class Program
 		readonly PoserScene scene;
 		readonly Dictionary<UILabel, string> labels = new Dictionary<UILabel, string>();
 		readonly Dictionary<string, string> last = new Dictionary<string, string>();
-		int urls;
+		int urls, shares;
 
 		public Screen(PoserScene scene) { this.scene = scene; }
 
@@ -116,10 +117,18 @@ public static class Program
 			VoxelBusters.NativePlugins.AlertDialog alert = VoxelBusters.NativePlugins.UI.PendingAlert;
 			Line("alert", alert == null ? "" : alert.Title + ": " + alert.Message + " [" + string.Join("|", alert.Buttons) + "]", false);
 			for (; urls < EngineHost.OpenedUrls.Count; urls++) Console.WriteLine("  url: " + EngineHost.OpenedUrls[urls]);
+			for (; shares < Sharing.SharedViews.Count; shares++)
+			{
+				IShareView view = Sharing.SharedViews[shares];
+				Console.WriteLine("  share: " + (view is TwitterShareComposer ? "Twitter" : "share sheet") + " " + Quote(view.Text)
+				                  + (view.ImageData == null ? "" : ", image " + view.ImageData.Length + " bytes"));
+			}
 			if (EngineHost.QuitRequested) Console.WriteLine("  the app quit");
 			Line("open", string.Join(", ", scene.Popups.FindAll(p => p.activeInHierarchy).ConvertAll(p => p.name)), true);
 			Line("selected", Selection(), false);
-			Line("view", "display mode " + scene.Manager.curModelVisibleMode + (UICamera.mainCamera.enabled ? "" : ", interface hidden"), false);
+			UnityStandardAssets.ImageEffects.Fisheye fishEye = Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Fisheye>();
+			Line("view", "display mode " + scene.Manager.curModelVisibleMode + (UICamera.mainCamera.enabled ? "" : ", interface hidden")
+			                + (fishEye.enabled ? ", fish-eye " + fishEye.strengthX.ToString("F2") : ""), false);
 			Line("figures", Figures(), false);
 			Line("props", Props(), false);
 			Line("slots", Slots(), false);

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CodeStage.AntiCheat.ObscuredTypes;
+using UnityStandardAssets.ImageEffects;
 
 public partial class poserMainManager : MonoBehaviour {
     public static poserMainManager instance;
@@ -399,11 +400,15 @@ public partial class poserMainManager : MonoBehaviour {
         }
         else if (_id == 1) {
             curFishEyeValue = _value;
+            Fisheye fishEye = Camera.main.GetComponent<Fisheye>();
+            fishEye.strengthX = fishEye.strengthY = _value;
+            SetForcedToggleFishEYEMode(true);
         }
     }
 
-    // The fish-eye image effect is not rebuilt here, so there is no state to switch.
+    // The main camera's fish-eye image effect; leaving camera mode switches it off.
     public void SetForcedToggleFishEYEMode(bool _bOn) {
+        Camera.main.GetComponent<Fisheye>().enabled = _bOn;
     }
 
     // The _SetLayer2 methods apply a camera-mode choice only; the saved options stay as they are.

@@ -16,6 +16,10 @@ public class AccountTests : AppTest
 		App.Click("privacyPolicyButton");
 		LocalUser.SetUser("player-7");
 
+		App.Click("PoserLoginPopup.OpenAccountPopup");
+		App.Click("PoserSelectAccount.CloseAccountPopup");
+		Assert.False(M.selectAccountPopup.gameObject.activeSelf);
+
 		// Account access refused: back to the start menu as a guest.
 		App.Click("PoserLoginPopup.OpenAccountPopup");
 		App.Click("LoginGameServices");

@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using PartaGames.Android;
 using UnityEngine;
+using UnityStandardAssets.ImageEffects;
 using VoxelBusters.NativePlugins;
 using Xunit;
 
@@ -226,6 +227,8 @@ public class ProjectTests : AppTest
 		App.Slider("sliderLayer2_FOV/slider", 0f);
 		Assert.Equal(25f, Camera.main.fieldOfView, 3);
 		App.Slider("sliderLayer2_FishEYE/slider", 1f);
+		Fisheye fishEye = Camera.main.GetComponent<Fisheye>();
+		Assert.True(fishEye.enabled && fishEye.strengthX == 1f);
 		App.Click("poserMainManager.OnClickToggleLayer2Shadow");
 		App.Click("poserMainManager.OnClickToggleLayer2AA");
 		Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
@@ -234,6 +237,7 @@ public class ProjectTests : AppTest
 		Assert.True(M.groupLayer1.activeSelf && !M.groupLayer2.activeSelf);
 		Assert.False(M.myOptionData.bHasShadow);
 		Assert.Equal(ShadowQuality.Disable, QualitySettings.shadows);
+		Assert.False(fishEye.enabled);
 		App.Click("poserMainManager.OnClickCameraMode");           // the camera-mode choices come back
 		Assert.Equal(ShadowQuality.All, QualitySettings.shadows);
 		Assert.Equal(1f, M.sliderLayer2_FishEYE.slider.value, 3);
