@@ -328,26 +328,16 @@ public partial class PoserScene
 		Label(models.labelWatchAds, models, "OnClickWatchAds");
 		Button(m.StartPoseManager.gameObject, m.StartPoseManager, "OnClickClose");
 		PoserMainPropPopupManager props = m.myMainPropPopup;
-		Label(props.labelAccept, props, "onClickAccept");
-		Label(props.labelClosePopup, props, "onClickClose");
-		Label(props.labelWatchAds, props, "OnClickVideoAds");
+		AcceptCloseAds(props, props.labelAccept, props.labelClosePopup, props.labelWatchAds, "OnClickVideoAds");
 		PoserHandPoseAndPropPopupManager hand = m.handPoseAndPropPopupManager;
-		Label(hand.labelAccept, hand, "onClickAccept");
-		Label(hand.labelClosePopup, hand, "onClickClose");
-		Label(hand.labelWatchAds, hand, "OnClickVideoAds");
+		AcceptCloseAds(hand, hand.labelAccept, hand.labelClosePopup, hand.labelWatchAds, "OnClickVideoAds");
 		Label(hand.labelFingerEdit, hand, "onClickEditFinger");
 		poserHeadPropPopupManager head = m.headPropPopupManager;
-		Label(head.labelAccept, head, "onClickAccept");
-		Label(head.labelClosePopup, head, "onClickClose");
-		Label(head.labelWatchAds, head, "OnClickVideoAds");
+		AcceptCloseAds(head, head.labelAccept, head.labelClosePopup, head.labelWatchAds, "OnClickVideoAds");
 		poserShoePropPopupManager shoe = m.shoePropPopupManager;
-		Label(shoe.labelAccept, shoe, "onClickAccept");
-		Label(shoe.labelClosePopup, shoe, "onClickClose");
-		Label(shoe.labelWatchAds, shoe, "OnClickVideoAds");
+		AcceptCloseAds(shoe, shoe.labelAccept, shoe.labelClosePopup, shoe.labelWatchAds, "OnClickVideoAds");
 		poserModelPresetLoadPopupManager body = m.modelPosePopupManager;
-		Label(body.labelAccept, body, "onClickAccept");
-		Label(body.labelClosePopup, body, "onClickClose");
-		Label(body.labelWatchAds, body, "OnClickWatchAds");
+		AcceptCloseAds(body, body.labelAccept, body.labelClosePopup, body.labelWatchAds, "OnClickWatchAds");
 		ClickWire.Wire(body.objToggleIncludeProps, body, "onClickAttachedProp", null);
 		PoserAnimationPresetPopup anims = m.myAnimPopup;
 		Label(anims.acceptLabel, anims, "OnClickAccept");
@@ -376,6 +366,14 @@ public partial class PoserScene
 	static void Label(UILabel label, Component target, string handler)
 	{
 		ClickWire.Wire(label.gameObject, target, handler, null);
+	}
+
+	/// <summary>A slot popup's accept, close and watch-ads labels as its buttons.</summary>
+	static void AcceptCloseAds(Component popup, UILabel accept, UILabel close, UILabel watchAds, string watchAdsHandler)
+	{
+		Label(accept, popup, "onClickAccept");
+		Label(close, popup, "onClickClose");
+		Label(watchAds, popup, watchAdsHandler);
 	}
 
 	/// <summary>Moves the objects under the panel.</summary>

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
+using UnityStandardAssets.ImageEffects;
 
 public static class Program
 {
@@ -114,7 +115,7 @@ public static class Program
 					Console.WriteLine((isToast ? "  toast " : "  label ") + Path(l.transform) + ": " + Quote(l.text));
 				}
 			}
-			VoxelBusters.NativePlugins.AlertDialog alert = VoxelBusters.NativePlugins.UI.PendingAlert;
+			AlertDialog alert = VoxelBusters.NativePlugins.UI.PendingAlert;
 			Line("alert", alert == null ? "" : alert.Title + ": " + alert.Message + " [" + string.Join("|", alert.Buttons) + "]", false);
 			for (; urls < EngineHost.OpenedUrls.Count; urls++) Console.WriteLine("  url: " + EngineHost.OpenedUrls[urls]);
 			for (; shares < Sharing.SharedViews.Count; shares++)
@@ -126,7 +127,7 @@ public static class Program
 			if (EngineHost.QuitRequested) Console.WriteLine("  the app quit");
 			Line("open", string.Join(", ", scene.Popups.FindAll(p => p.activeInHierarchy).ConvertAll(p => p.name)), true);
 			Line("selected", Selection(), false);
-			UnityStandardAssets.ImageEffects.Fisheye fishEye = Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Fisheye>();
+			Fisheye fishEye = Camera.main.GetComponent<Fisheye>();
 			Line("view", "display mode " + scene.Manager.curModelVisibleMode + (UICamera.mainCamera.enabled ? "" : ", interface hidden")
 			                + (fishEye.enabled ? ", fish-eye " + fishEye.strengthX.ToString("F2") : ""), false);
 			Line("figures", Figures(), false);
