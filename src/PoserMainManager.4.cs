@@ -460,6 +460,7 @@ public partial class poserMainManager : MonoBehaviour {
 		Destroy (tex);
 
 		byte[] byteScreenShotArray = resize.EncodeToPNG ();
+		Destroy (resize);
 
 		// The thumbnail is stored as PNG bytes under the slot's thumbnail key. Save writes it out
 		// before the slot view is refreshed.

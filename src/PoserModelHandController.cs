@@ -105,9 +105,11 @@ public class PoserModelHandController : MonoBehaviour {
 		GameObject temp = null;
 
 		// The old prop is destroyed before the new prefab is checked. If the load then fails, the
-		// early return leaves myProp pointing at the destroyed object and keeps the old index.
+		// hand is left empty, so the old prop can be asked for again.
 		if (myProp != null) {
 			Object.DestroyObject (myProp);
+			myProp = null;
+			curPropIndex = 0;
 		}
 
 		if (_propIndex > 0) {

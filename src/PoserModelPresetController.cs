@@ -56,11 +56,11 @@ public class PoserModelPresetController : MonoBehaviour {
 	}
 
 	public void Init(){
-		// Only myJoints is cleared here. Calling Init twice appends the finger and twist joints a
-		// second time.
 		if (myJoints.Count != 0) {
 			myJoints.Clear ();
 		}
+		myTwistJoints.Clear ();
+		myFingerJoints.Clear ();
 		myJoints.Add (Rot_Hip);
 		FindAllChild (Rot_Hip);
 	}

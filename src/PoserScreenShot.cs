@@ -65,6 +65,7 @@ public class PoserScreenShot : MonoBehaviour {
         tex.Apply();
 
 		Texture2D resize = ScaleTexture(tex, texW, texH);
+		Object.Destroy(texture.mainTexture);
 		texture.mainTexture = resize;
 		texture.MakePixelPerfect();
 
@@ -106,6 +107,7 @@ public class PoserScreenShot : MonoBehaviour {
             Texture2D tex = new Texture2D(texW, texH, TextureFormat.RGB24, false);
             tex.LoadImage(loadArray);
             tex.Apply();
+            Object.Destroy(loadTexture.mainTexture);
             loadTexture.mainTexture = tex;
           
             loadTexture.MakePixelPerfect();

@@ -9,6 +9,8 @@ public class PoserHighlightController : MonoBehaviour
 
 	public int myPartsIndex;
 
+	private Mesh bakedMesh;
+
 
 
 	void Awake()
@@ -43,7 +45,9 @@ public class PoserHighlightController : MonoBehaviour
 		// unchanged.
 		tempMesh.sharedMesh = null;
 
-		tempMesh.sharedMesh = newMesh;
+		// The previous bake is released; the prefab's own mesh is left alone.
+		if (bakedMesh != null) Destroy (bakedMesh);
+		tempMesh.sharedMesh = bakedMesh = newMesh;
 	}
 
 	public void ShowHighlightMesh(bool _bToggle)

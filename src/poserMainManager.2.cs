@@ -609,6 +609,13 @@ public partial class poserMainManager : MonoBehaviour
         AddWork(myWork);
     }
 
+    private void AddWork_CopyProp(int _uniqueID, poserPropController _curProp)
+    {
+        // The same record as a delete, replayed the other way round.
+        AddWork_DeleteGlobalProp(_uniqueID, _curProp);
+        myWorkHitoryList[curHistoryCursor].workType = HistoryType.copyProp;
+    }
+
 
     private void AddWork_DeleteModel(int _uniqueID, poserModelController _curModel)
     {

@@ -676,8 +676,9 @@ public partial class poserMainManager : MonoBehaviour {
                 myProp.gameObject.transform.localScale = Vector3.one;
             }
         }
-        else if (_data.workType == poserMainManager.HistoryType.deleteGlobalProp) {        //전역 소품 삭제 취소
-            if (_isUndo) {
+        else if (_data.workType == poserMainManager.HistoryType.deleteGlobalProp || _data.workType == poserMainManager.HistoryType.copyProp) {        //전역 소품 삭제 취소
+            // A copy is the other way round: undo removes it and redo rebuilds it.
+            if (_isUndo == (_data.workType == poserMainManager.HistoryType.deleteGlobalProp)) {
                 // Undoing a delete rebuilds the prop under its old uniqueID with its saved
                 // transform, so later entries that name that ID still find it. prevIntValue is the
                 // category and prevIntValue2 the prop index here; _needGround is false because the
@@ -1228,7 +1229,7 @@ public partial class poserMainManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Always returns null, and never records history, whatever _bAddWorkHistory says. Unlike
+    /// Returns the copy and records it in the history when _bAddWorkHistory is set. Unlike
     /// LoadNewProp it does not check the prop cap.
     /// </summary>
     public GameObject CopyPasteProp(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {
@@ -1269,7 +1270,10 @@ public partial class poserMainManager : MonoBehaviour {
         myLoadedPropList.Add(newProp.GetComponent<poserPropController>());
         myModels_UISelector.AddIcon(1, curController.propID, newUniqueID);
 
-        return null;
+        if (_bAddWorkHistory) {
+            AddWork_CopyProp(newUniqueID, newProp.GetComponent<poserPropController>());
+        }
+        return newProp;
     }
 
     public GameObject CopyPasteModel(int _srcUniqueID, bool _bForceUniqueID = false, int _forcedUniqueID = 0, bool _bAddWorkHistory = true) {

@@ -232,9 +232,13 @@ public class FigureTests : AppTest
 		App.Click("poserPopupController.OnClickNo");
 		Same(left, Joint("LeftArm").localRotation);
 		Tap("LeftArm");
+		Mesh baked = App.Figures()[0].myHighlightList[0].GetComponent<MeshCollider>().sharedMesh;
+		Assert.True(baked != null);
 		ObjectMenu("OnClickModelMenu_ResetPose");
 		App.Click("poserPopupController.OnClickYes");
 		Same(Quaternion.identity, Joint("LeftArm").localRotation);
+		App.Frames(1);
+		Assert.True(baked == null);                  // the collider mesh of the old pose is released
 		Same(Quaternion.identity, Joint("Spine").localRotation);
 		App.Slider("sliderXAxis", 0.8f, 10);         // the selected joint's next drag undoes to the reset pose
 		App.Click("poserMainManager.OnClickUndo");

@@ -124,6 +124,11 @@ public class PropTests : AppTest
 		ObjectMenu("OnClickPropMenu_CopyPaste");
 		Assert.Equal(3, M.myLoadedPropList.Count);
 		Assert.Equal(t0.position + Vector3.right, M.myLoadedPropList[2].transform.position);
+		App.Click("poserMainManager.OnClickUndo");       // undo takes the copy away, redo brings it back
+		Assert.Equal(2, M.myLoadedPropList.Count);
+		App.Click("poserMainManager.OnClickRedo");
+		Assert.Equal(t0.position + Vector3.right, M.myLoadedPropList[2].transform.position);
+		App.Tap(prop.GetComponent<Collider>());
 		ObjectMenu("OnClickPropMenu_CopyPaste");
 		Assert.Equal(3, M.myLoadedPropList.Count);
 		Assert.Equal(M.GetXmlString(164), Toast);
@@ -308,6 +313,7 @@ public class PropTests : AppTest
 		App.Click("PoserColorPickPopup.ClosePopup");
 		ObjectMenu("OnClickPropMenu_CopyPaste");              // the copy keeps the colour
 		Assert.Equal(pick.colockPick.color, M.myLoadedPropList[1].myRenderer.material.color);
+		App.Click("poserMainManager.OnClickUndo");            // the copy, then the colour
 		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(M.GetPropMaterial(0).color, prop.myRenderer.material.color);
 	}
