@@ -605,6 +605,7 @@ public partial class poserMainManager : MonoBehaviour
         myWork.prevVectorPos = _curProp.gameObject.transform.localPosition;
         myWork.prevRotationMain = _curProp.gameObject.transform.localRotation;
         myWork.prevVectorScale = _curProp.gameObject.transform.localScale;
+        myWork.changedIntValue = _curProp.materialIndex;
 
         AddWork(myWork);
     }

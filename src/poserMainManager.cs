@@ -684,6 +684,7 @@ public partial class poserMainManager : MonoBehaviour {
                 // category and prevIntValue2 the prop index here; _needGround is false because the
                 // saved position is already placed.
                 LoadNewProp_Undo(_data.prevIntValue, _data.prevIntValue2, _data.uniqueID, _data.prevVectorPos, _data.prevVectorScale, _data.prevRotationMain, false);
+                GetPropController(_data.uniqueID).ChangeMaterial(_data.changedIntValue);
             }
             else
             {

@@ -313,6 +313,9 @@ public class PropTests : AppTest
 		App.Click("PoserColorPickPopup.ClosePopup");
 		ObjectMenu("OnClickPropMenu_CopyPaste");              // the copy keeps the colour
 		Assert.Equal(pick.colockPick.color, M.myLoadedPropList[1].myRenderer.material.color);
+		App.Click("poserMainManager.OnClickUndo");            // the copy goes and comes back in its colour
+		App.Click("poserMainManager.OnClickRedo");
+		Assert.Equal(pick.colockPick.color, M.myLoadedPropList[1].myRenderer.material.color);
 		App.Click("poserMainManager.OnClickUndo");            // the copy, then the colour
 		App.Click("poserMainManager.OnClickUndo");
 		Assert.Equal(M.GetPropMaterial(0).color, prop.myRenderer.material.color);
