@@ -34,8 +34,9 @@ public class PoserOptionToggleController : MonoBehaviour {
 		myParent = _parent;
 		curElement = _cur;
 		maxElement = _count;
-		// The caller's list is stored directly, not copied. _cur must be a valid index into it.
-		myElementStrList = listElements;
+		// The caller's list is copied, not stored, so a later Clear leaves it whole. _cur must be a
+		// valid index into it.
+		myElementStrList = new List<string>(listElements);
 		labelText.text = myElementStrList [_cur];
 		isInit = true;
 		bLockOption = _isLockElement;

@@ -201,7 +201,7 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i = 0; i < myChildren.Length; i++)
         {
-            if(myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
+            if(myChildren[i] != null && myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
             {
                 Destroy(myChildren[i].gameObject);
                 myChildren[i] = null;
@@ -241,6 +241,7 @@ public class PoserUISelectorController : MonoBehaviour
     {
         for (int i = 0; i < myChildren.Length; i++)
         {
+            if (myChildren[i] == null) continue;
             if (myChildren[i].uniqueID == _uniqueID && myChildren[i].Category == _category)
             {
                 myChildren[i].SetFocus(true);

@@ -186,6 +186,13 @@ public class ProjectTests : AppTest
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.Single(App.Figures());
 		Assert.Equal(M.GetXmlString(15), M.toastMessageController.labelDesc.text);
+		App.Click("PoserSaveLoadPopupManager.InitPopup", "true");   // loaded over itself, then deleted: no icon stays
+		App.Click("Slot_00");
+		App.Click("PoserSaveLoadPopupManager.OnClickLoadSelectedSlot");
+		App.Click("poserPopupController.OnClickYes");
+		ObjectMenu("OnClickModelMenu_DeleteModel");
+		App.Click("poserPopupController.OnClickYes");
+		Assert.Empty(M.myModels_UISelector.myGrid.GetComponentsInChildren<poserTabElementController>());
 
 		App.Click("PoserSaveLoadPopupManager.InitPopup", "true");
 		App.Click("Slot_00");
