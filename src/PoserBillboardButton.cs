@@ -31,7 +31,7 @@ public class PoserBillboardButton : MonoBehaviour {
             Vector3 srcPosition = parentTransform.position + RepositionAtParent;
             Vector3 globalPosition = UnityEngine.Camera.main.WorldToViewportPoint(srcPosition);
 
-            Resolution res = Screen.currentResolution;
+            Resolution res = new Resolution { width = Screen.width, height = Screen.height };
 
             Vector3 pos = new Vector3(globalPosition.x * res.width - res.width * 0.5f, globalPosition.y * res.height - res.height * 0.5f, 0);
             this.transform.localPosition = pos;

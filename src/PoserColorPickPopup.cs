@@ -16,7 +16,8 @@ public class PoserColorPickPopup : MonoBehaviour
 
     private List<PoserColorPick> colorPicks = new List<PoserColorPick>();
     /// <summary>
-    /// -1 means no tab built yet, so the first OnClickTap never takes the early return.
+    /// -1 means no tab built yet, so the next OnClickTap never takes the early return; OpenPopup
+    /// sets it so each opening builds a fresh grid.
     /// </summary>
     private int selectedTapIndex = -1;
     private int selectedID_Skin = -1;
@@ -72,6 +73,7 @@ public class PoserColorPickPopup : MonoBehaviour
 
         // Must be set before OnClickTap, which reads popupType to size and colour the grid.
         popupType = _type;
+        selectedTapIndex = -1;
         OnClickTap(_selectedTapIndex);
         pickerGrid.Reposition();
     }

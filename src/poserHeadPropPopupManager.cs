@@ -139,8 +139,8 @@ public class poserHeadPropPopupManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The same tab only refreshes flags unless OpenPopup set isRefresh, which forces a rebuild so
-	/// a different model's hair set replaces the old slots.
+	/// The same tab only refreshes flags unless OpenPopup or Init set isRefresh, which forces a
+	/// rebuild so a different model's hair set replaces the old slots.
 	/// </summary>
 	public void SelectTap(int _tapIndex, int _defaultSelect = 0, int _modelType = 0)
 	{
@@ -295,6 +295,9 @@ public class poserHeadPropPopupManager : MonoBehaviour
 
 	public void Init(int _selectedTap = 0, int _selectID = 0, int _selectModelType = 0)
 	{
+		// The slots are emptied below, so SelectTap must rebuild them even for the same tab.
+		isRefresh = true;
+
 		for (int i = 0; i < myPropList.Count; ++i)
 		{
 			GameObject.DestroyObject(myPropList[i].gameObject);

@@ -339,6 +339,7 @@ public class poserMainPopupController : MonoBehaviour
                 selectedIndex = 0;
                 break;
         }
+        controlResolution.Init(this.gameObject, 3, string.Empty, 3, selectedIndex, AntiAliasCount, false);
 
         List<string> UITypeList = new List<string>();
 

@@ -88,6 +88,8 @@ public class ProjectTests : AppTest
 		App.Click("controlShadow");
 		App.Click("controlReverseDrag");
 		App.Click("controlUIMode");                         // forced to mode 1 here: locked
+		App.Click("controlResolution");                     // anti-alias: Off -> 2X
+		Assert.Equal("2X", M.mainPopupManager.controlResolution.labelText.text);
 		Assert.Equal(!shadow, M.myOptionData.bHasShadow);
 		Assert.Equal(!reverse, M.myOptionData.bReverseDragMode);
 		Assert.Equal(1, M.myOptionData.DPI_Mode);
@@ -101,6 +103,7 @@ public class ProjectTests : AppTest
 		Assert.Equal(!shadow, M.myOptionData.bHasShadow);
 		Assert.Equal(!shadow ? ShadowQuality.All : ShadowQuality.Disable, QualitySettings.shadows);
 		Assert.Equal(!reverse, M.myOptionData.bReverseDragMode);
+		Assert.Equal(2, M.myOptionData.AAStep);
 		App.Click("PoserLoginPopup.ClosePopup");
 		App.Click("PoserStartMenu.CloseMenu");
 		App.Click("poserMainManager.OnClickOpenMenu");

@@ -294,6 +294,13 @@ public class PropTests : AppTest
 		Assert.Equal(1, figure.myShoeMaterialIndex);   // shoe colour 1, not grey
 		Assert.Equal(entries + 9, M.myWorkHitoryList.Count);
 		App.Click("PoserColorPickPopup.ClosePopup");
+		ObjectMenu("OpenColorPopup_Skin");                    // skin 3, then undone: reopened, no swatch is marked
+		Press(popup.pickerGrid.transform.GetChild(3).GetComponent<PoserColorPick>());
+		App.Click("PoserColorPickPopup.ClosePopup");
+		App.Click("poserMainManager.OnClickUndo");
+		ObjectMenu("OpenColorPopup_Skin");
+		Assert.DoesNotContain(popup.pickerGrid.GetComponentsInChildren<PoserColorPick>(), c => c.seletedObj.activeSelf);
+		App.Click("PoserColorPickPopup.ClosePopup");
 
 		App.Click("PoserMainPropPopupManager.OpenPopup");
 		Press(M.myMainPropPopup.myPropList[0]);
