@@ -116,7 +116,7 @@ public class PoserColorPickPopup : MonoBehaviour
             }
             else if (selectedTapIndex == 3)
             {
-                selectedID_LeftHand = _id;
+                selectedID_RightHand = _id;
                 poserMainManager.instance.ChangeHandPropMaterial(1, _id);
             }
             else if (selectedTapIndex == 4)

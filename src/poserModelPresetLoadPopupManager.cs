@@ -305,6 +305,7 @@ public class poserModelPresetLoadPopupManager : MonoBehaviour {
 	public void Init(int _selectCategory, int _selectedTap = 0){
 
 		isRefresh = true;
+		curSelectCategory = -1;
 		for (int i = 0; i < myCategoryList.Count; i++) {
 			myCategoryList[i].RemoveSelf();
 		}

@@ -77,9 +77,11 @@ public class poserSaveSlotElementController : MonoBehaviour {
         byte[] thumbnailArray = ObscuredPrefs.GetByteArray(string.Format("{0}_SaveSlotThumbImage", slotID), new byte());
         if(thumbnailArray != null)
         {
+            Destroy(myTexture2D);
             // LoadImage replaces the 170x170 size with the size of the encoded image; the widget
             // is then forced to 90x90.
             Texture2D tex = new Texture2D(170, 170, TextureFormat.RGB24, false);
+            myTexture2D = tex;
             tex.LoadImage(thumbnailArray);
             tex.Apply();
             myThumbnail.mainTexture = tex;
