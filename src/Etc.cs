@@ -130,22 +130,22 @@ public class PoserPacketManager
         switch(pid)
         {
             case PID.USERINFO_REGIST:
-                tempUrl = string.Format("{0}/user/regist", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/user/regist", baseurl);
                 break;
             case PID.USERINFO_GET:
-                tempUrl = string.Format("{0}/user/info", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/user/info", baseurl);
                 break;
             case PID.GOOGLEPAY_MAKEPAYLOAD:
-                tempUrl = string.Format("{0}/googlepay/makepayload", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/googlepay/makepayload", baseurl);
                 break;
             case PID.GOOGLEPAY_CHECKPAYLOAD:
-                tempUrl = string.Format("{0}/googlepay/checkpayload", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/googlepay/checkpayload", baseurl);
                 break;
             case PID.GOOGLEPAY_REQUESTITEM:
-                tempUrl = string.Format("{0}/googlepay/requestitem", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/googlepay/requestitem", baseurl);
                 break;
             case PID.USER_FORCED_UPDATE:
-                tempUrl = string.Format("{0}/user/forced_update", (System.Object)baseurl);
+                tempUrl = string.Format("{0}/user/forced_update", baseurl);
                 break;
         }
         return tempUrl;
