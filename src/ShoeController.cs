@@ -104,9 +104,8 @@ public class ShoeController : MonoBehaviour
 		footLeftScale = parentModel.GetFootScale(0);
 		footRightScale = parentModel.GetFootScale(1);
 
-		// 3 and 7 match FootIndex.LeftFoot and FootIndex.RightFoot.
-		myJointList[3].transform.localScale = new Vector3( footLeftScale, footLeftScale, footLeftScale );
-		myJointList[7].transform.localScale = new Vector3( footRightScale, footRightScale, footRightScale );
+		myJointList[(int)FootIndex.LeftFoot].transform.localScale = new Vector3( footLeftScale, footLeftScale, footLeftScale );
+		myJointList[(int)FootIndex.RightFoot].transform.localScale = new Vector3( footRightScale, footRightScale, footRightScale );
 	}
 
 	/// <summary>
