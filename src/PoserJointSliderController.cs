@@ -1186,12 +1186,12 @@ public class PoserJointSliderController : MonoBehaviour
             speedX = 0.5f - sliderZAxis.value;
             speedX = Mathf.Pow(speedX, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
 
-            float prevValue = targetJoint.transform.localScale.x - speedX * Time.deltaTime * 0.5f;
+            float newScale = targetJoint.transform.localScale.x - speedX * Time.deltaTime * 0.5f;
 
-            if (prevValue < 0.2f)
-                prevValue = 0.2f;
+            if (newScale < 0.2f)
+                newScale = 0.2f;
 
-            targetJoint.transform.localScale = new Vector3(prevValue, prevValue, prevValue);
+            targetJoint.transform.localScale = new Vector3(newScale, newScale, newScale);
 
             isChangeValue = true;
         }
@@ -1201,12 +1201,12 @@ public class PoserJointSliderController : MonoBehaviour
             speedX = Mathf.Pow(speedX, poserMainManager.instance.myOptionData.sliderAcce) * poserMainManager.instance.myOptionData.sliderPower;
             speedX = -speedX;
 
-            float prevValue = targetJoint.transform.localScale.x - speedX * Time.deltaTime * 0.5f;
+            float newScale = targetJoint.transform.localScale.x - speedX * Time.deltaTime * 0.5f;
 
-            if (prevValue > 3f)
-                prevValue = 3f;
+            if (newScale > 3f)
+                newScale = 3f;
 
-            targetJoint.transform.localScale = new Vector3(prevValue, prevValue, prevValue);
+            targetJoint.transform.localScale = new Vector3(newScale, newScale, newScale);
 
             isChangeValue = true;
         }
