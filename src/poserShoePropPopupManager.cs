@@ -165,12 +165,12 @@ public class poserShoePropPopupManager : MonoBehaviour
 		// 10.
 		if (myPropList.Count == 0)
 		{
-			int _Category = 8 + 3;
+			int _slotCount = 8 + 3;
 			string _propAtlasName = string.Empty;
 			_propAtlasName = "Img_PoserUI_Icon_Prop_shoe";
 
             GameObject defObject = Resources.Load("PrefabUI_HandPoseSlot") as GameObject;
-			for (int i = 0; i < _Category; i++)
+			for (int i = 0; i < _slotCount; i++)
 			{
 				GameObject _newProp = NGUITools.AddChild(this.GridController.gameObject, defObject);
 				bool _isLock = IsLock(i);
