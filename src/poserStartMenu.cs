@@ -375,22 +375,19 @@ public class PoserStartMenu : MonoBehaviour {
 
 		// Login types 0, 1 and 2 each set their own icon; any other value leaves the icon as it is
 		// and skips resizing.
-		bool bLoginType = poserMainManager.instance.myOfflineCertification.loginType == 0;
-		if(bLoginType == true) {
+		if(poserMainManager.instance.myOfflineCertification.loginType == 0) {
 
 			loginIconSprite = loginButton.activityThis.GetComponent<UISprite>();
 			loginIconSprite.spriteName = Application.platform == RuntimePlatform.Android ? "Img_PoserUI_Icon_StartingIcon_LogIn_Android" : "Img_PoserUI_Icon_StartingIcon_GameCenter01";
 		}
 		
-		bLoginType = poserMainManager.instance.myOfflineCertification.loginType == 1;
-		if(bLoginType == true) {
+		if(poserMainManager.instance.myOfflineCertification.loginType == 1) {
 			
 			loginIconSprite = loginButton.activityThis.GetComponent<UISprite>();
 			loginIconSprite.spriteName = "Img_PoserUI_Icon_StartingIcon_Facebook01";
 		}
 
-		bLoginType = poserMainManager.instance.myOfflineCertification.loginType == 2;
-		if(bLoginType == true) {
+		if(poserMainManager.instance.myOfflineCertification.loginType == 2) {
 			
 			loginIconSprite = loginButton.activityThis.GetComponent<UISprite>();
 			loginIconSprite.spriteName = "Img_PoserUI_Icon_StartingIcon_GoogleLogin01";
