@@ -26,8 +26,6 @@ public class PoserBillboardButton : MonoBehaviour {
             float s = (36.0f - distanceCamera) / 36.0f;
             float result = DefaultScale + s * 0.5f;
 
-            float bt = result;
-
             Vector3 srcPosition = parentTransform.position + RepositionAtParent;
             Vector3 globalPosition = UnityEngine.Camera.main.WorldToViewportPoint(srcPosition);
 
@@ -36,7 +34,7 @@ public class PoserBillboardButton : MonoBehaviour {
             Vector3 pos = new Vector3(globalPosition.x * res.width - res.width * 0.5f, globalPosition.y * res.height - res.height * 0.5f, 0);
             this.transform.localPosition = pos;
 
-            this.transform.localScale = new Vector3(bt, bt, 1);
+            this.transform.localScale = new Vector3(result, result, 1);
             oldPosition = parentTransform.position;
         }        
     }	
