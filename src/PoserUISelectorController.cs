@@ -108,7 +108,7 @@ public class PoserUISelectorController : MonoBehaviour
        
         // Category 0 is treated as a model; any other category shows the object name tag with
         // fixed text 168.
-        if (_category == 0)
+        if (_category == (int)poserMainManager.TabEnum.ModelTab)
         {
             spriteNameTagIcon.spriteName = "Img_PoserUI_Icon_ModelSelected01";
             spriteNameTagIcon.MakePixelPerfect();
