@@ -640,9 +640,9 @@ public partial class poserMainManager : MonoBehaviour {
 
     public void StartAnimationControl()
     {
-        PoserAnimationManager tempAnimationManager_1 = groupLayer3.GetComponent<PoserAnimationManager>();
-        tempAnimationManager_1.ShowControlPanel(true);
-        tempAnimationManager_1.ShowClipPanel(false);
+        PoserAnimationManager animationManager = groupLayer3.GetComponent<PoserAnimationManager>();
+        animationManager.ShowControlPanel(true);
+        animationManager.ShowClipPanel(false);
     }
     
     public void SetAnim(int _tabIndex, int _presetIndex)
@@ -661,14 +661,14 @@ public partial class poserMainManager : MonoBehaviour {
         }
         
 
-        PoserAnimationManager tempAnimationManager_1 = groupLayer3.GetComponent<PoserAnimationManager>();
-        PoserAnimationGroupController tempAnimationManager_2 = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
+        PoserAnimationManager animationManager = groupLayer3.GetComponent<PoserAnimationManager>();
+        PoserAnimationGroupController animationGroup = animPresetCategory[_tabIndex].GetComponent<PoserAnimationGroupController>();
 
         // The player gets the model's Animator, the tab's anim and the chosen preset's clip name.
         // The indices must be valid for animPresetCategory and myChildrenPose.
-        tempAnimationManager_1.Init(curSelectedModel.gameObject.GetComponent<Animator>(), tempAnimationManager_2.anim, tempAnimationManager_2.myChildrenPose[_presetIndex].animName);
+        animationManager.Init(curSelectedModel.gameObject.GetComponent<Animator>(), animationGroup.anim, animationGroup.myChildrenPose[_presetIndex].animName);
 
-        tempAnimationManager_1.PlayAnim();
+        animationManager.PlayAnim();
     }
     
     #endregion
