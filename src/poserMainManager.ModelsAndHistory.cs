@@ -253,44 +253,44 @@ public partial class poserMainManager : MonoBehaviour
     public bool ChangeDress(int _UniqueID, int _dressID)
     {
         // The swap works on the model of the ID passed in; the selection follows it when it was selected.
-        poserModelController newData = GetModelController(_UniqueID);
-        bool bSetSelect = newData == curSelectedModel;
-        int myUnique = newData.uniqueID;
-        int originalModelID = newData.modelID;
-        Vector3 myPosition = newData.transform.position;
+        poserModelController oldModel = GetModelController(_UniqueID);
+        bool bSetSelect = oldModel == curSelectedModel;
+        int myUnique = oldModel.uniqueID;
+        int originalModelID = oldModel.modelID;
+        Vector3 myPosition = oldModel.transform.position;
 
-        prevHair = newData.EquipHairType;
-        prevGlasses = newData.EquipAcceType;
-        prevHairAcce = newData.EquipHairAcceType;
+        prevHair = oldModel.EquipHairType;
+        prevGlasses = oldModel.EquipAcceType;
+        prevHairAcce = oldModel.EquipHairAcceType;
 
         mainJointController.SetHideAll();
 
         // The dress ID is written to the old controller before SetID reads it from that same
         // controller for the new one.
-        GameObject NewObj = LoadModelPrefab(newData.modelID,_dressID);
-        newData.EquipedDressID = _dressID;
+        GameObject NewObj = LoadModelPrefab(oldModel.modelID,_dressID);
+        oldModel.EquipedDressID = _dressID;
         NewObj.transform.position = myPosition;
         NewObj.transform.localScale = Vector3.one;
-        NewObj.GetComponent<poserModelController>().SetID(newData.modelID, myUnique, newData.EquipedDressID);
+        NewObj.GetComponent<poserModelController>().SetID(oldModel.modelID, myUnique, oldModel.EquipedDressID);
         // The pose, colours, eyes and shoes are copied from the old model while it still exists.
-        NewObj.GetComponent<poserModelController>().CopyModelInfo(newData, true, true, true);
-        NewObj.GetComponent<poserModelController>().SetMaterial(newData.materialIndex);
-        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(0, newData.leftEye.GetMaterialIndex());
-        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(1, newData.rightEye.GetMaterialIndex());
-        NewObj.GetComponent<poserModelController>().SetEyeDirection(0, newData.leftEye.GetDirection());
-        NewObj.GetComponent<poserModelController>().SetEyeDirection(1, newData.rightEye.GetDirection());
+        NewObj.GetComponent<poserModelController>().CopyModelInfo(oldModel, true, true, true);
+        NewObj.GetComponent<poserModelController>().SetMaterial(oldModel.materialIndex);
+        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(0, oldModel.leftEye.GetMaterialIndex());
+        NewObj.GetComponent<poserModelController>().ChangeMaterialEye(1, oldModel.rightEye.GetMaterialIndex());
+        NewObj.GetComponent<poserModelController>().SetEyeDirection(0, oldModel.leftEye.GetDirection());
+        NewObj.GetComponent<poserModelController>().SetEyeDirection(1, oldModel.rightEye.GetDirection());
         NewObj.GetComponent<poserModelController>().ChangeVisibleMode(curModelVisibleMode);
-        NewObj.GetComponent<poserModelController>().SetChangeShoe(newData.myShoeIndex);
-        NewObj.GetComponent<poserModelController>().SetChangeShoeMaterial(newData.myShoeMaterialIndex);
+        NewObj.GetComponent<poserModelController>().SetChangeShoe(oldModel.myShoeIndex);
+        NewObj.GetComponent<poserModelController>().SetChangeShoeMaterial(oldModel.myShoeMaterialIndex);
 
-        NewObj.transform.localRotation = newData.transform.localRotation;
+        NewObj.transform.localRotation = oldModel.transform.localRotation;
 
 
         // The old model is destroyed; the new model takes the selection and the cursor when the old
         // model had them.
-        myLoadedModelList.Remove(newData);
-        newData.RemoveMe();
-        DestroyObject(newData.gameObject);
+        myLoadedModelList.Remove(oldModel);
+        oldModel.RemoveMe();
+        DestroyObject(oldModel.gameObject);
         myLoadedModelList.Add(NewObj.GetComponent<poserModelController>());
         if (bSetSelect)
         {
