@@ -168,7 +168,7 @@ public partial class poserMainManager : MonoBehaviour
 
     public void SetHandPoseMirror(int pivotHand)
     {
-        int prevHand = 0;
+        int pivotPose = 0;
         // Nothing happens when both hands already share a pose, which also keeps an empty step out
         // of the history.
         if (curSelectedModel.curLeftHandPose == curSelectedModel.curRightHandPose)
@@ -178,17 +178,17 @@ public partial class poserMainManager : MonoBehaviour
         if (pivotHand == 0)
         {
             // The target hand's previous pose is kept so undo can restore it.
-            prevHand = this.curSelectedModel.curLeftHandPose;
-            int prev2 = this.curSelectedModel.curRightHandPose;
-            curSelectedModel.SetHandPresetRight(prevHand);
-            AddWork_ChangeHand(curSelectedModel.uniqueID, 1, prev2, this.curSelectedModel.curRightHandPose);
+            pivotPose = this.curSelectedModel.curLeftHandPose;
+            int prevTargetPose = this.curSelectedModel.curRightHandPose;
+            curSelectedModel.SetHandPresetRight(pivotPose);
+            AddWork_ChangeHand(curSelectedModel.uniqueID, 1, prevTargetPose, this.curSelectedModel.curRightHandPose);
         }
         else // vice versa
         {
-            prevHand = this.curSelectedModel.curRightHandPose;
-            int prev2 = this.curSelectedModel.curLeftHandPose;
-            curSelectedModel.SetHandPresetLeft(prevHand);
-            AddWork_ChangeHand(curSelectedModel.uniqueID, 0, prev2, this.curSelectedModel.curRightHandPose);
+            pivotPose = this.curSelectedModel.curRightHandPose;
+            int prevTargetPose = this.curSelectedModel.curLeftHandPose;
+            curSelectedModel.SetHandPresetLeft(pivotPose);
+            AddWork_ChangeHand(curSelectedModel.uniqueID, 0, prevTargetPose, this.curSelectedModel.curRightHandPose);
         }
     }
 
