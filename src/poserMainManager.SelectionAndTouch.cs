@@ -843,7 +843,7 @@ public partial class poserMainManager : MonoBehaviour{
     {
         DeselectJoint();
 
-        if (_prop.propType == 0)
+        if (_prop.propType == PoserPropsType.global)
         {
             SetSelectProp(_prop.uniqueID,false, true);
         }
@@ -1174,7 +1174,7 @@ public partial class poserMainManager : MonoBehaviour{
                 }
                 else if (tempHitObject.GetComponent<poserPropController>() != null)
                 {
-                    if (tempHitObject.GetComponent<poserPropController>().propType == 0)//글로벌 
+                    if (tempHitObject.GetComponent<poserPropController>().propType == PoserPropsType.global)//글로벌 
                     {
                         this.curTouchType = 1;
                         this.curTouchModelUniqID = tempHitObject.GetComponent<poserPropController>().uniqueID;
@@ -1202,7 +1202,7 @@ public partial class poserMainManager : MonoBehaviour{
                 else if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>() != null)
                 {
 
-                    if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().propType == 0)//글로벌 
+                    if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().propType == PoserPropsType.global)//글로벌 
                     {
                         this.curTouchType = 1;
                         this.curTouchModelUniqID = tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().uniqueID;
