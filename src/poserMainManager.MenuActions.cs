@@ -357,7 +357,7 @@ public partial class poserMainManager : MonoBehaviour {
 
 	public void OnClickFindGround()
 	{
-		if(myModels_UISelector.GetSelectedCategory() == 0)
+		if(myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
 		{
 			if(curSelectedModel != null)
 			{
@@ -515,7 +515,7 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void SetVisibleModel(bool _bOn)
 	{
-		if(myModels_UISelector.GetSelectedCategory() == 0)
+		if(myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
 		{
 			if(curSelectedModel != null)
 			{
@@ -954,7 +954,7 @@ public partial class poserMainManager : MonoBehaviour {
 	
 	public void OnClickOpenModelMenu()
 	{
-		if(myModels_UISelector.GetSelectedCategory() == 0)
+		if(myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
 		{
 			if(curSelectedModel != null)
 			{

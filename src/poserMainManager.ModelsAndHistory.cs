@@ -78,7 +78,7 @@ public partial class poserMainManager : MonoBehaviour
     {
         // Category 0 is models and category 1 is props. The popup asks for confirmation; deletion
         // itself happens after the user confirms.
-        if (myModels_UISelector.GetSelectedCategory() == 0)
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
         {
             if (curSelectedModel != null)
             {
@@ -92,7 +92,7 @@ public partial class poserMainManager : MonoBehaviour
                 toastMessageController.SetText(string.Empty, GetXmlString(2), 2f);
             }
         }
-        else if (myModels_UISelector.GetSelectedCategory() == 1)
+        else if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.PropTab)
         {
             if (curSelectedProp != null)
             {

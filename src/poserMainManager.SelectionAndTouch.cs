@@ -1245,7 +1245,7 @@ public partial class poserMainManager : MonoBehaviour{
 
     public void startMoveModel()
     {
-        if (myModels_UISelector.GetSelectedCategory() == 0)
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
         {
             if (curSelectedModel != null)
             {
@@ -1347,7 +1347,7 @@ public partial class poserMainManager : MonoBehaviour{
     {
         // Category 0 is models and any other value is global props. It must match the category
         // seen in startMoveModel, since both share prevMoveModelPos.
-        if (myModels_UISelector.GetSelectedCategory() == 0)
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
         {
             if (curSelectedModel != null)
             {
