@@ -843,7 +843,7 @@ public partial class poserMainManager : MonoBehaviour{
     {
         DeselectJoint();
 
-        if (_prop.propType == 0)
+        if (_prop.propType == PoserPropsType.global)
         {
             SetSelectProp(_prop.uniqueID,false, true);
         }
@@ -1174,7 +1174,7 @@ public partial class poserMainManager : MonoBehaviour{
                 }
                 else if (tempHitObject.GetComponent<poserPropController>() != null)
                 {
-                    if (tempHitObject.GetComponent<poserPropController>().propType == 0)//글로벌 
+                    if (tempHitObject.GetComponent<poserPropController>().propType == PoserPropsType.global)//글로벌 
                     {
                         this.curTouchType = 1;
                         this.curTouchModelUniqID = tempHitObject.GetComponent<poserPropController>().uniqueID;
@@ -1202,7 +1202,7 @@ public partial class poserMainManager : MonoBehaviour{
                 else if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>() != null)
                 {
 
-                    if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().propType == 0)//글로벌 
+                    if (tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().propType == PoserPropsType.global)//글로벌 
                     {
                         this.curTouchType = 1;
                         this.curTouchModelUniqID = tempHitObject.transform.parent.gameObject.GetComponent<poserPropController>().uniqueID;
@@ -1245,7 +1245,7 @@ public partial class poserMainManager : MonoBehaviour{
 
     public void startMoveModel()
     {
-        if (myModels_UISelector.GetSelectedCategory() == 0)
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
         {
             if (curSelectedModel != null)
             {
@@ -1347,7 +1347,7 @@ public partial class poserMainManager : MonoBehaviour{
     {
         // Category 0 is models and any other value is global props. It must match the category
         // seen in startMoveModel, since both share prevMoveModelPos.
-        if (myModels_UISelector.GetSelectedCategory() == 0)
+        if (myModels_UISelector.GetSelectedCategory() == (int)TabEnum.ModelTab)
         {
             if (curSelectedModel != null)
             {
